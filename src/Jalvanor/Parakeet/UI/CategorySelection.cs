@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Jalvanor.Parakeet.UI
+{
+	public class CategorySelection : MonoBehaviour
+	{
+	
+	}
+}
