@@ -12,17 +12,17 @@ namespace JalvaNor.TODO
 		{
 		}
 
-		public override void Show(bool forceShow) 
+		public override void Show(bool forceShow = false) 
 		{
 			base.Show(forceShow);
 
 			gameObject.SetActive( true );
 			App.UI.HideOthers( this );
 
-			Jalvanor.Turtle.Core.Util.AnalyticsUtil.TrackEvent( "FatalError", "TouchCodePatternsError" );
+			Jalvanor.Turtle.Core.Util.AnalyticsUtil.TrackEvent( "FatalError", "TouchCodePatternsError", string.Empty );
 		}
 
-		public override void Hide(bool forceHide) 
+		public override void Hide(bool forceHide = false) 
 		{
 			base.Hide(forceHide);
 

@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using UnityEngine.UI;
-using Prime31;
 
 using Jalvanor.Thylacine.Commons.Managers;
 

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using Jalvanor.Parakeet.Utils;
 using Jalvanor.Parakeet.Core.Data;
+using Jalvanor.Parakeet.Flow;
 using Jalvanor.Thylacine.Commons.Managers;
 using Jalvanor.Thylacine.Commons.Util;
 

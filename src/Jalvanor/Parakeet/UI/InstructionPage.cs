@@ -1,5 +1,4 @@
   namespace Jalvanor.Parakeet.UI {
- using Jalvanor.Thylacine.Commons.Localization;
  using UnityEngine;
 
  /// <summary>

@@ -4,7 +4,6 @@ namespace Jalvanor.Parakeet.UI
   using System.Collections;
   using System.Collections.Generic;
 
-  using Jalvanor.Thylacine.Commons.Localization;
   using Jalvanor.Thylacine.Commons.Managers;
   using Jalvanor.Thylacine.Commons.Util;
 

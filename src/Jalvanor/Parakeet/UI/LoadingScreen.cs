@@ -1,6 +1,5 @@
 namespace Jalvanor.Parakeet.UI
 {
-    using Jalvanor.Thylacine.Commons.Localization;
     using UnityEngine;
 
     /// <summary>

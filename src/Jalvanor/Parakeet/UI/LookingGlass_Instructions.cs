@@ -1,6 +1,5 @@
 namespace Jalvanor.Parakeet.UI
 {
-    using Thylacine.Commons.Localization;
     using Jalvanor.Parakeet.iCards.Xray;
     using Jalvanor.Thylacine.Commons.Managers;
     using UnityEngine;

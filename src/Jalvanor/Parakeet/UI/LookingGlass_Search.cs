@@ -3,7 +3,6 @@ namespace Jalvanor.Parakeet.UI
     using System.Collections;
     using Jalvanor.Parakeet.iCards.Xray;
     using Jalvanor.Parakeet.Flow;
-    using Jalvanor.Thylacine.Commons.Localization;
     using Jalvanor.Thylacine.Commons.Managers;
     using UnityEngine;
     using UnityEngine.UI;

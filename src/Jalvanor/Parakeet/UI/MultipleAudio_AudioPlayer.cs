@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using Jalvanor.Parakeet.World;
 using Jalvanor.Parakeet.Utils;
 using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.Core.Data;

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
-using Jalvanor.Parakeet.GameManagement;
 using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.Utils;
 using Jalvanor.Parakeet.Core.Data;

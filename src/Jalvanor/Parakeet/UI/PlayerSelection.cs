@@ -10,7 +10,6 @@ using UnityEngine.UI;
 using Jalvanor.Parakeet.Core;
 using Jalvanor.Parakeet.Core.Data;
 using Jalvanor.Parakeet.Flow;
-using Jalvanor.Parakeet.Core.Backend.Data;
 using Jalvanor.Thylacine.Commons.Managers;
 using Jalvanor.Parakeet.UI.HUD;
 
@@ -405,7 +404,7 @@ namespace Jalvanor.Parakeet.UI
 			
 			App.UI.ScreenFactory.DestroyScreen(this);
 			App.Singleton.chosenCategory = -1;
-			App.UI.ScreenFactory.CreateScreen(Jalvanor.Thylacine.Commons.Managers.ScreenType.ChooseCategory).Show();
+			App.UI.ScreenFactory.CreateScreen(ScreenType.ChooseCategory).Show();
 
 			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
 

@@ -4,7 +4,6 @@
  */
 using System.Collections;
 using Jalvanor.Parakeet.Backend;
-using Jalvanor.Parakeet.UI.ContentManagers;
 using Jalvanor.Thylacine.Commons.Async;
 
 using UnityEngine;
@@ -40,6 +39,7 @@ namespace Jalvanor.Parakeet.UI
 
 		string progressString = "";
 		string visibleText = "";
+		public IProgressReporter startingSceneController;
 
 		public void ReportProgress(string visibleText)
 		{

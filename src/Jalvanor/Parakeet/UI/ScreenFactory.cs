@@ -6,12 +6,23 @@ using Jalvanor.Parakeet.Core.Data;
 
 namespace Jalvanor.Parakeet.UI 
 {
-    public class ScreenFactory : MonoBehaviour 
+    /// <summary>
+    /// 	This is a factory singleton for your logic
+    /// 
+    /// 	You ask it for a ScreenModel for each screen position
+    /// </summary>
+    public sealed class ScreenFactory : MonoBehaviour, IScreenFactory
     {
         #region Members
 
         public List<ScreenRenderer> ScreenPrefabs = new List<ScreenRenderer>();
         private List<ScreenRenderer> _screens = new List<ScreenRenderer>();
+
+        /// <summary>
+        /// Being volatile, a value written here by one thread is seen by other threads without
+        /// stale caching.
+        /// </summary>
+        volatile static ScreenFactory _Instance;
         #endregion
 
         // Return screenflow for specified question type
@@ -145,6 +156,11 @@ namespace Jalvanor.Parakeet.UI
         {
             screen.gameObject.SetActive(false);
             _screens.Add(screen);
+        }
+
+        public void ScreenModelResetAll()
+        {
+
         }
     }
 }

@@ -1,7 +1,5 @@
 using Jalvanor.Thylacine.Commons.Managers;
 using Jalvanor.Parakeet.Core.Data;
-using Jalvanor.Parakeet.Core.DataManagers;
-using Jalvanor.Parakeet.UI.ContentManagers;
 
 
 using Jalvanor.Thylacine.Commons.Async;

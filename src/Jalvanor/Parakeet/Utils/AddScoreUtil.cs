@@ -1,4 +1,3 @@
-using Jalvanor.Turtle.Device;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using Jalvanor.Thylacine.Commons.Managers;
 
 namespace Jalvanor.Parakeet.Core.Data
 {

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Jalvanor.Thylacine.Commons.Gesture;
 using Jalvanor.Thylacine.Commons.Managers;
-using Jalvanor.Parakeet.Events;
 using Jalvanor.Parakeet.UI;
 
 namespace Jalvanor.Parakeet.Core.Data

@@ -1,9 +1,14 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 using Jalvanor.Thylacine.Commons.Managers;
 
 namespace Jalvanor.Parakeet.Core.Data
 {
+	/// <summary>
+	/// Represents a Question.
+	/// The answers property contains all possible answers for this question.
+	/// </summary>
 	[System.Serializable]
 	public class Question
 	{
@@ -11,55 +16,57 @@ namespace Jalvanor.Parakeet.Core.Data
 		public string					resource					= string.Empty;
 		public string					resourceFullVersion			= string.Empty;
 		public List< Answer >			answers						= new List< Answer >();
+		/// <summary>
+		/// The collection which this question belongs to.
+		/// </summary>
 		public QuestionCollection		collection;
+		public int resourceVersion = 1;
+		public AssetType resourceType = AssetType.NONE;
+		public bool IsLocal = false;
 
 		public bool HasResource ()
 		{
 			return( resource != null && resource != string.Empty && resource != "N/A" );
 		}
 
-		public AssetType resourceType
+		/// <summary>
+		/// Gets the types of the question.
+		/// </summary>
+		/// <value>The types.</value>
+		public List<string> types 
 		{
-			get
+			get 
 			{
-				if( resourceFullVersion == "N/A" ) return AssetType.Undefined;
+				if (collection == null) return null;
 
-				string[] justDotSplitted = resourceFullVersion.Split( '.' );
-				string uncutExtension = justDotSplitted[justDotSplitted.Length - 1];
-
-				string[] extensionSplitted = uncutExtension.Split( ':' );
-				string extension = extensionSplitted[0];
-
-				switch( extension )
-				{
-					case "png":
-					case "jpg":
-						return AssetType.Image;
-
-					case "mp4":
-						return AssetType.Video;
-
-					case "mp3":
-						return AssetType.Audio;
-				}
-
-				Debug.LogError( "Question:resourceType : extension " + extension + " has unknown type!" );
-				return AssetType.Undefined;
-			}
-			set
-			{
+				return collection.types;
 			}
 		}
 
-		public int resourceVersion
+		/// <summary>
+		/// Gets the QuestionType of the question.
+		/// </summary>
+		/// <value>The type.</value>
+		public QuestionType questionType
 		{
-			get
+			get 
 			{
-				string[] semiColonCut = resourceFullVersion.Split( ':' );
-				return int.Parse( semiColonCut[ semiColonCut.Length - 1 ] );
-			}
-			set
-			{
+				if (types == null || types.Count == 0)
+				{
+					return QuestionType.NONE;
+				}
+				else
+				{
+					Array questionTypes = Enum.GetValues(typeof(QuestionType));
+					foreach (QuestionType ok in questionTypes)
+					{
+						if (types.Contains("" + ok))
+						{
+							return ok;
+						}
+					}
+					return QuestionType.NONE;
+				}
 			}
 		}
 	}

@@ -1,8 +1,12 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
 
 namespace Jalvanor.Parakeet.Core.Data
 {
+	/// <summary>
+	/// Represents a QuestionCollection.
+	/// </summary>
 	[System.Serializable]
 	public class		QuestionCollection
 	{
@@ -10,14 +14,27 @@ namespace Jalvanor.Parakeet.Core.Data
 		public float					ratio						= 25f;
         public List< string >           types                       = new List< string >();
 
+		[NonSerialized]
 		public List< Question >			questions					= new List< Question >();
 
-        public QuestionType Type
-        {
-			get
+		/// <summary>
+		/// Gets the QuestionType of the QuestionCollection.
+		/// </summary>
+		/// <value>The type.</value>
+		public QuestionType Type
+		{
+			get 
 			{
-				if( types.Count == 0 ) return QuestionType.Undefined;
-				return (QuestionType)System.Enum.Parse( typeof( QuestionType ) , types[0] );
+				foreach (var type in types)
+				{
+					QuestionType t = (QuestionType) Enum.Parse(typeof(QuestionType), type);
+					if (Enum.IsDefined(typeof(QuestionType), t))
+					{
+						return t;
+					}
+				}
+
+				return QuestionType.NONE;
 			}
 		}
 
@@ -32,15 +49,5 @@ namespace Jalvanor.Parakeet.Core.Data
 				return false;
 			}
 		}
-	}
-
-	public enum QuestionType
-	{
-		Undefined = 0,
-		ChallengePlayer, /* order does matter!! */
-		MultipleText,
-		MultipleVideo, /* don't */
-		MultipleAudio, /* change */
-		LookingGlass /* this... */
 	}
 }

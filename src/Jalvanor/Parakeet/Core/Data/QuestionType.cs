@@ -1,5 +1,6 @@
 /*
- * Question kinds numbered 0 to 6, plus ChallengePlayer at 10, with NONE at -1.
+ * Question kinds numbered 0 to 6, plus ChallengePlayer at 10 and God (only named by the debug menu) at 11,
+ * with NONE at -1.
  */
 namespace Jalvanor.Parakeet.Core.Data
 {
@@ -13,6 +14,7 @@ namespace Jalvanor.Parakeet.Core.Data
 		RightOrWrong = 4,
 		Charades = 5,
 		LookingGlass = 6,
-		ChallengePlayer = 10
+		ChallengePlayer = 10,
+		God = 11
 	}
 }

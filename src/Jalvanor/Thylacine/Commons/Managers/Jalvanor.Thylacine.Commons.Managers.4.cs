@@ -4,9 +4,7 @@
  */
 using UnityEngine;
 using System.Security.Cryptography;
-using Jalvanor.Thylacine.Commons.Sound;
 using Jalvanor.Thylacine.Commons.Util;
-using Jalvanor.Thylacine.Commons.Util.Extensions;
 using UnityEngine.SceneManagement;
 
 namespace Jalvanor.Thylacine.Commons.Managers

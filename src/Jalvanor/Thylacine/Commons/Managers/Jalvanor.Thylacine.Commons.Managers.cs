@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
-using Jalvanor.Thylacine.Commons.Sound;
 using Jalvanor.Thylacine.Commons.Util;
 
 namespace Jalvanor.Thylacine.Commons.Managers

@@ -1,0 +1,23 @@
+// Stand-in for the EasyTouch plug-in (not here): static gesture events that fire only when the host calls a Raise method.
+using Jalvanor.Thylacine.Commons.View;
+
+public static class EasyTouch
+{
+    public delegate void TouchStartHandler(Gesture gesture);
+    public delegate void TouchUpHandler(Gesture gesture);
+    public delegate void SwipeStartHandler(Gesture gesture);
+    public delegate void SwipeHandler(Gesture gesture);
+    public delegate void SwipeEndHandler(Gesture gesture);
+
+    public static event TouchStartHandler On_TouchStart;
+    public static event TouchUpHandler On_TouchUp;
+    public static event SwipeStartHandler On_SwipeStart;
+    public static event SwipeHandler On_Swipe;
+    public static event SwipeEndHandler On_SwipeEnd;
+
+    public static void RaiseTouchStart(Gesture g) { On_TouchStart?.Invoke(g); }
+    public static void RaiseTouchUp(Gesture g) { On_TouchUp?.Invoke(g); }
+    public static void RaiseSwipeStart(Gesture g) { On_SwipeStart?.Invoke(g); }
+    public static void RaiseSwipe(Gesture g) { On_Swipe?.Invoke(g); }
+    public static void RaiseSwipeEnd(Gesture g) { On_SwipeEnd?.Invoke(g); }
+}

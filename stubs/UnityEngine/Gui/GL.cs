@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.GL and Gizmos (Unity engine, not here): low-level and editor drawing, plain no-ops.
+namespace UnityEngine
+{
+	public sealed class GL
+	{
+		public const int LINES = 1;
+		public const int LINE_STRIP = 2;
+		public const int TRIANGLES = 4;
+		public const int QUADS = 7;
+		public static void Begin(int mode) { }
+		public static void End() { }
+		public static void Vertex3(float x, float y, float z) { }
+		public static void Vertex(Vector3 v) { }
+		public static void Color(Color c) { }
+		public static void PushMatrix() { }
+		public static void PopMatrix() { }
+		public static void LoadOrtho() { }
+	}
+
+	public sealed class Gizmos
+	{
+		public static Color color { get; set; } = Color.white;
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+	}
+}

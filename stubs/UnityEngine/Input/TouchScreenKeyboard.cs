@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.TouchScreenKeyboard (Unity engine, not here): a plain holder of the text and flags; no keyboard appears.
+namespace UnityEngine
+{
+	public sealed class TouchScreenKeyboard
+	{
+		TouchScreenKeyboard(string text) { this.text = text; active = true; }
+		public static TouchScreenKeyboard Open(string text) { return new TouchScreenKeyboard(text ?? string.Empty); }
+		public string text { get; set; }
+		public bool active { get; set; }
+		public bool done { get; set; }
+		public bool wasCanceled { get; set; }
+	}
+}

@@ -1,0 +1,57 @@
+// Stand-in for Unity's screen rendering (Unity engine, not here): prints the active UI under each canvas as indented text, then the last frame's OnGUI labels.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+	public static class ScreenPrinter
+	{
+		public static string Describe()
+		{
+			List<string> lines = new List<string>();
+			foreach (GameObject root in PlayerLoop.RootObjects())
+				if (root.activeSelf) Walk(root, false, 0, lines);
+			IList<string> gui = GUI.LastFrameLabels;
+			if (gui != null && gui.Count > 0)
+			{
+				lines.Add("OnGUI:");
+				foreach (string label in gui) lines.Add("  " + Escape(label));
+			}
+			return string.Join("\n", lines);
+		}
+
+		// Adds the lines of go and its active descendants; an object with nothing to show and no shown descendants is left out.
+		static void Walk(GameObject go, bool underCanvas, int depth, List<string> lines)
+		{
+			underCanvas |= go.name == "RootCanvas" || go.GetComponent<Canvas>() != null;
+			string own = underCanvas ? Details(go) : "";
+			int at = lines.Count;
+			Transform t = go.transform;
+			for (int i = 0; i < t.childCount; i++)
+			{
+				GameObject child = t.GetChild(i).gameObject;
+				if (child.activeSelf) Walk(child, underCanvas, underCanvas ? depth + 1 : depth, lines);
+			}
+			if (underCanvas && (own.Length > 0 || lines.Count > at))
+				lines.Insert(at, new string(' ', 2 * depth) + go.name + own);
+		}
+
+		static string Details(GameObject go)
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (Component c in go.GetComponents<Component>())
+			{
+				if (c is Text text) { if (text.enabled && text.text.Length > 0) sb.Append(" \"").Append(Escape(text.text)).Append('"'); }
+				else if (c is InputField input) sb.Append(" \"").Append(Escape(input.text)).Append('"');
+				if (c is Button button) sb.Append(button.enabled && button.IsInteractable() ? " [Button]" : " [Button disabled]");
+				else if (c is Toggle toggle) sb.Append(toggle.isOn ? " [Toggle on]" : " [Toggle off]");
+				else if (c is Slider slider) sb.Append(" [Slider ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append(']');
+			}
+			return sb.ToString();
+		}
+
+		static string Escape(string s) { return (s ?? "").Replace("\r", "").Replace("\n", "\\n"); }
+	}
+}

@@ -1,0 +1,63 @@
+// The tests' start: a fresh stand-in player, its own data folder, and the host's start and commands, as the
+// console program runs them.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Parakeet.Tests
+{
+	public abstract class GameTest : IDisposable
+	{
+		protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "parakeet-test-" + Guid.NewGuid().ToString("N"));
+		readonly StringWriter output = new StringWriter();
+		protected readonly Host host;
+
+		protected GameTest()
+		{
+			PlayerLoop.Reset();
+			PlayerLoop.DataPath = dataPath;
+			host = new Host(output);
+		}
+
+		// Starts the program (scene 0 unless another is named) and returns what it printed.
+		protected string Start(params string[] args)
+		{
+			host.Start(args);
+			return Take();
+		}
+
+		// Runs one console command and returns what it printed (the screen after it).
+		protected string Do(string command)
+		{
+			host.Execute(command);
+			return Take();
+		}
+
+		string Take()
+		{
+			string text = output.ToString();
+			output.GetStringBuilder().Clear();
+			return text;
+		}
+
+		protected static T Active<T>() where T : Component
+		{
+			return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+		}
+
+		protected static bool Playing(string clipName)
+		{
+			return PlayerLoop.AllObjects().SelectMany(g => g.GetComponents<AudioSource>()).Any(a => a.isPlaying && a.clip != null && a.clip.name == clipName);
+		}
+
+		public void Dispose()
+		{
+			PlayerLoop.Reset();
+			try { Directory.Delete(dataPath, true); } catch (IOException) { }
+		}
+	}
+}
