@@ -58,8 +58,12 @@ namespace UnityEngine
 		{
 			if (typeof(GameObject).IsAssignableFrom(type))
 				return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).ToArray();
-			return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy)
+			Object[] found = PlayerLoop.AllObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => g.components).Where(c => type.IsInstanceOfType(c)).ToArray();
+			// As the engine: the array's element type is the type asked for, so `as T[]` works.
+			Object[] typed = (Object[])Array.CreateInstance(type, found.Length);
+			Array.Copy(found, typed, found.Length);
+			return typed;
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	}
