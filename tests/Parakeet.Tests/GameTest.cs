@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +21,8 @@ namespace Parakeet.Tests
 		protected GameTest()
 		{
 			PlayerLoop.Reset();
+			FreshStatics(typeof(Jalvanor.Parakeet.App).Assembly);
+			FreshStatics(typeof(JSONObject).Assembly);
 			PlayerLoop.DataPath = dataPath;
 			host = new Host(output);
 		}
@@ -42,6 +46,25 @@ namespace Parakeet.Tests
 			string text = output.ToString();
 			output.GetStringBuilder().Clear();
 			return text;
+		}
+
+		// Each test is a new start of the program: the game's static fields get their first values again
+		// (cleared, then the type's static initializer runs once more).
+		static void FreshStatics(Assembly assembly)
+		{
+			foreach (Type type in assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+			{
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly)
+						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+				if (type.TypeInitializer == null)
+					continue;
+				DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, type.Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, type.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				((Action)rerun.CreateDelegate(typeof(Action)))();
+			}
 		}
 
 		protected static T Active<T>() where T : Component
