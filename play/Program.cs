@@ -61,7 +61,7 @@ public class Host
 				break;
 			case "type":
 				InputField field = Active<InputField>().FirstOrDefault(f => f.name == words[1]);
-				if (field != null) field.Type(rest.Substring(words[1].Length).Trim()); else output.WriteLine("no active input " + words[1]);
+				if (field != null) field.Type(rest.Substring(words[1].Length).Trim()); else GUI.Type(words[1], rest.Substring(words[1].Length).Trim());
 				break;
 			case "touch": Input.SetTouches(words.Skip(1).Select(Point).ToArray()); break;
 			case "release": Input.ReleaseTouches(); break;

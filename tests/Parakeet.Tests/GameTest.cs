@@ -34,6 +34,16 @@ namespace Parakeet.Tests
 			return Take();
 		}
 
+		// Ends the program and starts it again on the same data folder (a new run: fresh statics, PlayerPrefs read back).
+		protected string NewRun(params string[] args)
+		{
+			PlayerLoop.Reset();
+			FreshStatics(typeof(Jalvanor.Parakeet.App).Assembly);
+			FreshStatics(typeof(JSONObject).Assembly);
+			PlayerLoop.DataPath = dataPath;
+			return Start(args);
+		}
+
 		// Runs one console command and returns what it printed (the screen after it).
 		protected string Do(string command)
 		{

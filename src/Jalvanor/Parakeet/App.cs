@@ -498,12 +498,14 @@ namespace Jalvanor.Parakeet
 			{
 				PlayerMgr.AddPlayer(playerJason["id"].str, Mathf.RoundToInt(playerJason["index"].f)).Score = playerJason["score"].f;
 			}
+			PlayerMgr.InitializePlayerDoQuestionPercentages();
 
             print("time before : " + startTime + " | subtracting : " + json["elapsedTime"].f);
 			startTime = startTime.AddSeconds(json["elapsedTime"].f);
             print("time after : " + startTime);
 			
 			Singleton.chosenCategory = Mathf.RoundToInt(json["category"].f);
+			Flow.CurrentCategory = (Categories)Singleton.chosenCategory;
 
 			CHANGECATSCORE = Mathf.RoundToInt(json["changeCategoryScore"].f);
 			

@@ -21,7 +21,7 @@ namespace UnityEngine
 			public object wait; public float until; public bool endOfFrame; public int steppedFrame = -1;
 		}
 		class Pending { public MonoBehaviour owner; public string method; public float at, repeat; }
-		class State { public bool awake, started; }
+		class State { public bool awake, started, fromData; }
 
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly Dictionary<Component, State> states = new Dictionary<Component, State>();
@@ -32,6 +32,7 @@ namespace UnityEngine
 		static int loadRequest = -1;
 		static AsyncOperation loadOperation;
 		static int fillDepth;
+		static bool loading;
 		static string dataPath;
 
 		public static string SceneName { get; private set; } = "";
@@ -57,6 +58,7 @@ namespace UnityEngine
 
 		internal static void Added(Component c)
 		{
+			StateOf(c).fromData = loading;
 			if (c.gameObject.activeInHierarchy) Activate(c);
 		}
 
@@ -68,7 +70,7 @@ namespace UnityEngine
 			if (!s.awake)
 			{
 				s.awake = true;
-				FillPlaceholders(mb);
+				if (s.fromData) FillPlaceholders(mb);
 				CallMessage(mb, "Awake", null);
 			}
 			if (mb.enabled && mb.gameObject.activeInHierarchy) CallMessage(mb, "OnEnable", null);
@@ -272,7 +274,9 @@ namespace UnityEngine
 			SceneIndex = index;
 			SceneName = scenes[index].Key;
 			Time.levelLoaded = Time.now;
-			scenes[index].Value();
+			loading = true;
+			try { scenes[index].Value(); }
+			finally { loading = false; }
 			foreach (MonoBehaviour mb in Behaviours()) CallMessage(mb, "OnLevelWasLoaded", index);
 		}
 
@@ -402,6 +406,7 @@ namespace UnityEngine
 				go.components.Add(n);
 				if (c is Behaviour b) typeof(Behaviour).GetField("m_Enabled", All).SetValue(n, b.enabled);
 				map[c] = n;
+				StateOf(n).fromData = true;
 			}
 			foreach (Transform child in source.transform.children) CloneTree(child.gameObject, go.transform, map);
 			return go;
@@ -451,6 +456,7 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// Only for components that scene or prefab data made (set-up or Instantiate), not those the game adds in play.
 		// "Missing art is a blank placeholder": a serialized component field of a game component that is still null when
 		// the component wakes gets that component from its own object when it has one (not a Transform); else a
 		// GameObject field, or one of an engine or plug-in component type, gets a blank child named after the field.

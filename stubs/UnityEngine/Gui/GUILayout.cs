@@ -17,7 +17,7 @@ namespace UnityEngine
 		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content?.text); }
 		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
-		public static string TextField(string text, params GUILayoutOption[] options) { GUI.Drawn(text); return text; }
+		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
 
 		public static void Space(float pixels) { }

@@ -30,7 +30,11 @@ namespace UnityEngine
         private AudioClip clip;
 
         public string url { get; }
-        public bool isDone => task.IsCompleted;
+        private readonly int madeFrame = Time.frameCount;
+
+        // As in Unity, a request is never done in the frame that made it; on the simulated clock a later frame then waits
+        // for it, so a run sees the same frames whatever the machine's speed.
+        public bool isDone => Time.frameCount > madeFrame && (task.IsCompleted || task.Wait(client.Timeout));
         public float progress => isDone ? 1f : loaded;
         public string error => isDone ? failure : null;
         public byte[] bytes => isDone && result != null ? result : Array.Empty<byte>();

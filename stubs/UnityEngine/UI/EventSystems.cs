@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems (UIBehaviour, EventSystem, pointer data; Unity engine, not here): no raycasting, RaycastAll finds nothing.
+// Stand-in for Unity's UnityEngine.EventSystems (UIBehaviour, EventSystem, pointer data; Unity engine, not here): RaycastAll picks the UI graphics under a screen point.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -30,7 +30,27 @@ namespace UnityEngine.EventSystems
 		void OnEnable() { s_Current = this; }
 		void OnDisable() { if (s_Current == this) s_Current = null; }
 
-		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults) { raycastResults.Clear(); }
+		// The UI graphics under the screen point, the last in the hierarchy first: active raycast targets whose rectangle,
+		// and that of every Mask above them, holds the point. Screen (0,0) is the lower left corner of the root canvas.
+		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+		{
+			raycastResults.Clear();
+			foreach (UI.Graphic g in FindObjectsOfType<UI.Graphic>())
+			{
+				if (!g.isActiveAndEnabled || !g.raycastTarget) continue;
+				RectTransform canvas = null;
+				for (Transform t = g.transform; t != null; t = t.parent)
+					if (t.GetComponent<Canvas>() != null) canvas = t as RectTransform;
+				if (canvas == null) continue;
+				Vector3 world = canvas.TransformPoint(eventData.position + canvas.rect.min);
+				bool hit = Holds(g.rectTransform, world);
+				for (Transform t = g.transform.parent; hit && t != null; t = t.parent)
+					if (t.GetComponent<UI.Mask>() != null && t.GetComponent<UI.Mask>().isActiveAndEnabled) hit = Holds(t as RectTransform, world);
+				if (hit) raycastResults.Insert(0, new RaycastResult { gameObject = g.gameObject, screenPosition = eventData.position });
+			}
+		}
+
+		static bool Holds(RectTransform rect, Vector3 world) { return rect != null && rect.rect.Contains(rect.InverseTransformPoint(world)); }
 	}
 
 	public class BaseEventData

@@ -1,4 +1,4 @@
-// Stand-in for Unity's canvas, scroll, mask and layout components (Canvas, CanvasGroup, CanvasScaler, ScrollRect, Mask, layout groups; Unity engine, not here): settings only, no layout is computed.
+// Stand-in for Unity's canvas, scroll, mask and layout components (Canvas, CanvasGroup, CanvasScaler, ScrollRect, Mask, layout groups; Unity engine, not here): settings only, no layout is computed; a ScrollRect moves its content to its normalized position.
 using System;
 using UnityEngine.EventSystems;
 
@@ -53,10 +53,25 @@ namespace UnityEngine.UI
 		public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
 		public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
 		public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; } }
+		public Vector2 normalizedPosition { get { return m_NormalizedPosition; } set { m_NormalizedPosition = value; ScrollContent(); } }
 		public float horizontalNormalizedPosition { get { return m_NormalizedPosition.x; } set { m_NormalizedPosition = new Vector2(value, m_NormalizedPosition.y); } }
 		public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { m_NormalizedPosition = new Vector2(m_NormalizedPosition.x, value); } }
 		public void StopMovement() { m_Velocity = Vector2.zero; }
+
+		// The content moves so that the normalized position's share of it shows in this object's rectangle (the view).
+		void ScrollContent()
+		{
+			RectTransform view = transform as RectTransform;
+			if (m_Content == null || view == null) return;
+			Vector3[] corners = new Vector3[4];
+			m_Content.GetWorldCorners(corners);
+			Vector2 min = view.InverseTransformPoint(corners[0]), size = (Vector2)view.InverseTransformPoint(corners[2]) - min;
+			Rect r = view.rect;
+			Vector2 to = min;
+			if (m_Horizontal && size.x > r.width) to.x = r.xMin - (size.x - r.width) * m_NormalizedPosition.x;
+			if (m_Vertical && size.y > r.height) to.y = r.yMin - (size.y - r.height) * m_NormalizedPosition.y;
+			m_Content.position += view.TransformPoint(to) - view.TransformPoint(min);
+		}
 	}
 
 	public class Mask : UIBehaviour

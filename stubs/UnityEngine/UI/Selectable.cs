@@ -54,7 +54,7 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 
 		// Stand-in: a tap. Returns false (and does nothing) when the button cannot be pressed.
-		public bool Press() { return UserAction(() => m_OnClick.Invoke()); }
+		public bool Press() { return UserAction(() => { InputField.EndFocusedEdit(this); m_OnClick.Invoke(); }); }
 	}
 
 	public class Toggle : Selectable
@@ -81,6 +81,7 @@ namespace UnityEngine.UI
 		[SerializeField] SubmitEvent m_EndEdit = new SubmitEvent();
 		[SerializeField] OnChangeEvent m_OnValueChange = new OnChangeEvent();
 		[NonSerialized] bool m_Focused;
+		static InputField s_Focused;
 
 		public string text
 		{
@@ -100,9 +101,19 @@ namespace UnityEngine.UI
 		public OnChangeEvent onValueChange { get { return m_OnValueChange; } set { m_OnValueChange = value; } }
 		public bool isFocused { get { return m_Focused; } }
 
-		public void ActivateInputField() { if (IsActive() && IsInteractable()) m_Focused = true; }
+		public void ActivateInputField() { if (IsActive() && IsInteractable()) { m_Focused = true; s_Focused = this; } }
 		public void DeactivateInputField() { m_Focused = false; }
 		public override void Select() { ActivateInputField(); }
+
+		// Stand-in: a press on another control takes the focus from the field being edited, which ends its edit (as the engine's deselect does).
+		internal static void EndFocusedEdit(Selectable pressed)
+		{
+			InputField field = s_Focused;
+			s_Focused = null;
+			if (field == null || field == pressed || !field.m_Focused) return;
+			field.m_Focused = false;
+			field.m_EndEdit.Invoke(field.m_Text);
+		}
 
 		// Stand-in: the user types text into the field and ends the edit. Returns false when the field takes no input.
 		public bool Type(string text)

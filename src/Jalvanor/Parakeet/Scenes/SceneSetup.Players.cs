@@ -1,7 +1,9 @@
 /*
- * The Game scene's player-selection screen.
+ * The Game scene's player-selection screen: 6 seats (icon button + name field) in a row, a seat being edited moves
+ * up to gotoPosition; the delete, start and back buttons.
  */
 using System.Collections.Generic;
+using System.Reflection;
 using Jalvanor.Parakeet.UI;
 using Jalvanor.Parakeet.UI.HUD;
 using UnityEngine;
@@ -13,7 +15,25 @@ namespace Jalvanor.Parakeet
 	{
 		private static IEnumerable<ScreenRenderer> PlayerScreens()
 		{
-			yield return Screen<PlayerSelection>(ScreenType.PlayerSelect);
+			PlayerSelection screen = Screen<PlayerSelection>(ScreenType.PlayerSelect);
+			Label(screen.transform, "Text_Instructions", "playerselection.instructions");
+			screen.gotoPosition = new Vector3(0f, 200f, 0f);
+			FieldInfo startPos = typeof(PlayerSelection_Indicator).GetField("localStartPos", BindingFlags.Instance | BindingFlags.NonPublic);
+			for (int i = 0; i < 6; i++)
+			{
+				PlayerSelection_Indicator seat = Node(screen.transform, "PlayerSelection_Indicator" + (i + 1), typeof(PlayerSelection_Indicator)).GetComponent<PlayerSelection_Indicator>();
+				seat.transform.localPosition = new Vector3(-500f + 200f * i, 0f, 0f);
+				startPos.SetValue(seat, seat.transform.localPosition);
+				seat.IconButton = Button(seat.transform, "Seat" + (i + 1), seat, "OnIconTapped", null);
+				seat.Label = Node(seat.transform, "Label", typeof(Image), typeof(InputField)).GetComponent<InputField>();
+				seat.Label.onEndEdit.AddPersistentListener(seat, "OnLabelFinished");
+				screen.allIndicators.Add(seat);
+			}
+			screen.buttonDeletePlayer = Button(screen.transform, "Button_DeletePlayer", screen, "OnTap_ButtonDeletePlayer", null);
+			screen.buttonStartGame = Button(screen.transform, "Button_StartGame", screen, "OnTap_StartGame", null);
+			screen.buttonBack = Button(screen.transform, "Button_Back", screen, "OnTap_Back", null);
+			Animate(screen, Vector3.down * 1000f);
+			yield return screen;
 		}
 	}
 }

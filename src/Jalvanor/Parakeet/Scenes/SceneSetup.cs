@@ -59,6 +59,7 @@ namespace Jalvanor.Parakeet
 			Hud(canvas.transform);
 			CategoryParts(canvas.transform);
 			MediaParts(canvas.transform);
+			GameParts(canvas.transform);
 
 			foreach (GameObject root in new[] { app, canvas, ui, audio, background, game })
 				root.SetActive(true);
@@ -107,7 +108,7 @@ namespace Jalvanor.Parakeet
 			popup.buttonParent = Node(error.transform, "Buttons");
 			popup.buttonPrefab = PlayerLoop.Prefab("PopupButton", typeof(Image), typeof(Button));
 			Label(popup.buttonPrefab.transform, "Text", "");
-			popup.cancelButt = Button(error.transform, "Button_Cancel", popup, "Close", null);
+			popup.cancelButt = Button(error.transform, "Button_Cancel", null, null, null);
 			return error;
 		}
 
@@ -123,6 +124,12 @@ namespace Jalvanor.Parakeet
 		private static void SetClips(AudioClipsUtil clips)
 		{
 			clips.IntroClips = new[] { Clip("Audio/VoiceOver") };
+			ThemaClips(clips);
+			MediaClips(clips);
+			GameClips(clips);
+			ScoreClips(clips);
+			QuestionClips(clips);
+			clips.StartGameClips = new[] { Clip("Audio/VoiceOver") };
 		}
 
 		private static AudioClip Clip(string path)
@@ -238,7 +245,8 @@ namespace Jalvanor.Parakeet
 		{
 			GameObject go = Node(parent, name, typeof(Image), typeof(Button));
 			Button button = go.GetComponent<Button>();
-			button.onClick.AddPersistentListener(target, method);
+			if (target != null)
+				button.onClick.AddPersistentListener(target, method);
 			if (labelKey != null)
 				Label(go.transform, "Text", labelKey);
 			return button;

@@ -128,7 +128,7 @@ namespace Jalvanor.Parakeet.UI
 				answerPrompt.SetActive (false);
 			break;
 		case 1:
-			if (textPart != null) textPart.LocalizedCustomText = App.Flow.Question.question.answers[0].content; // Zet het goede antwoord
+			if (textPart != null) textPart.LocalizedCustomText = App.Flow.Question.question.answers.Find(a => a.isCorrect).content; // Zet het goede antwoord
 			if (answerPrompt != null)
 				answerPrompt.SetActive (false);
 			if (answerPrompt != null)

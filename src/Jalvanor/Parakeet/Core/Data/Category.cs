@@ -171,7 +171,7 @@ namespace Jalvanor.Parakeet.Core.Data
 			chosenCollection.questions.Remove( question );
 			if( twinQuestion != null )
 			{
-				chosenCollection.questions.Remove( twinQuestion );
+				twinQuestion.collection.questions.Remove( twinQuestion );
 			}
 
 			return question;

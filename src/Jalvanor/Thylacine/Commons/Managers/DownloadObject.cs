@@ -93,7 +93,6 @@ namespace Jalvanor.Thylacine.Commons.Managers
 				// Only a successful download is written, so an error never replaces a cached copy.
 				if (!cached && version >= 0)
 				{
-					Directory.CreateDirectory(Path.GetDirectoryName(CachePath));
 					File.WriteAllBytes(CachePath, www.bytes);
 				}
 				if (_progress != null)

@@ -1,0 +1,122 @@
+// The RightOrWrong, Charades and LookingGlass questions, and skipping a question (J13, J14, J15, J17).
+using System;
+using System.Linq;
+using Jalvanor.Parakeet;
+using Jalvanor.Parakeet.Core.Data;
+using Jalvanor.Parakeet.Flow;
+using Jalvanor.Parakeet.iCards.Xray;
+using Jalvanor.Parakeet.UI;
+using UnityEngine;
+using Xunit;
+
+namespace Parakeet.Tests
+{
+	public class GameTypeTests : GameTest
+	{
+		// A game of these players in this category, where the loop's counts of past questions leave only this type to come
+		// (the category's first collection of the type).
+		void StartQuestion(QuestionType type, int players, int category = 0)
+		{
+			Start("--seed", "9");
+			for (int i = 0; i < players; i++) App.PlayerMgr.AddPlayer("P" + (i + 1), i);
+			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
+			CategoryFlow.pastQuestionCount.Clear();
+			foreach (QuestionType other in Enum.GetValues(typeof(QuestionType)))
+				if (other != type) CategoryFlow.pastQuestionCount[other] = 100;
+			App.Flow.StartCategory(App.Data.loadedCategories[category]);
+			Do("wait 1");
+		}
+
+		static string Scores() { return string.Join(" ", App.PlayerMgr.players.Select(p => p.id + "=" + p.Score)); }
+
+		[Theory]
+		[InlineData(0, "P1, which song is this a bad translation of?", 10)]
+		[InlineData(1, "P1, find the song title!", 15)]
+		public void RightOrWrongCountsDownByItsModifierRevealsTheCorrectAnswerAndAWrongVerdictScoresNothing(int category, string instruction, int seconds)
+		{
+			StartQuestion(QuestionType.RightOrWrong, 2, category);
+			Question question = App.Flow.Question.question;
+			Assert.Contains(instruction, Do("show"));
+
+			Assert.Contains("\"" + question.content + "\"", Do("tap RightOrWrong_Instructions.OnTapStartButton"));
+			Do("wait " + (seconds - 2));
+			Assert.NotNull(Active<RightOrWrong_Countdown>());
+			string correct = question.answers.Single(a => a.isCorrect).content;
+			question.answers.Insert(0, new Answer { content = "Not the title" });
+			Assert.Contains("The right answer is", Do("wait 3"));
+
+			Assert.Contains("\"" + correct + "\"", Do("tap RightOrWrong_Answer.OnTap_Next"));
+			Assert.Contains("Wrong! No 75 points", Do("tap RightOrWrong_Answer.OnTapButton Button_No"));
+			Assert.Equal("P1=0 P2=0", Scores());
+		}
+
+		[Fact]
+		public void RightOrWrongJudgedRightGivesOnlyThePlayingPlayer75()
+		{
+			StartQuestion(QuestionType.RightOrWrong, 2);
+			Do("tap RightOrWrong_Instructions.OnTapStartButton");
+			Do("tap RightOrWrong_Countdown.OnTap_ToAnswer");
+			Do("tap RightOrWrong_Answer.OnTap_Next");
+
+			Assert.Contains("Correct! 75 points", Do("tap RightOrWrong_Answer.OnTapButton Button_Yes"));
+			Assert.Equal("P1=75 P2=0", Scores());
+			Do("tap RightOrWrong_Answer.OnTap_Next");
+			Assert.NotNull(Active<RightOrWrong_Instructions>());
+		}
+
+		[Fact]
+		public void CharadesActorAndGuesserBothScoreWhenTheGuessIsRight()
+		{
+			StartQuestion(QuestionType.Charades, 3);
+			string actor = App.PlayerMgr.CurrentPlayer.id, guesser = App.PlayerMgr.playersToPlay[0].id;
+			Assert.Contains(actor + ", act out the song! " + guesser + ", you have 20 seconds", Do("show"));
+
+			Do("tap Charades_Instructions.OnTapStartButton");
+			Assert.Contains("You have to act out the song", Do("show"));
+			Do("tap Charades_Question.OnTapStartButton");
+			Do("wait 18");
+			Assert.NotNull(Active<Charades_Countdown>());
+			Assert.Contains("The right answer is", Do("wait 3"));
+			Do("tap RightOrWrong_Answer.OnTap_Next");
+			Do("tap RightOrWrong_Answer.OnTapButton Button_Yes");
+
+			Assert.Equal(75, App.PlayerMgr.players.Single(p => p.id == actor).Score);
+			Assert.Equal(75, App.PlayerMgr.players.Single(p => p.id == guesser).Score);
+			Assert.Equal(150, App.PlayerMgr.players.Sum(p => p.Score));
+		}
+
+		// The X-ray card held over a picture of the grid: two points 90 apart whose card puts the lens point 45,129 from
+		// the first (BaseCard 6 x 9, base points 0.75 apart from the corner, 4.5 apart).
+		[Theory]
+		[InlineData(true, "Correct! 75 points", "P1=75 P2=0")]
+		[InlineData(false, "Wrong! No 75 points", "P1=0 P2=0")]
+		public void LookingGlassFindsTheWantedPictureUnderTheCardOrTimesOut(bool overWanted, string result, string scores)
+		{
+			StartQuestion(QuestionType.LookingGlass, 2);
+			Do("tap LookingGlass_Instructions.StartButtonPressed");
+			XRayBehaviour xRay = Active<XRayBehaviour>();
+			int cell = Enumerable.Range(0, xRay.zoomedImageUiObject.transform.childCount)
+				.First(i => (xRay.zoomedImageUiObject.transform.GetChild(i).GetComponent<WantedImage>() != null) == overWanted);
+			Vector2 at = xRay.imageUiObject.transform.GetChild(cell).position - GameObject.Find("RootCanvas").transform.position
+				+ new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+			Do(FormattableString.Invariant($"touch {at.x - 45},{at.y - 129} {at.x + 45},{at.y - 129}"));
+
+			Assert.Contains(result, Do("wait 10"));
+			Assert.Equal(scores, Scores());
+		}
+
+		[Fact]
+		public void SkippingAQuestionStartsTheNextWithoutScore()
+		{
+			StartQuestion(QuestionType.RightOrWrong, 2);
+			QuestionFlow skipped = App.Flow.Question;
+
+			Do("tap RightOrWrong_Instructions.SkipQuestion");
+
+			Assert.NotSame(skipped, App.Flow.Question);
+			Assert.NotSame(skipped.question, App.Flow.Question.question);
+			Assert.NotNull(Active<RightOrWrong_Instructions>());
+			Assert.Equal("P1=0 P2=0", Scores());
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System.Linq;
+using Jalvanor.Parakeet;
+using Jalvanor.Parakeet.UI;
+using Jalvanor.Parakeet.UI.HUD;
+using UnityEngine;
+using Xunit;
+
+namespace Parakeet.Tests
+{
+	public class PlayerTests : GameTest
+	{
+		string NewGame()
+		{
+			Start();
+			return Do("tap MainMenu.StartGame");
+		}
+
+		string Add(int seat, string name)
+		{
+			Do("tap PlayerSelection_Indicator.OnIconTapped Seat" + seat);
+			return Do("type Label " + name);
+		}
+
+		[Fact]
+		public void NewGameShowsSixEmptySeatsAndDropsTheSavedGame()
+		{
+			PlayerPrefs.SetString("parakeetSaveFile", "{\"players\":[]}");
+			string screen = NewGame();
+
+			Assert.Contains(ScreenType.PlayerSelect, App.UI.ActiveScreenTypes);
+			Assert.Equal(6, screen.Split('\n').Count(l => l.Trim() == "Label \"Kies\""));
+			Assert.Empty(App.PlayerMgr.players);
+			Assert.Equal("", PlayerPrefs.GetString("parakeetSaveFile"));
+		}
+
+		[Fact]
+		public void ANameTypedAtASeatAddsAPlayerWithThatSeatsHudIndicator()
+		{
+			NewGame();
+			string screen = Add(3, "Ann");
+
+			Jalvanor.Parakeet.Core.Data.Player ann = Assert.Single(App.PlayerMgr.players);
+			Assert.Equal("Ann", ann.id);
+			Assert.Same(App.UI.PlayerIndicators.allIndicators[2], ann.indicator);
+			Assert.Contains(ann.indicator, App.UI.PlayerIndicators.usedIndicators);
+			Assert.Contains("Label \"Ann\"", screen);
+		}
+
+		[Fact]
+		public void AnEmptyOrTakenNameShowsItsPopupUntilDismissedAndAddsNoOne()
+		{
+			NewGame();
+			Add(1, "Ann");
+			Do("tap PlayerSelection_Indicator.OnIconTapped Seat2");
+
+			Assert.Contains("Name missing", Do("type Label"));
+			Assert.DoesNotContain("Name missing", Do("click PopupButton(Clone)"));
+			string taken = Do("type Label Ann");
+			Assert.Contains("There is already a player called Ann.", taken);
+			Assert.Single(App.PlayerMgr.players);
+			Assert.DoesNotContain("Name taken", Do("click PopupButton(Clone)"));
+
+			Do("type Label Bob");
+			Assert.Equal(new[] { "Ann", "Bob" }, App.PlayerMgr.players.Select(p => p.id));
+		}
+
+		[Fact]
+		public void StartShowsFromTwoPlayersOnAndRenameAndDeleteWork()
+		{
+			NewGame();
+			Assert.DoesNotContain("Button_StartGame", Add(1, "Ann"));
+			Assert.Contains("Button_StartGame [Button]", Add(2, "Bob"));
+
+			Add(1, "Zoe");
+			Assert.Equal("Zoe", App.PlayerMgr.players[0].id);
+
+			Do("tap PlayerSelection_Indicator.OnIconTapped Seat2");
+			string screen = Do("tap PlayerSelection.OnTap_ButtonDeletePlayer");
+			Assert.Single(App.PlayerMgr.players);
+			Assert.DoesNotContain("Button_StartGame", screen);
+			Assert.Contains(App.UI.PlayerIndicators.allIndicators[1], App.UI.PlayerIndicators.unusedIndicators);
+			Assert.Contains("Label \"Bob\"", Add(2, "Bob"));
+		}
+
+		[Fact]
+		public void StartingTheQuizResetsScoresStartsThePartyAndOpensTheCategoryChoice()
+		{
+			NewGame();
+			Add(1, "Ann");
+			Add(2, "Bob");
+			App.PlayerMgr.players[0].Score = 400;
+			App.CHANGECATSCORE = 900;
+
+			Do("tap PlayerSelection.OnTap_StartGame");
+			Do("wait 7");
+
+			Assert.Equal(new[] { ScreenType.ChooseCategory }, App.UI.ActiveScreenTypes);
+			Assert.All(App.PlayerMgr.players, p => Assert.Equal(0f, p.Score));
+			Assert.Equal(300, App.CHANGECATSCORE);
+			Assert.Equal(-1, App.Singleton.chosenCategory);
+			Assert.True(Playing("Quiz_Background"));
+			Assert.True(Object.FindObjectOfType<BackGroundControl>().BackgroundAnimator.GetBool("ShowPanel"));
+			Assert.DoesNotContain(App.UI.PlayerIndicators.GetComponentsInChildren<PlayerIndicator>(true), i => i.gameObject.activeSelf);
+			Assert.Equal(50, App.PlayerMgr.playersDoQuestionsPercentages[App.PlayerMgr.players[1]]);
+		}
+	}
+}
