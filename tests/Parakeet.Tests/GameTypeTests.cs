@@ -15,9 +15,9 @@ namespace Parakeet.Tests
 	{
 		// A game of these players in this category, where the loop's counts of past questions leave only this type to come
 		// (the category's first collection of the type).
-		void StartQuestion(QuestionType type, int players, int category = 0)
+		void StartQuestion(QuestionType type, int players, int category = 0, int seed = 9)
 		{
-			Start("--seed", "9");
+			Start("--seed", seed.ToString());
 			for (int i = 0; i < players; i++) App.PlayerMgr.AddPlayer("P" + (i + 1), i);
 			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
 			CategoryFlow.pastQuestionCount.Clear();
@@ -27,16 +27,17 @@ namespace Parakeet.Tests
 			Do("wait 1");
 		}
 
-		static string Scores() { return string.Join(" ", App.PlayerMgr.players.Select(p => p.id + "=" + p.Score)); }
+		// The scores, the current player's as P, the others' as O.
+		static string Scores() { return string.Join(" ", App.PlayerMgr.players.OrderBy(p => p != App.PlayerMgr.CurrentPlayer).Select(p => (p == App.PlayerMgr.CurrentPlayer ? "P" : "O") + "=" + p.Score)); }
 
 		[Theory]
-		[InlineData(0, "P1, which song is this a bad translation of?", 10)]
-		[InlineData(1, "P1, find the song title!", 15)]
+		[InlineData(0, ", which song is this a bad translation of?", 10)]
+		[InlineData(1, ", find the song title!", 15)]
 		public void RightOrWrongCountsDownByItsModifierRevealsTheCorrectAnswerAndAWrongVerdictScoresNothing(int category, string instruction, int seconds)
 		{
 			StartQuestion(QuestionType.RightOrWrong, 2, category);
 			Question question = App.Flow.Question.question;
-			Assert.Contains(instruction, Do("show"));
+			Assert.Contains(App.PlayerMgr.CurrentPlayer.id + instruction, Do("show"));
 
 			Assert.Contains("\"" + question.content + "\"", Do("tap RightOrWrong_Instructions.OnTapStartButton"));
 			Do("wait " + (seconds - 2));
@@ -47,7 +48,7 @@ namespace Parakeet.Tests
 
 			Assert.Contains("\"" + correct + "\"", Do("tap RightOrWrong_Answer.OnTap_Next"));
 			Assert.Contains("Wrong! No 75 points", Do("tap RightOrWrong_Answer.OnTapButton Button_No"));
-			Assert.Equal("P1=0 P2=0", Scores());
+			Assert.Equal("P=0 O=0", Scores());
 		}
 
 		[Fact]
@@ -59,7 +60,7 @@ namespace Parakeet.Tests
 			Do("tap RightOrWrong_Answer.OnTap_Next");
 
 			Assert.Contains("Correct! 75 points", Do("tap RightOrWrong_Answer.OnTapButton Button_Yes"));
-			Assert.Equal("P1=75 P2=0", Scores());
+			Assert.Equal("P=75 O=0", Scores());
 			Do("tap RightOrWrong_Answer.OnTap_Next");
 			Assert.NotNull(Active<RightOrWrong_Instructions>());
 		}
@@ -85,14 +86,15 @@ namespace Parakeet.Tests
 			Assert.Equal(150, App.PlayerMgr.players.Sum(p => p.Score));
 		}
 
+		// Seed 3 draws a grid that holds the wanted picture (the builder stops at its first draw of it).
 		// The X-ray card held over a picture of the grid: two points 90 apart whose card puts the lens point 45,129 from
 		// the first (BaseCard 6 x 9, base points 0.75 apart from the corner, 4.5 apart).
 		[Theory]
-		[InlineData(true, "Correct! 75 points", "P1=75 P2=0")]
-		[InlineData(false, "Wrong! No 75 points", "P1=0 P2=0")]
+		[InlineData(true, "Correct! 75 points", "P=75 O=0")]
+		[InlineData(false, "Wrong! No 75 points", "P=0 O=0")]
 		public void LookingGlassFindsTheWantedPictureUnderTheCardOrTimesOut(bool overWanted, string result, string scores)
 		{
-			StartQuestion(QuestionType.LookingGlass, 2);
+			StartQuestion(QuestionType.LookingGlass, 2, 0, 3);
 			Do("tap LookingGlass_Instructions.StartButtonPressed");
 			XRayBehaviour xRay = Active<XRayBehaviour>();
 			int cell = Enumerable.Range(0, xRay.zoomedImageUiObject.transform.childCount)
@@ -116,7 +118,7 @@ namespace Parakeet.Tests
 			Assert.NotSame(skipped, App.Flow.Question);
 			Assert.NotSame(skipped.question, App.Flow.Question.question);
 			Assert.NotNull(Active<RightOrWrong_Instructions>());
-			Assert.Equal("P1=0 P2=0", Scores());
+			Assert.Equal("P=0 O=0", Scores());
 		}
 	}
 }

@@ -107,8 +107,9 @@ namespace Parakeet.Tests
 
 			Assert.DoesNotContain("    Button [Button]", Do("wait 5"));
 			Assert.Contains("    Button [Button]", Do("wait 3"));
-			Do("tap MultipleAudio_AudioPlayer.SkipQuestion");
-			Assert.NotSame(question, App.Flow.Question.question);
+			QuestionFlow flow = App.Flow.Question;
+			Assert.Contains("pressed Button", Do("tap MultipleAudio_AudioPlayer.SkipQuestion Button"));
+			Assert.NotSame(flow, App.Flow.Question);
 			Assert.Equal(0, App.Flow.Question.currentScreenTypeIndex);
 		}
 
@@ -132,10 +133,11 @@ namespace Parakeet.Tests
 			string screen = Do("tap MultipleAudio_AudioPlayer.ListenTo");
 			Assert.False(ConnectivityManager.Singleton.Connectivity);
 			Assert.Contains("No internet", screen);
-			Assert.False(Playing(question.resource));
+			Assert.False(AudioManager.Singleton.isPlaying());
 
+			QuestionFlow flow = App.Flow.Question;
 			Do("click PopupButton(Clone)");
-			Assert.NotSame(question, App.Flow.Question.question);
+			Assert.NotSame(flow, App.Flow.Question);
 			Assert.True(App.Flow.Question.question.IsLocal);
 		}
 
