@@ -15,9 +15,9 @@ namespace Parakeet.Tests
 	{
 		// A game of these players in this category, where the loop's counts of past questions leave only this type to come
 		// (the category's first collection of the type).
-		void StartQuestion(QuestionType type, int players, int category = 0, int seed = 9)
+		void StartQuestion(QuestionType type, int players, int category = 0)
 		{
-			Start("--seed", seed.ToString());
+			Start("--seed", "9");
 			for (int i = 0; i < players; i++) App.PlayerMgr.AddPlayer("P" + (i + 1), i);
 			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
 			CategoryFlow.pastQuestionCount.Clear();
@@ -86,7 +86,6 @@ namespace Parakeet.Tests
 			Assert.Equal(150, App.PlayerMgr.players.Sum(p => p.Score));
 		}
 
-		// Seed 3 draws a grid that holds the wanted picture (the builder stops at its first draw of it).
 		// The X-ray card held over a picture of the grid: two points 90 apart whose card puts the lens point 45,129 from
 		// the first (BaseCard 6 x 9, base points 0.75 apart from the corner, 4.5 apart).
 		[Theory]
@@ -94,7 +93,7 @@ namespace Parakeet.Tests
 		[InlineData(false, "Wrong! No 75 points", "P=0 O=0")]
 		public void LookingGlassFindsTheWantedPictureUnderTheCardOrTimesOut(bool overWanted, string result, string scores)
 		{
-			StartQuestion(QuestionType.LookingGlass, 2, 0, 3);
+			StartQuestion(QuestionType.LookingGlass, 2);
 			Do("tap LookingGlass_Instructions.StartButtonPressed");
 			XRayBehaviour xRay = Active<XRayBehaviour>();
 			int cell = Enumerable.Range(0, xRay.zoomedImageUiObject.transform.childCount)

@@ -133,8 +133,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
 
             _wantedImage = wantedImage;
 
-            // BuildGrid stops at this many entries, or earlier if it draws the sought picture, so
-            // the built list can be shorter.
+            // BuildGrid deals this many entries.
             int maxImages = 768;
             int imageNumber = 32;
             _gridBuilder.BuildGrid(newList, _wantedImage, maxImages);

@@ -68,11 +68,11 @@ namespace Jalvanor.Parakeet.iCards.Xray
                 }
                 int imageIndex = UnityEngine.Random.Range(0, selectedImages.Count);
                 ImageData data = selectedImages[imageIndex];
-                // Drawing any picture named like the sought one ends the build early, leaving
-                // fewer than imageCount entries and no copy of that picture in the list.
+                // A picture named like the sought one is taken out of the pool, not dealt, so the
+                // list holds no copy of it.
                 if (data.name == wanted.name) 
                 {
-                    break;
+                    selectedImages.RemoveAt(imageIndex);
                 }
                 else
                 {
