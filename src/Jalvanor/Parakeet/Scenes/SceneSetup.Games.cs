@@ -46,8 +46,8 @@ namespace Jalvanor.Parakeet
 			answer.answerPrompt = Node(answer.transform, "AnswerPrompt");
 			Node(answer.answerPrompt.transform, "Button_Yes", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddPersistentListener(answer, "OnTapButton", "true");
 			Node(answer.answerPrompt.transform, "Button_No", typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddPersistentListener(answer, "OnTapButton", "false");
-			answer.stars = GameStars(answer.transform);
-			answer.scoreVisual = GameAddScore(answer.transform);
+			answer.stars = Stars(answer.transform);
+			answer.scoreVisual = AddScore(answer.transform);
 			answer.nextButton = Button(answer.transform, "Button_Next", answer, "OnTap_Next", null);
 			yield return answer;
 
@@ -84,8 +84,8 @@ namespace Jalvanor.Parakeet
 
 			LookingGlass_Result result = Screen<LookingGlass_Result>(ScreenType.LookingGlass_Result);
 			result.Label = Text(result.transform, "Text_Result");
-			result.stars = GameStars(result.transform);
-			result.pointsToAdd = GameAddScore(result.transform);
+			result.stars = Stars(result.transform);
+			result.pointsToAdd = AddScore(result.transform);
 			result.NextButton = Button(result.transform, "Button_Next", result, "OnNextButtonTapped", null);
 			yield return result;
 		}
@@ -160,31 +160,6 @@ namespace Jalvanor.Parakeet
 			return bar;
 		}
 
-		private static StarsUtil GameStars(Transform parent)
-		{
-			StarsUtil stars = Node(parent, "Stars", typeof(AnimationUtil), typeof(StarsUtil)).GetComponent<StarsUtil>();
-			stars.backLight = Node(stars.transform, "BackLight", typeof(Image));
-			for (int i = 0; i < 3; i++)
-				stars.starImages.Add(Node(Node(stars.transform, "Star" + i).transform, "Image", typeof(Image)).GetComponent<Image>());
-			Animate(stars, Vector3.zero);
-			return stars;
-		}
-
-		private static AddScoreUtil GameAddScore(Transform parent)
-		{
-			AddScoreUtil score = Node(parent, "AddScore", typeof(AnimationUtil), typeof(AddScoreUtil)).GetComponent<AddScoreUtil>();
-			score.scoreImage = Node(score.transform, "Image", typeof(Image)).GetComponent<Image>();
-			score.add50ImageBlue = Resources.Load<Sprite>("Sprites/add50Blue");
-			score.add50ImageRed = Resources.Load<Sprite>("Sprites/add50Red");
-			score.add50ImageCyan = Resources.Load<Sprite>("Sprites/add50Cyan");
-			score.add75ImageBlue = Resources.Load<Sprite>("Sprites/add75Blue");
-			score.add75ImageRed = Resources.Load<Sprite>("Sprites/add75Red");
-			score.add75ImageCyan = Resources.Load<Sprite>("Sprites/add75Cyan");
-			Animate(score, Vector3.zero);
-			return score;
-		}
-
-		// The voice clips of these games (blank placeholders: no recordings here).
 		private static void GameClips(AudioClipsUtil clips)
 		{
 			clips.BadTranslationsClips = new[] { Clip("Audio/BadTranslation") };
