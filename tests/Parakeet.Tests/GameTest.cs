@@ -5,6 +5,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
+using Jalvanor.Parakeet;
+using Jalvanor.Parakeet.Core.Data;
+using Jalvanor.Parakeet.Flow;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +83,19 @@ namespace Parakeet.Tests
 		protected static T Active<T>() where T : Component
 		{
 			return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+		}
+
+		// Players of these names, then the quiz in that category; when a type is named, the loop's counts of past questions
+		// leave only that type to come (the category's first collection of it).
+		protected static Player[] StartQuiz(int category, QuestionType only, params string[] names)
+		{
+			Player[] players = names.Select((name, i) => App.PlayerMgr.AddPlayer(name, i)).ToArray();
+			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
+			if (only != QuestionType.NONE)
+				foreach (QuestionType other in Enum.GetValues(typeof(QuestionType)))
+					if (other != only) CategoryFlow.pastQuestionCount[other] = 100;
+			App.Flow.StartCategory(App.Data.loadedCategories[category]);
+			return players;
 		}
 
 		protected static bool Playing(string clipName)

@@ -13,17 +13,11 @@ namespace Parakeet.Tests
 {
 	public class GameTypeTests : GameTest
 	{
-		// A game of these players in this category, where the loop's counts of past questions leave only this type to come
-		// (the category's first collection of the type).
+		// A game of these players (P1..) in this category with only this type to come.
 		void StartQuestion(QuestionType type, int players, int category = 0)
 		{
 			Start("--seed", "9");
-			for (int i = 0; i < players; i++) App.PlayerMgr.AddPlayer("P" + (i + 1), i);
-			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
-			CategoryFlow.pastQuestionCount.Clear();
-			foreach (QuestionType other in Enum.GetValues(typeof(QuestionType)))
-				if (other != type) CategoryFlow.pastQuestionCount[other] = 100;
-			App.Flow.StartCategory(App.Data.loadedCategories[category]);
+			StartQuiz(category, type, Enumerable.Range(1, players).Select(i => "P" + i).ToArray());
 			Do("wait 1");
 		}
 

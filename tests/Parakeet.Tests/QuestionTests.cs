@@ -26,12 +26,7 @@ namespace Parakeet.Tests
 		{
 			Start();
 			Do("wait 3");
-			players = new[] { App.PlayerMgr.AddPlayer("Ann", 0), App.PlayerMgr.AddPlayer("Bob", 1), App.PlayerMgr.AddPlayer("Cleo", 2) };
-			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
-			if (only != QuestionType.NONE)
-				foreach (QuestionType other in Enum.GetValues(typeof(QuestionType)))
-					if (other != only) CategoryFlow.pastQuestionCount[other] = 100;
-			App.Flow.StartCategory(App.Data.loadedCategories[0]);
+			players = StartQuiz(0, only, "Ann", "Bob", "Cleo");
 			return Do("wait 2");
 		}
 

@@ -21,11 +21,9 @@ namespace Parakeet.Tests
 		Player[] Play(int category, params float[] scores)
 		{
 			Do("wait 3");
-			Player[] players = scores.Select((s, i) => App.PlayerMgr.AddPlayer("P" + i, i)).ToArray();
-			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
 			App.Singleton.chosenCategory = category;
 			App.Flow.CurrentCategory = (Categories)category;
-			App.Flow.StartCategory(App.Data.loadedCategories[category]);
+			Player[] players = StartQuiz(category, QuestionType.NONE, scores.Select((s, i) => "P" + i).ToArray());
 			for (int i = 0; i < scores.Length; i++)
 				players[i].Score = scores[i];
 			Do("wait 2");
