@@ -95,8 +95,6 @@ namespace UnityEngine
 		static bool IsActiveChain(GameObject g, GameObject top) { for (Transform t = g.transform; t != null && t.gameObject != top; t = t.parent) if (!t.gameObject.activeSelf) return false; return true; }
 		static bool Kill(Routine r) { r.handle.done = true; return true; }
 
-		internal static void ParentChanged(GameObject go, bool before) { ActiveChanged(go, before); }
-
 		internal static void EnabledChanged(Behaviour b)
 		{
 			if (!(b is MonoBehaviour mb) || !b.gameObject.activeInHierarchy) return;
@@ -452,7 +450,7 @@ namespace UnityEngine
 			for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
 				foreach (FieldInfo f in bt.GetFields(All | BindingFlags.DeclaredOnly))
 					if (!f.IsStatic && !f.IsNotSerialized && !f.IsLiteral)
-						f.SetValue(copy, Serialized(f) || !f.IsPublic && f.GetCustomAttribute<SerializeField>() != null ? CopyValue(f.GetValue(v), map, depth + 1) : f.GetValue(v));
+						f.SetValue(copy, Serialized(f) ? CopyValue(f.GetValue(v), map, depth + 1) : f.GetValue(v));
 			return copy;
 		}
 

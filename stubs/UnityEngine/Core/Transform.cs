@@ -40,7 +40,7 @@ namespace UnityEngine
 				Vector3 ps = p != null ? p.lossyScale : Vector3.one;
 				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
-			PlayerLoop.ParentChanged(gameObject, before);
+			PlayerLoop.ActiveChanged(gameObject, before);
 		}
 		static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
