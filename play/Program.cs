@@ -88,7 +88,7 @@ public class Host
 		return new Vector2(float.Parse(p[0], CultureInfo.InvariantCulture), float.Parse(p[1], CultureInfo.InvariantCulture));
 	}
 
-	static IEnumerable<T> Active<T>() where T : Component
+	public static IEnumerable<T> Active<T>() where T : Component
 	{
 		return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
 	}

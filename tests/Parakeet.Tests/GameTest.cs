@@ -82,7 +82,7 @@ namespace Parakeet.Tests
 
 		protected static T Active<T>() where T : Component
 		{
-			return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).FirstOrDefault();
+			return Host.Active<T>().FirstOrDefault();
 		}
 
 		// Players of these names, then the quiz in that category; when a type is named, the loop's counts of past questions
