@@ -21,16 +21,14 @@ namespace Jalvanor.Thylacine.Commons.Managers
 		private DownloadStopped _stopped;
 		private DownloadError _error;
 		private DownloadComplete _complete;
-		private MonoBehaviour _host;
-		private Coroutine _routine;
+		private ICoroutineHandle _routine;
 
 		public string CachePath { get; private set; }
 
-		public DownloadObject(string url, int version, MonoBehaviour host)
+		public DownloadObject(string url, int version)
 		{
 			CachePath = SharedCachingManager.GetHashedCachePath(url, version);
-			_host = host;
-			_routine = host.StartCoroutine(Run(url, version));
+			_routine = Coroutines.Singleton.StartRoutine(Run(url, version));
 		}
 
 		public void Subscribe(DownloadProgress progress, DownloadStopped stopped, DownloadError error, DownloadComplete complete)
@@ -51,9 +49,9 @@ namespace Jalvanor.Thylacine.Commons.Managers
 
 		public void Stop()
 		{
-			if (_routine != null && _host != null)
+			if (_routine != null)
 			{
-				_host.StopCoroutine(_routine);
+				_routine.StopRoutine();
 			}
 			_routine = null;
 			if (_stopped != null)

@@ -1,5 +1,5 @@
 /*
- * Successor of CachingManager: starts cache-or-download requests on one persistent coroutine host
+ * Successor of CachingManager: starts cache-or-download requests on the shared coroutine runner
  * and hands each back as a DownloadObject to subscribe to. The cache file of a url and version is
  * temporaryCachePath + "/" + SHA1(url + version) in hex + the url's extension.
  */
@@ -14,7 +14,6 @@ namespace Jalvanor.Thylacine.Commons.Managers
 	public class SharedCachingManager
 	{
 		private static SharedCachingManager _singleton;
-		private CoroutineInstance _host;
 
 		public static SharedCachingManager Singleton
 		{
@@ -23,12 +22,6 @@ namespace Jalvanor.Thylacine.Commons.Managers
 				if (_singleton == null)
 				{
 					_singleton = new SharedCachingManager();
-				}
-				// The host is made again if it was destroyed, so requests always have a runner.
-				if (_singleton._host == null)
-				{
-					_singleton._host = new GameObject("__CoroutineInstance__").AddComponent<CoroutineInstance>();
-					GameObject.DontDestroyOnLoad(_singleton._host.gameObject);
 				}
 				return _singleton;
 			}
@@ -39,7 +32,7 @@ namespace Jalvanor.Thylacine.Commons.Managers
 		/// </summary>
 		public DownloadObject LoadFromCacheOrDownload(string url, int version, SharedCachingType type)
 		{
-			return new DownloadObject(url, version, _host);
+			return new DownloadObject(url, version);
 		}
 
 		public static bool DoesFileExistInCache(string url, int version)
