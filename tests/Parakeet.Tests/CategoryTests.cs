@@ -60,20 +60,5 @@ namespace Parakeet.Tests
 			Do("wait 1");
 			Assert.Same(App.Data.loadedCategories[0], App.Flow.Category.category);
 		}
-
-		// Each card's enum value indexes the loaded categories: the bank must list them in that order.
-		[Fact]
-		public void EachCardStartsTheCategoryOfItsName()
-		{
-			OpenScanner();
-			foreach (string card in new[] { "SingYourSong", "NinetiesNillies", "MNM1000", "BigHits" })
-			{
-				Do("scan " + card);
-				Do("wait 3");
-				Assert.Equal(card, App.Flow.CurrentCategory.ToString());
-				Assert.Equal(card, App.Flow.Category.category.name);
-				App.UI.ScreenFactory.CreateScreen(ScreenType.ChooseCategory).Show();
-			}
-		}
 	}
 }

@@ -1,4 +1,4 @@
-// The RightOrWrong, Charades and LookingGlass questions, and skipping a question (J13, J14, J15, J17).
+// The RightOrWrong, Charades and LookingGlass questions, and skipping a question.
 using System;
 using System.Linq;
 using Jalvanor.Parakeet;

@@ -1,5 +1,5 @@
-// Audio and video questions (J11, J12): the connectivity check (J32), the download through the cache, the local
-// questions offline, and the ways out of a failed download or a lost network (J28's no-internet popup).
+// Audio and video questions: the connectivity check, the download through the cache, the local questions offline,
+// and the ways out of a failed download or a lost network (the no-internet popup).
 using System;
 using System.IO;
 using System.Linq;
@@ -33,8 +33,8 @@ namespace Parakeet.Tests
 		// and the media's hosts go to the server and a first check finds the network before the question is chosen.
 		Question Ask(QuestionType type, bool online)
 		{
-			int port = MediaServer.Start(Media());
-			WWW.SetHostMap(online ? "www.google.com=127.0.0.1:" + port + ",media.example=127.0.0.1:" + port : "");
+			port = MediaServer.Start(Media());
+			WWW.SetHostMap(online ? Hosts() : "");
 			CategoryFlow.pastQuestionCount.Clear();
 			CategoryFlow.pastQuestionCount[QuestionType.MultipleText] = 1;
 			Start();
@@ -50,6 +50,9 @@ namespace Parakeet.Tests
 			Do("wait 2");
 			return App.Flow.Question.question;
 		}
+
+		int port;
+		string Hosts() { return "www.google.com=127.0.0.1:" + port + ",media.example=127.0.0.1:" + port; }
 
 		static int Requests(string path)
 		{
@@ -125,7 +128,7 @@ namespace Parakeet.Tests
 		}
 
 		[Fact]
-		public void ANetworkLostBeforePlayShowsTheNoInternetPopupWhoseButtonSkips()
+		public void ANetworkLostBeforePlayShowsTheNoInternetPopupWhoseButtonSkipsToAQuestionThatPlaysItsOwnFragment()
 		{
 			Question question = Ask(QuestionType.MultipleAudio, true);
 			WWW.SetHostMap("");
@@ -135,10 +138,14 @@ namespace Parakeet.Tests
 			Assert.Contains("No internet", screen);
 			Assert.False(AudioManager.Singleton.isPlaying());
 
-			QuestionFlow flow = App.Flow.Question;
+			WWW.SetHostMap(Hosts());
+			ConnectivityManager.Singleton.CheckForInternetConnectionAsync();
 			Do("click PopupButton(Clone)");
-			Assert.NotSame(flow, App.Flow.Question);
-			Assert.True(App.Flow.Question.question.IsLocal);
+			Question next = App.Flow.Question.question;
+			Assert.NotEqual(question.resource, next.resource);
+			Do("wait 2");
+			Do("tap MultipleAudio_AudioPlayer.ListenTo");
+			Assert.True(Playing(Path.GetFileNameWithoutExtension(SharedCachingManager.GetHashedCachePath(App.Backend.GetFullResourceURL(AssetType.Audio, next.resource), 1))));
 		}
 
 		void IDisposable.Dispose()

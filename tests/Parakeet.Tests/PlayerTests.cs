@@ -47,18 +47,20 @@ namespace Parakeet.Tests
 		}
 
 		[Fact]
-		public void AnEmptyOrTakenNameShowsItsPopupUntilDismissedAndAddsNoOne()
+		public void AnEmptyOrTakenNameShowsItsPopupsInTurnAndAddsNoOne()
 		{
 			NewGame();
 			Add(1, "Ann");
 			Do("tap PlayerSelection_Indicator.OnIconTapped Seat2");
 
 			Assert.Contains("Name missing", Do("type Label"));
-			Assert.DoesNotContain("Name missing", Do("click PopupButton(Clone)"));
-			string taken = Do("type Label Ann");
+			Do("tap PlayerSelection_Indicator.OnIconTapped Seat2");
+			Assert.Contains("Name missing", Do("click PopupButton(Clone)"));
+			Assert.DoesNotContain("There is already", Do("type Label Ann"));
+			string taken = Do("click PopupButton(Clone)");
+			Assert.DoesNotContain("Name missing", taken);
 			Assert.Contains("There is already a player called Ann.", taken);
 			Assert.Single(App.PlayerMgr.players);
-			Assert.DoesNotContain("Name taken", Do("click PopupButton(Clone)"));
 
 			Do("type Label Bob");
 			Assert.Equal(new[] { "Ann", "Bob" }, App.PlayerMgr.players.Select(p => p.id));

@@ -122,6 +122,22 @@ namespace Parakeet.Tests
 			Assert.True(App.Flow.Question.screenRenderer.gameObject.activeInHierarchy);
 		}
 
+		[Fact]
+		public void AResumedGameOfThreeDrawsACharadesPairInItsNextCategory()
+		{
+			Quiz(0, 100, 200, 300);
+			Do("tap HUDMenu.GotoMainMenu");
+			NewRun();
+			Do("tap MainMenu.ResumeGame");
+			Do("wait 3");
+
+			foreach (QuestionType other in System.Enum.GetValues(typeof(QuestionType)))
+				if (other != QuestionType.Charades) CategoryFlow.pastQuestionCount[other] = 100;
+			App.Flow.StartCategory(App.Data.loadedCategories[1]);
+			Do("wait 2");
+			Assert.NotNull(Active<Charades_Instructions>());
+		}
+
 		[Theory]
 		[InlineData("pause")]
 		[InlineData("quit")]

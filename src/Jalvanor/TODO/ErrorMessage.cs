@@ -12,7 +12,7 @@ namespace JalvaNor.TODO
 		{
 		}
 
-		public override void Show(bool forceShow = false) 
+		public override void Show(bool forceShow) 
 		{
 			base.Show(forceShow);
 

@@ -46,10 +46,6 @@ namespace Jalvanor.Parakeet
 			yield return video;
 		}
 
-		private static void MediaParts(Transform canvas)
-		{
-		}
-
 		private static void MediaClips(AudioClipsUtil clips)
 		{
 			clips.AudioFragmentClips = new[] { Clip("Audio/VoiceOver") };

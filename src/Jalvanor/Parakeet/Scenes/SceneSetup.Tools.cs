@@ -14,7 +14,7 @@ namespace Jalvanor.Parakeet
 		public static void TestScene()
 		{
 			GameObject canvas = Root("RootCanvas", typeof(Canvas), typeof(RootCanvas));
-			GameObject camera = Root("Main Camera", typeof(Camera));
+			GameObject camera = Root("Main Camera", typeof(Camera), typeof(CameraAspect));
 			camera.tag = "MainCamera";
 			GameObject suite = Root("TouchCodeTrainingSuite", typeof(TouchCodeTrainingSuite));
 			GameObject audio = Root("AudioOverlay", typeof(AudioOverlay));

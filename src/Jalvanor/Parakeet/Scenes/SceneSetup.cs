@@ -58,7 +58,6 @@ namespace Jalvanor.Parakeet
 
 			Hud(canvas.transform);
 			CategoryParts(canvas.transform);
-			MediaParts(canvas.transform);
 			GameParts(canvas.transform);
 
 			foreach (GameObject root in new[] { app, canvas, ui, audio, background, game })

@@ -282,7 +282,7 @@ namespace Jalvanor.Parakeet.UI
 
 		public void DismissErrorPopup(int buttonIndex) 
 		{
-			App.Flow.Question.Skip(App.Flow.Question.screenRenderer);
+			SkipQuestion();
 		}
 
 		#region internet

@@ -55,6 +55,10 @@ namespace Jalvanor.Parakeet.UI
         {
             if ( _alerts.Count > 0 )
             {
+                _alerts.RemoveAt( 0 );
+            }
+            if ( _alerts.Count > 0 )
+            {
 		        _alerts[0].Show(); 
             }
         }
