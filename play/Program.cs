@@ -56,7 +56,7 @@ public class Host
 			case "show": settle = false; break;
 			case "tap": output.WriteLine(Tap(words.Skip(1).ToArray())); break;
 			case "click":
-				Button button = Active<Button>().FirstOrDefault(b => b.name == rest);
+				Button button = Active<Button>().FirstOrDefault(b => b.name == rest && ScreenPrinter.OnScreen(b.gameObject));
 				if (button != null) button.Press(); else output.WriteLine("no active button " + rest);
 				break;
 			case "type":
@@ -93,15 +93,18 @@ public class Host
 		return PlayerLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>());
 	}
 
-	// A press of the button wired to Component.Method (narrowed by a button name among the args), else a direct call.
+	// A press of the button on the screen wired to Component.Method (narrowed by a button name among the args), else, where no
+	// button is wired to it, a direct call.
 	string Tap(string[] args)
 	{
 		string[] target = args[0].Split('.');
 		string[] rest = args.Skip(1).ToArray();
-		Button button = Active<Button>().FirstOrDefault(b => b.interactable && b.onClick.PersistentCalls.Any(c => c.target != null
+		List<Button> wired = Active<Button>().Where(b => b.onClick.PersistentCalls.Any(c => c.target != null
 			&& c.target.GetType().Name == target[0] && c.methodName == target[1]
-			&& (rest.Length == 0 || rest.Contains(b.name) || rest.Contains(c.argument))));
+			&& (rest.Length == 0 || rest.Contains(b.name) || rest.Contains(c.argument)))).ToList();
+		Button button = wired.FirstOrDefault(b => b.interactable && ScreenPrinter.OnScreen(b.gameObject));
 		if (button != null) { button.Press(); return "pressed " + button.name; }
+		if (wired.Count > 0 && !wired.Any(b => ScreenPrinter.OnScreen(b.gameObject))) return "no button of " + args[0] + " on the screen";
 		MonoBehaviour component = Active<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == target[0] && m.isActiveAndEnabled);
 		if (component == null) return "no active " + target[0];
 		MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == target[1] && m.GetParameters().Length == rest.Length);

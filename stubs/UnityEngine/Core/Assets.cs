@@ -50,12 +50,11 @@ namespace UnityEngine
 
 		static Object Read(string path, Type type, string file)
 		{
-			string ext = file == null ? "" : Path.GetExtension(file).ToLowerInvariant();
+			if (file == null) return null;
+			string ext = Path.GetExtension(file).ToLowerInvariant();
 			if (type == typeof(Sprite) || (type == null && ext == ".png")) return new Sprite();
 			if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(2, 2);
-			if (type == typeof(AudioClip) || (type == null && ext == ".wav"))
-				return file != null ? AudioClip.FromWav(Path.GetFileName(path), File.ReadAllBytes(file)) : AudioClip.Blank(Path.GetFileName(path));
-			if (file == null) return null;
+			if (type == typeof(AudioClip) || (type == null && ext == ".wav")) return AudioClip.FromWav(Path.GetFileName(path), File.ReadAllBytes(file));
 			if (ext == ".prefab" && (type == null || type == typeof(GameObject))) return PlayerLoop.PrefabFromFile(Path.GetFileName(path), File.ReadAllLines(file));
 			if (type != null && typeof(ScriptableObject).IsAssignableFrom(type))
 			{

@@ -1,4 +1,4 @@
-// Stand-in for Unity's screen rendering (Unity engine, not here): prints the active UI under each canvas as indented text, then the last frame's OnGUI labels.
+// Stand-in for Unity's screen rendering (Unity engine, not here): prints the active UI on the screen under each canvas as indented text, then the last frame's OnGUI labels.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -26,7 +26,7 @@ namespace UnityEngine
 		static void Walk(GameObject go, bool underCanvas, int depth, List<string> lines)
 		{
 			underCanvas |= go.name == "RootCanvas" || go.GetComponent<Canvas>() != null;
-			string own = underCanvas ? Details(go) : "";
+			string own = underCanvas && OnScreen(go) ? Details(go) : "";
 			int at = lines.Count;
 			Transform t = go.transform;
 			for (int i = 0; i < t.childCount; i++)
@@ -36,6 +36,22 @@ namespace UnityEngine
 			}
 			if (underCanvas && (own.Length > 0 || lines.Count > at))
 				lines.Insert(at, new string(' ', 2 * depth) + go.name + own);
+		}
+
+		// Whether any of the object's rect lies on the screen (the canvas's centre is the screen's); an object off it, such as
+		// a panel slid away, is not seen.
+		public static bool OnScreen(GameObject go)
+		{
+			// What a layout group holds is placed by it (here it places nothing): the outermost group's rect stands for it.
+			for (Transform t = go.transform; t.parent != null; t = t.parent)
+				if (t.parent.GetComponent<LayoutGroup>() != null) go = t.parent.gameObject;
+			RectTransform rt = go.transform as RectTransform;
+			Canvas canvas = go.GetComponentInParent<Canvas>();
+			if (rt == null || canvas == null) return true;
+			Vector3[] c = new Vector3[4];
+			rt.GetWorldCorners(c);
+			Vector3 min = Vector3.Min(c[0], c[2]) - canvas.transform.position, max = Vector3.Max(c[0], c[2]) - canvas.transform.position;
+			return max.x >= -Screen.width / 2f && min.x <= Screen.width / 2f && max.y >= -Screen.height / 2f && min.y <= Screen.height / 2f;
 		}
 
 		static string Details(GameObject go)

@@ -33,6 +33,9 @@ namespace Jalvanor.Parakeet
 			screen.buttonStartGame = Button(screen.transform, "Button_StartGame", screen, "OnTap_StartGame", null);
 			screen.buttonBack = Button(screen.transform, "Button_Back", screen, "OnTap_Back", null);
 			Animate(screen, Vector3.down * 1000f);
+			// Show switches the delete, start and back buttons off with their tweens stopped: they stay where they stand.
+			foreach (Button button in new[] { screen.buttonDeletePlayer, screen.buttonStartGame, screen.buttonBack })
+				screen.animationComp.OffscreenPositions[button.transform.GetSiblingIndex() + 1] = button.transform.localPosition;
 			yield return screen;
 		}
 	}

@@ -136,7 +136,7 @@ namespace Jalvanor.Parakeet
 				button.gameObject.SetActive(false);
 				panel.answerButtons.Add(button);
 			}
-			Animate(panel, Vector3.down * 300f);
+			Animate(panel, Vector3.down * 1000f);
 		}
 	}
 }
