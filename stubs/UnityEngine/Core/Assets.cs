@@ -96,12 +96,6 @@ namespace UnityEngine
 			return o;
 		}
 
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			string dir = Path.Combine(Root, path);
-			if (!Directory.Exists(dir)) return new T[0];
-			return Directory.GetFiles(dir).Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
-		}
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
 		internal static void Clear() { cache.Clear(); }
 	}
@@ -128,11 +122,7 @@ namespace UnityEngine
 
 		public static void Save() { Directory.CreateDirectory(PlayerLoop.DataPath); File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key) ?? defaultValue; }
 		public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(Get(key), out int v) ? v : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f)

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 		public bool activeSelf { get { return m_Active; } }
 		public bool activeInHierarchy
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 			m_Active = value;
 			PlayerLoop.ActiveChanged(this, before);
 		}
-		public bool CompareTag(string t) { return tag == t; }
 
 		internal void ReplaceTransform(Transform t)
 		{
@@ -81,7 +79,6 @@ namespace UnityEngine
 		IEnumerable<Component> All() { return new Component[] { m_Transform }.Concat(components); }
 		public Component GetComponent(Type type) { return All().FirstOrDefault(c => type.IsInstanceOfType(c)); }
 		public T GetComponent<T>() { return All().OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(string type) { return All().FirstOrDefault(c => c.GetType().Name == type); }
 		public Component[] GetComponents(Type type) { return All().Where(c => type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() { return All().OfType<T>().ToArray(); }
 
@@ -94,7 +91,6 @@ namespace UnityEngine
 		}
 		public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			return Subtree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
@@ -113,17 +109,11 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb) PlayerLoop.CallMessage(mb, methodName, value);
-		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null)
-		{
-			foreach (GameObject g in Subtree(false).ToArray()) g.SendMessage(methodName, value);
 		}
 
 		public static GameObject Find(string name)
@@ -142,9 +132,6 @@ namespace UnityEngine
 			}
 			return PlayerLoop.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) { return PlayerLoop.AllObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return PlayerLoop.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
 
 		public static GameObject CreatePrimitive(PrimitiveType type)
 		{
@@ -155,5 +142,5 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { RequireReceiver }
 }

@@ -37,7 +37,6 @@ namespace UnityEngine
 
 		public static string SceneName { get; private set; } = "";
 		public static int SceneIndex { get; private set; } = -1;
-		public static int SceneCount { get { return scenes.Count; } }
 		public static bool Paused { get; private set; }
 		public static bool Quitting { get; private set; }
 		public static string DataPath
@@ -238,8 +237,6 @@ namespace UnityEngine
 		{
 			invokes.Add(new Pending { owner = owner, method = method, at = Time.now + time, repeat = repeat });
 		}
-		internal static void CancelInvoke(MonoBehaviour owner, string method) { invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && (method == null || i.method == method)); }
 
 		static void RunInvokes()
 		{

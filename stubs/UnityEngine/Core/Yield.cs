@@ -6,15 +6,10 @@ namespace UnityEngine
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class Coroutine : YieldInstruction { internal bool done; internal Coroutine() { } }
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
-		public bool isDone { get { return done; } }
-		public float progress { get { return done ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 	public abstract class CustomYieldInstruction : IEnumerator
 	{

@@ -1,7 +1,5 @@
-// Stand-in for the Unity engine's text/GUI enums TextAnchor, FontStyle and ScaleMode (Unity engine, not here).
+// Stand-in for the Unity engine's text enum TextAnchor (Unity engine, not here).
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
-	public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
 }

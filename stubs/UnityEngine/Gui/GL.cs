@@ -4,13 +4,9 @@ namespace UnityEngine
 	public sealed class GL
 	{
 		public const int LINES = 1;
-		public const int LINE_STRIP = 2;
-		public const int TRIANGLES = 4;
-		public const int QUADS = 7;
 		public static void Begin(int mode) { }
 		public static void End() { }
 		public static void Vertex3(float x, float y, float z) { }
-		public static void Vertex(Vector3 v) { }
 		public static void Color(Color c) { }
 		public static void PushMatrix() { }
 		public static void PopMatrix() { }
@@ -19,7 +15,6 @@ namespace UnityEngine
 
 	public sealed class Gizmos
 	{
-		public static Color color { get; set; } = Color.white;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 }

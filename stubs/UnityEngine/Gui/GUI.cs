@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.GUI, GUIContent, GUIStyle and GUISkin (Unity engine, not here): immediate-mode GUI that draws nothing; the host presses buttons by label (GUI.Press), types into text fields by the label above them (GUI.Type) and reads what was drawn (GUI.LastFrameLabels).
+// Stand-in for UnityEngine.GUI, GUIStyle and GUISkin (Unity engine, not here): immediate-mode GUI that draws nothing; the host presses buttons by label (GUI.Press), types into text fields by the label above them (GUI.Type) and reads what was drawn (GUI.LastFrameLabels).
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -16,10 +16,10 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 		public static GUISkin skin { get; set; } = new GUISkin();
 
-		// Labels (trimmed) of the buttons, toggles, labels and text fields drawn in the last frame's OnGUI pass, in draw order.
+		// Labels (trimmed) of the buttons, labels and text fields drawn in the last frame's OnGUI pass, in draw order.
 		public static IList<string> LastFrameLabels { get { return s_Last; } }
 
-		// The next Button/RepeatButton/Toggle drawn with this label (compared as is, or both trimmed) reports a press; kept for a few frames.
+		// The next Button drawn with this label (compared as is, or both trimmed) reports a press; kept for a few frames.
 		public static void Press(string label) { s_Pressed.Add(new Pending { label = label ?? string.Empty, frames = PressFrames }); }
 
 		// The next TextField drawn right after a label that starts with caption returns text (typed by the host); kept for a few frames.
@@ -53,39 +53,17 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void Label(Rect position, string text) { Drawn(text); }
-		public static void Label(Rect position, GUIContent content) { Drawn(content?.text); }
-		public static bool Button(Rect position, string text) { return Clicked(text); }
-		public static bool Button(Rect position, GUIContent content) { return Clicked(content?.text); }
-		public static bool RepeatButton(Rect position, string text) { return Clicked(text); }
-		public static bool Toggle(Rect position, bool value, string text) { return Clicked(text) ? !value : value; }
 		public static string TextField(Rect position, string text) { return Field(text); }
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
-	}
-
-	public class GUIContent
-	{
-		public string text { get; set; }
-		public GUIContent() { text = string.Empty; }
-		public GUIContent(string text) { this.text = text; }
 	}
 
 	public class GUIStyle
 	{
 		public GUIStyle() { }
-		public GUIStyle(GUIStyle other) { if (other != null) { name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment; wordWrap = other.wordWrap; } }
 		public string name { get; set; } = string.Empty;
-		public int fontSize { get; set; }
-		public FontStyle fontStyle { get; set; }
-		public TextAnchor alignment { get; set; }
-		public bool wordWrap { get; set; }
 	}
 
 	public sealed class GUISkin
 	{
 		public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
-		public GUIStyle button { get; set; } = new GUIStyle { name = "button", alignment = TextAnchor.MiddleCenter };
-		public GUIStyle label { get; set; } = new GUIStyle { name = "label", wordWrap = true };
-		public GUIStyle textField { get; set; } = new GUIStyle { name = "textfield" };
 	}
 }

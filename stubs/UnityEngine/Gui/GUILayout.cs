@@ -8,20 +8,11 @@ namespace UnityEngine
 
 	public class GUILayout
 	{
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
-
 		public static void Label(string text, params GUILayoutOption[] options) { GUI.Drawn(text); }
-		public static void Label(GUIContent content, params GUILayoutOption[] options) { GUI.Drawn(content?.text); }
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
-		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Clicked(content?.text); }
-		public static bool RepeatButton(string text, params GUILayoutOption[] options) { return GUI.Clicked(text); }
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Clicked(text) ? !value : value; }
 		public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
-		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }
 
 		public static void Space(float pixels) { }
-		public static void FlexibleSpace() { }
 		public static void BeginArea(Rect screenRect) { }
 		public static void BeginArea(Rect screenRect, GUIStyle style) { }
 		public static void EndArea() { }

@@ -9,15 +9,10 @@ namespace UnityEngine
 		static Touch[] s_Touches = Array.Empty<Touch>();
 		static Vector2[] s_Held;
 
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int index) { return s_Touches[index]; }
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool GetMouseButton(int button) { return button == 0 && s_Touches.Length > 0 && s_Touches[0].phase != TouchPhase.Ended; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Began; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && s_Touches.Length > 0 && s_Touches[0].phase == TouchPhase.Ended; }
 
 		// Hold these points (fingerIds 0..n-1) from the next frame on.
 		public static void SetTouches(params Vector2[] points) { s_Held = (Vector2[])(points ?? Array.Empty<Vector2>()).Clone(); }

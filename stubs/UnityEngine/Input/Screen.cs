@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Screen (Unity engine, not here): a fixed landscape tablet screen, 1280 x 800 at 160 dpi.
+// Stand-in for UnityEngine.Screen (Unity engine, not here): a fixed landscape tablet screen, 1280 x 800.
 namespace UnityEngine
 {
 	public sealed class Screen
@@ -6,7 +6,5 @@ namespace UnityEngine
 		static int s_Width = 1280, s_Height = 800;
 		public static int width { get { return s_Width; } }
 		public static int height { get { return s_Height; } }
-		public static float dpi { get { return 160f; } }
-		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; }
 	}
 }

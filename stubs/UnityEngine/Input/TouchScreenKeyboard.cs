@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public sealed class TouchScreenKeyboard
 	{
-		TouchScreenKeyboard(string text) { this.text = text; active = true; }
-		public static TouchScreenKeyboard Open(string text) { return new TouchScreenKeyboard(text ?? string.Empty); }
 		public string text { get; set; }
 		public bool active { get; set; }
 		public bool done { get; set; }

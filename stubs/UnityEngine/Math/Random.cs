@@ -7,7 +7,6 @@ namespace UnityEngine
 		static int s_Seed;
 		static System.Random s_Rng = new System.Random(0);
 
-		public static int seed { get { return s_Seed; } set { InitState(value); } }
 		public static void InitState(int seed) { s_Seed = seed; s_Rng = new System.Random(seed); }
 
 		public static float value { get { return (float)(s_Rng.Next(0, 0x1000001) / (double)0x1000000); } }

@@ -14,12 +14,6 @@ namespace UnityEngine
         internal AudioClip() { }
 
         public float length => m_Frequency > 0 ? m_Samples / (float)m_Frequency : 0f;
-        public int samples => m_Samples;
-        public int frequency => m_Frequency;
-        public int channels => m_Channels;
-
-        public bool LoadAudioData() => true;
-        public bool UnloadAudioData() => true;
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {

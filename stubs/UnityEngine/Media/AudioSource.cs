@@ -8,9 +8,7 @@ namespace UnityEngine
         [SerializeField] private AudioClip m_Clip;
         [SerializeField] private bool m_Loop;
         [SerializeField] private float m_Volume = 1f;
-        [SerializeField] private float m_Pitch = 1f;
         [SerializeField] private bool m_Mute;
-        [SerializeField] private bool m_PlayOnAwake = true;
 
         private const int Stopped = 0, Playing = 1, Paused = 2;
         [NonSerialized] private int state;
@@ -21,9 +19,7 @@ namespace UnityEngine
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
         public float volume { get => m_Volume; set => m_Volume = Math.Clamp(value, 0f, 1f); }
-        public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public bool mute { get => m_Mute; set => m_Mute = value; }
-        public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
 
         private float Length => m_Clip != null ? m_Clip.length : 0f;
         private float Raw => Time.time - startAt;
@@ -68,11 +64,6 @@ namespace UnityEngine
             startAt = Time.time + Math.Max(0f, delay) - from;
             held = 0f;
             state = Playing;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
-        {
-            if (clip != null) oneShotUntil = Math.Max(oneShotUntil, Time.time + clip.length);
         }
 
         public void Stop()

@@ -5,9 +5,7 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        [SerializeField] private bool m_Orthographic = true;
         [SerializeField] private float m_OrthographicSize = 5f;
-        [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_Aspect = -1f;
         [SerializeField] private float m_Depth;
         [SerializeField] private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
@@ -25,13 +23,7 @@ namespace UnityEngine
         public static Camera[] allCameras =>
             Object.FindObjectsOfType<Camera>().Where(c => c.enabled).OrderBy(c => c.m_Depth).ToArray();
 
-        public static int allCamerasCount => allCameras.Length;
-
-        public bool orthographic { get => m_Orthographic; set => m_Orthographic = value; }
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
-        public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
-        public float depth { get => m_Depth; set => m_Depth = value; }
-        public Rect rect { get => m_Rect; set => m_Rect = value; }
 
         public float aspect
         {
@@ -43,8 +35,6 @@ namespace UnityEngine
             }
             set => m_Aspect = value;
         }
-
-        public void ResetAspect() => m_Aspect = -1f;
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
         public Vector3 WorldToScreenPoint(Vector3 position) => position;

@@ -8,8 +8,6 @@ namespace UnityEngine
             Debug.Log("PlayFullScreenMovie " + path);
             return true;
         }
-
-        public static void Vibrate() { }
     }
 
     public sealed class Caching

@@ -5,16 +5,11 @@ namespace UnityEngine
     {
         [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material[] m_Materials = new Material[0];
-        [SerializeField] private int m_SortingOrder;
-        [SerializeField] private string m_SortingLayerName = "Default";
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
         public Material[] materials { get => m_Materials; set => m_Materials = value ?? new Material[0]; }
         public Material[] sharedMaterials { get => materials; set => materials = value; }
-        public Material sharedMaterial { get => material; set => material = value; }
-        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
-        public string sortingLayerName { get => m_SortingLayerName; set => m_SortingLayerName = value; }
 
         public Material material
         {
@@ -30,10 +25,8 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Color m_Color = Color.white;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
-        public Color color { get => m_Color; set => m_Color = value; }
     }
 
     public sealed class MeshRenderer : Renderer { }

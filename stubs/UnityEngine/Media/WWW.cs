@@ -51,16 +51,6 @@ namespace UnityEngine
 
         public AudioClip audioClip => GetAudioClip();
 
-        public Texture2D texture
-        {
-            get
-            {
-                var t = new Texture2D(2, 2);
-                t.LoadImage(bytes);
-                return t;
-            }
-        }
-
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form?.data, form?.headers) { }
 
@@ -206,7 +196,6 @@ namespace UnityEngine
         private readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value ?? string.Empty));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
 
         public Dictionary<string, string> headers =>
             new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };

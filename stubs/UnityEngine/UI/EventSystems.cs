@@ -61,15 +61,12 @@ namespace UnityEngine.EventSystems
 	public class PointerEventData : BaseEventData
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
 	}
 
 	public struct RaycastResult
 	{
 		public GameObject gameObject { get; set; }
-		public float distance;
 		public Vector2 screenPosition;
 	}
 }

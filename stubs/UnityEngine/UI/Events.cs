@@ -41,8 +41,6 @@ namespace UnityEngine.Events
 		}
 
 		protected void AddDelegate(Delegate d) { if (d != null) Runtime.Add(d); }
-		protected void RemoveDelegate(Delegate d) { Runtime.Remove(d); }
-		public void RemoveAllListeners() { Runtime.Clear(); }
 
 		protected Delegate[] RuntimeListeners() { return Runtime.ToArray(); }
 		// Persistent calls run before the runtime listeners.
@@ -108,7 +106,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
 		public void Invoke()
 		{
 			InvokePersistentCalls(false, null);
@@ -119,8 +116,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-		public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistentCalls(true, arg0);

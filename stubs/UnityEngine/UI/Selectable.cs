@@ -7,15 +7,9 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour
 	{
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
-
 		[SerializeField] bool m_Interactable = true;
-		[SerializeField] Transition m_Transition = Transition.ColorTint;
-		[SerializeField] Graphic m_TargetGraphic;
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-		public Transition transition { get { return m_Transition; } set { m_Transition = value; } }
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
 
 		// Interactable unless switched off here or by an enclosing CanvasGroup.
 		public virtual bool IsInteractable()
@@ -63,7 +57,6 @@ namespace UnityEngine.UI
 
 		[SerializeField] bool m_IsOn;
 		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
-		public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 		public bool isOn
 		{
 			get { return m_IsOn; }
@@ -95,14 +88,9 @@ namespace UnityEngine.UI
 				m_OnValueChange.Invoke(v);
 			}
 		}
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); text = m_Text; } }
 		public SubmitEvent onEndEdit { get { return m_EndEdit; } set { m_EndEdit = value; } }
-		public OnChangeEvent onValueChanged { get { return m_OnValueChange; } set { m_OnValueChange = value; } }
-		public OnChangeEvent onValueChange { get { return m_OnValueChange; } set { m_OnValueChange = value; } }
-		public bool isFocused { get { return m_Focused; } }
 
 		public void ActivateInputField() { if (IsActive() && IsInteractable()) { m_Focused = true; s_Focused = this; } }
-		public void DeactivateInputField() { m_Focused = false; }
 		public override void Select() { ActivateInputField(); }
 
 		// Stand-in: a press on another control takes the focus from the field being edited, which ends its edit (as the engine's deselect does).
@@ -130,22 +118,16 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 
-		[SerializeField] Direction m_Direction = Direction.LeftToRight;
 		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
 		[SerializeField] bool m_WholeNumbers;
 		[SerializeField] float m_Value;
 		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value); } }
 		public float value { get { return m_Value; } set { Set(value); } }
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		void Set(float v)
 		{
@@ -164,13 +146,10 @@ namespace UnityEngine.UI
 
 		[SerializeField] Direction m_Direction = Direction.LeftToRight;
 		[SerializeField] float m_Value;
-		[SerializeField] float m_Size = 0.2f;
 		[SerializeField] int m_NumberOfSteps;
 		[SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
 		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-		public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-		public int numberOfSteps { get { return m_NumberOfSteps; } set { m_NumberOfSteps = value; } }
 		public float value
 		{
 			get { return m_Value; }
@@ -183,6 +162,5 @@ namespace UnityEngine.UI
 				m_OnValueChanged.Invoke(v);
 			}
 		}
-		public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 	}
 }
