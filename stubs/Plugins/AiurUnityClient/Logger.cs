@@ -8,5 +8,6 @@ namespace AiurUnityClient.Src
 
 namespace AiurUnityClient.Src.Tools.Logger
 {
-    public enum LogLevel { Debug, Info, Warning, Error }
+    // Named in a using only: an empty namespace does not reach the compiled assembly, so one internal type keeps it.
+    internal static class NamespaceMarker { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the EasyTouch plug-in (not here): static gesture events that fire only when the host calls a Raise method.
+// Stand-in for the EasyTouch plug-in (not here): static gesture events, which nothing here raises.
 using Jalvanor.Thylacine.Commons.View;
 
 public static class EasyTouch
@@ -14,10 +14,4 @@ public static class EasyTouch
     public static event SwipeStartHandler On_SwipeStart;
     public static event SwipeHandler On_Swipe;
     public static event SwipeEndHandler On_SwipeEnd;
-
-    public static void RaiseTouchStart(Gesture g) { On_TouchStart?.Invoke(g); }
-    public static void RaiseTouchUp(Gesture g) { On_TouchUp?.Invoke(g); }
-    public static void RaiseSwipeStart(Gesture g) { On_SwipeStart?.Invoke(g); }
-    public static void RaiseSwipe(Gesture g) { On_Swipe?.Invoke(g); }
-    public static void RaiseSwipeEnd(Gesture g) { On_SwipeEnd?.Invoke(g); }
 }

@@ -17,8 +17,6 @@ public class JSONObject
     public bool b;
 
     public float f { get { return (float)n; } }
-    public long i { get { return (long)n; } }
-    public int Count { get { return list.Count; } }
 
     public JSONObject() { }
 
@@ -129,7 +127,6 @@ public class JSONObject
     public bool HasField(string name) { return type == Type.OBJECT && keys.Contains(name); }
 
     public JSONObject this[string name] { get { return GetField(name); } }
-    public JSONObject this[int index] { get { return list[index]; } }
 
     public Dictionary<string, string> ToDictionary()
     {

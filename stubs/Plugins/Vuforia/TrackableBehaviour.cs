@@ -9,7 +9,7 @@ public interface ITrackableEventHandler
 
 public abstract class TrackableBehaviour : MonoBehaviour
 {
-    public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+    public enum Status { UNKNOWN, NOT_FOUND = 2, DETECTED, TRACKED, EXTENDED_TRACKED }
 
     public string trackableName;
 
@@ -17,7 +17,6 @@ public abstract class TrackableBehaviour : MonoBehaviour
     Status status;
 
     public string TrackableName { get { return string.IsNullOrEmpty(trackableName) ? gameObject.name : trackableName; } }
-    public Status CurrentStatus { get { return status; } }
 
     List<ITrackableEventHandler> Handlers { get { return handlers ?? (handlers = new List<ITrackableEventHandler>()); } }
 
@@ -25,8 +24,6 @@ public abstract class TrackableBehaviour : MonoBehaviour
     {
         if (handler != null && !Handlers.Contains(handler)) Handlers.Add(handler);
     }
-
-    public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) { return Handlers.Remove(handler); }
 
     // Reports a change only, as the camera does; handlers that were destroyed are skipped.
     public void SetStatus(Status newStatus)

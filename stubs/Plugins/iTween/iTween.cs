@@ -8,15 +8,11 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine, easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc, linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce, easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic
+        easeInOutSine = 14, easeOutExpo = 16, linear = 21, spring,
+        easeOutBounce = 24, easeInBack = 26, easeOutBack
     }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong = 2 }
 
     static readonly List<iTween> running = new List<iTween>();
 
@@ -49,7 +45,6 @@ public class iTween : MonoBehaviour
     public static void ScaleFrom(GameObject target, Hashtable args) { Launch(target, "scale", "from", args); }
     public static void ScaleBy(GameObject target, Hashtable args) { Launch(target, "scale", "by", args); }
     public static void RotateTo(GameObject target, Hashtable args) { Launch(target, "rotate", "to", args); }
-    public static void RotateFrom(GameObject target, Hashtable args) { Launch(target, "rotate", "from", args); }
     // "amount" (or x/y/z) of RotateBy counts whole turns: 0.5 is 180 degrees.
     public static void RotateBy(GameObject target, Hashtable args) { Launch(target, "rotate", "by", args); }
     public static void ValueTo(GameObject target, Hashtable args) { Launch(target, "value", "to", args); }
