@@ -1,4 +1,4 @@
-// Stand-in for the EasyTouch plug-in's Gesture (not here): declared in this namespace so its name does not clash with the project's Amigo.Gesture (see api-surface §10).
+// Stand-in for the EasyTouch plug-in's Gesture (not here): declared in this namespace so its name does not clash with the project's Amigo.Gesture.
 using UnityEngine;
 
 namespace Jalvanor.Thylacine.Commons.View

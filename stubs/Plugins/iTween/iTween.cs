@@ -231,16 +231,10 @@ public class iTween : MonoBehaviour
     {
         switch (family)
         {
-            case "Quad": return t * t;
-            case "Cubic": return t * t * t;
-            case "Quart": return t * t * t * t;
-            case "Quint": return t * t * t * t * t;
             case "Sine": return 1f - System.MathF.Cos(t * System.MathF.PI / 2f);
             case "Expo": return t <= 0f ? 0f : System.MathF.Pow(2f, 10f * (t - 1f));
-            case "Circ": return 1f - System.MathF.Sqrt(System.MathF.Max(0f, 1f - t * t));
             case "Back": return t * t * (2.70158f * t - 1.70158f);
             case "Bounce": return 1f - BounceOut(1f - t);
-            case "Elastic": return t <= 0f || t >= 1f ? t : -System.MathF.Pow(2f, 10f * (t - 1f)) * System.MathF.Sin((t - 1.075f) * 2f * System.MathF.PI / 0.3f);
             default: return t;
         }
     }

@@ -4,10 +4,9 @@ namespace UnityEngine
 {
 	public sealed class Random
 	{
-		static int s_Seed;
 		static System.Random s_Rng = new System.Random(0);
 
-		public static void InitState(int seed) { s_Seed = seed; s_Rng = new System.Random(seed); }
+		public static void InitState(int seed) { s_Rng = new System.Random(seed); }
 
 		public static float value { get { return (float)(s_Rng.Next(0, 0x1000001) / (double)0x1000000); } }
 		public static float Range(float min, float max) { return min + (max - min) * value; }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator and ParticleSystem (Unity engine, not here): parameters and play state remembered, nothing animates.
+// Stand-in for Unity's Animator and ParticleSystem (Unity engine, not here): parameters remembered, nothing animates.
 using System;
 using System.Collections.Generic;
 
@@ -28,18 +28,7 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
-        [NonSerialized] private bool playing;
-        [NonSerialized] private bool paused;
-
-        public void Play(bool withChildren = true) => Each(withChildren, p => { p.playing = true; p.paused = false; });
-        public void Stop(bool withChildren = true) => Each(withChildren, p => { p.playing = false; p.paused = false; });
-
-        private void Each(bool withChildren, Action<ParticleSystem> act)
-        {
-            act(this);
-            if (!withChildren) return;
-            foreach (var p in GetComponentsInChildren<ParticleSystem>(true))
-                if (p != this) act(p);
-        }
+        public void Play(bool withChildren = true) { }
+        public void Stop(bool withChildren = true) { }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         private int m_Samples = 44100;
         private int m_Frequency = 44100;
-        private int m_Channels = 1;
 
         internal AudioClip() { }
 
@@ -17,7 +16,7 @@ namespace UnityEngine
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, m_Samples = lengthSamples, m_Channels = channels, m_Frequency = frequency };
+            return new AudioClip { name = name, m_Samples = lengthSamples, m_Frequency = frequency };
         }
 
         internal static AudioClip Blank(string name) => Create(name, 44100, 1, 44100, false);

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_Aspect = -1f;
-        [SerializeField] private float m_Depth;
         [SerializeField] private Rect m_Rect = new Rect(0f, 0f, 1f, 1f);
 
         // The first enabled camera tagged MainCamera; failing that, the first enabled camera (Unity would give null).
@@ -21,7 +20,7 @@ namespace UnityEngine
         }
 
         public static Camera[] allCameras =>
-            Object.FindObjectsOfType<Camera>().Where(c => c.enabled).OrderBy(c => c.m_Depth).ToArray();
+            Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
 
         public float orthographicSize { get => m_OrthographicSize; set => m_OrthographicSize = value; }
 

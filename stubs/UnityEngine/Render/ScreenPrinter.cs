@@ -62,7 +62,6 @@ namespace UnityEngine
 				if (c is Text text) { if (text.enabled && text.text.Length > 0) sb.Append(" \"").Append(Escape(text.text)).Append('"'); }
 				else if (c is InputField input) sb.Append(" \"").Append(Escape(input.text)).Append('"');
 				if (c is Button button) sb.Append(button.enabled && button.IsInteractable() ? " [Button]" : " [Button disabled]");
-				else if (c is Toggle toggle) sb.Append(toggle.isOn ? " [Toggle on]" : " [Toggle off]");
 				else if (c is Slider slider) sb.Append(" [Slider ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append(']');
 			}
 			return sb.ToString();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI controls (Selectable, Button, Toggle, InputField, Slider, Scrollbar; Unity engine, not here): values and events, plus Press/Type for a simulated tap or typed entry.
+// Stand-in for Unity's UI controls (Selectable, Button, InputField, Slider, Scrollbar; Unity engine, not here): values and events, plus Press/Type for a simulated tap or typed entry.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -51,43 +51,16 @@ namespace UnityEngine.UI
 		public bool Press() { return UserAction(() => { InputField.EndFocusedEdit(this); m_OnClick.Invoke(); }); }
 	}
 
-	public class Toggle : Selectable
-	{
-		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
-
-		[SerializeField] bool m_IsOn;
-		[SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
-		public bool isOn
-		{
-			get { return m_IsOn; }
-			set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); }
-		}
-	}
-
 	public class InputField : Selectable
 	{
 		[Serializable] public class SubmitEvent : UnityEvent<string> { }
-		[Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
 		[SerializeField] string m_Text = "";
-		[SerializeField] int m_CharacterLimit;
 		[SerializeField] SubmitEvent m_EndEdit = new SubmitEvent();
-		[SerializeField] OnChangeEvent m_OnValueChange = new OnChangeEvent();
 		[NonSerialized] bool m_Focused;
 		static InputField s_Focused;
 
-		public string text
-		{
-			get { return m_Text; }
-			set
-			{
-				string v = value ?? "";
-				if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
-				if (v == m_Text) return;
-				m_Text = v;
-				m_OnValueChange.Invoke(v);
-			}
-		}
+		public string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public SubmitEvent onEndEdit { get { return m_EndEdit; } set { m_EndEdit = value; } }
 
 		public void ActivateInputField() { if (IsActive() && IsInteractable()) { m_Focused = true; s_Focused = this; } }
@@ -118,49 +91,23 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable] public class SliderEvent : UnityEvent<float> { }
-
-		[SerializeField] float m_MinValue;
 		[SerializeField] float m_MaxValue = 1f;
-		[SerializeField] bool m_WholeNumbers;
 		[SerializeField] float m_Value;
-		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
 		public float value { get { return m_Value; } set { Set(value); } }
 
-		void Set(float v)
-		{
-			v = Mathf.Clamp(v, m_MinValue, m_MaxValue);
-			if (m_WholeNumbers) v = Mathf.Round(v);
-			if (v == m_Value) return;
-			m_Value = v;
-			m_OnValueChanged.Invoke(v);
-		}
+		void Set(float v) { m_Value = Mathf.Clamp(v, 0f, m_MaxValue); }
 	}
 
 	public class Scrollbar : Selectable
 	{
 		public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-		[Serializable] public class ScrollEvent : UnityEvent<float> { }
 
 		[SerializeField] Direction m_Direction = Direction.LeftToRight;
 		[SerializeField] float m_Value;
-		[SerializeField] int m_NumberOfSteps;
-		[SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
 		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-		public float value
-		{
-			get { return m_Value; }
-			set
-			{
-				float v = Mathf.Clamp01(value);
-				if (m_NumberOfSteps > 1) v = Mathf.Round(v * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
-				if (v == m_Value) return;
-				m_Value = v;
-				m_OnValueChanged.Invoke(v);
-			}
-		}
+		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 }
