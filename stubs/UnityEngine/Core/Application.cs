@@ -34,9 +34,8 @@ namespace UnityEngine
 		public const float Step = 1f / 30f;
 		internal static float now, levelLoaded;
 		internal static int frames;
-		public static float timeScale { get; set; } = 1f;
 		public static float time { get { return now; } }
-		public static float deltaTime { get { return Step * timeScale; } }
+		public static float deltaTime { get { return Step; } }
 		public static float timeSinceLevelLoad { get { return now - levelLoaded; } }
 		public static int frameCount { get { return frames; } }
 	}
@@ -44,13 +43,11 @@ namespace UnityEngine
 	public sealed class Debug
 	{
 		public static readonly List<string> Lines = new List<string>();
-		public static bool Echo;
 		static void Write(LogType type, object message)
 		{
 			string text = message == null ? "Null" : message.ToString();
 			if (Lines.Count > 5000) Lines.RemoveRange(0, 1000);
 			Lines.Add(type + ": " + text);
-			if (Echo) Console.Error.WriteLine("[" + type + "] " + text);
 			Application.callbacks?.Invoke(text, "", type);
 		}
 		public static void Log(object message) { Write(LogType.Log, message); }

@@ -340,7 +340,7 @@ namespace UnityEngine
 			objects.Clear(); states.Clear(); routines.Clear(); invokes.Clear(); doomed.Clear(); scenes.Clear();
 			loadRequest = -1; loadOperation = null; Quitting = false; Paused = false;
 			SceneName = ""; SceneIndex = -1;
-			Time.now = 0f; Time.frames = 0; Time.levelLoaded = 0f; Time.timeScale = 1f;
+			Time.now = 0f; Time.frames = 0; Time.levelLoaded = 0f;
 			Resources.Clear(); PlayerPrefs.Forget(); Debug.Lines.Clear(); Input.Reset(); GUI.Reset(); Random.InitState(0);
 		}
 

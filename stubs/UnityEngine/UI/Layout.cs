@@ -54,9 +54,7 @@ namespace UnityEngine.UI
 
 	public abstract class LayoutGroup : UIBehaviour { }
 
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+	public class HorizontalLayoutGroup : LayoutGroup { }
 
 	public class GridLayoutGroup : LayoutGroup
 	{
