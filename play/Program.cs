@@ -102,9 +102,10 @@ public class Host
 		List<Button> wired = Active<Button>().Where(b => b.onClick.PersistentCalls.Any(c => c.target != null
 			&& c.target.GetType().Name == target[0] && c.methodName == target[1]
 			&& (rest.Length == 0 || rest.Contains(b.name) || rest.Contains(c.argument)))).ToList();
-		Button button = wired.FirstOrDefault(b => b.interactable && ScreenPrinter.OnScreen(b.gameObject));
+		List<Button> seen = wired.Where(b => ScreenPrinter.OnScreen(b.gameObject)).ToList();
+		Button button = seen.FirstOrDefault(b => b.interactable);
 		if (button != null) { button.Press(); return "pressed " + button.name; }
-		if (wired.Count > 0 && !wired.Any(b => ScreenPrinter.OnScreen(b.gameObject))) return "no button of " + args[0] + " on the screen";
+		if (wired.Count > 0 && seen.Count == 0) return "no button of " + args[0] + " on the screen";
 		MonoBehaviour component = Active<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == target[0] && m.isActiveAndEnabled);
 		if (component == null) return "no active " + target[0];
 		MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == target[1] && m.GetParameters().Length == rest.Length);
