@@ -133,6 +133,9 @@ namespace Jalvanor.Parakeet.iCards.IR {
 
             QCARRenderer.Instance.DrawVideoBackground = true;
             QCARRenderer.Instance.SetVideoBackgroundTexture(null);
+            if (texture != null) {
+                Destroy(texture);
+            }
         }
 
         public override void SetNativeSize() {

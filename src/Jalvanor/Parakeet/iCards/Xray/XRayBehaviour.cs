@@ -74,6 +74,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
         {
             // Unbind event first
             XRay.OnChanged -= XRay_OnChanged;
+            XRay.OnBegan -= OnBegan;
 
             // Terminate tracking LAST
             XRay.Terminate();

@@ -59,6 +59,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
         {
             // Unbind event first
             Thylacine.Input.XRay.XRay.OnChanged -= XRay_OnChanged;
+            Thylacine.Input.XRay.XRay.OnBegan -= OnBegan;
 
             // Terminate tracking LAST
             Thylacine.Input.XRay.XRay.Terminate();

@@ -77,7 +77,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
                     // about 49 calls in a row over the picture pass 0.8 seconds.
                     time += Time.deltaTime;
                     // check to see if the image is in the frame for long enough
-                    if (time > 0.8f)
+                    if (time > 0.8f && enabled)
                     {
                         FindObjectOfType<LookingGlass_Search>().FoundImage();
                         this.enabled = false;
