@@ -4,7 +4,9 @@ using Jalvanor.Parakeet;
 using Jalvanor.Parakeet.Core.Data;
 using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.UI;
+using Jalvanor.Parakeet.Utils;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 namespace Parakeet.Tests
@@ -59,6 +61,28 @@ namespace Parakeet.Tests
 			Do("wait 3");
 			Assert.Null(Active<ScoreOverview>());
 			Assert.True(App.Flow.Question.screenRenderer.gameObject.activeInHierarchy);
+		}
+
+		// The meter as stored for its animation: off screen 1000 lower at no size, on screen in place. The board scales
+		// only the meter's children in, so the meter itself keeps its place and size.
+		[Fact]
+		public void TheBoardLeavesTheMeterItselfInPlaceWhenItScalesItsChildrenIn()
+		{
+			Quiz(0, 250, 100);
+			AnimationUtil meter = Object.FindObjectOfType<ScreenFactory>().ScreenPrefabs.OfType<ScoreOverview>().First().blankMeterPrefab.GetComponent<AnimationUtil>();
+			meter.transform.localPosition = Vector3.down * 1000f;
+			meter.transform.localScale = Vector3.zero;
+			meter.StoreElementsOffscreenTransforms();
+			meter.transform.localPosition = Vector3.zero;
+			meter.transform.localScale = Vector3.one;
+			meter.StoreElementsOnscreenTransforms();
+
+			Do("tap HUDMenu.ShowScoreScreenPopup");
+			foreach (ScoreMeter m in Active<ScoreOverview>().GetComponentsInChildren<ScoreMeter>())
+			{
+				Assert.NotEqual(Vector3.down * 1000f, m.transform.localPosition);
+				Assert.Equal(Vector3.one, m.transform.localScale);
+			}
 		}
 
 		[Fact]

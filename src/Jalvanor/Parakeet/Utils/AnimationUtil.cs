@@ -122,7 +122,7 @@ namespace Jalvanor.Parakeet.Utils
 
         public void CalculateScreenPositionsFromAnchorPositions()
         {
-            if (!ValidOffScreenTransform)
+            if (!ValidOffScreenTransform || !ValidOnScreenTransform)
             {
                 return;
             }
@@ -276,13 +276,19 @@ namespace Jalvanor.Parakeet.Utils
             }
         }
 
-        public void SetStartTransform (Transform transform, bool positions = true, bool rotations = true, bool scales = true)
+        public void SetStartTransform (Transform transform, bool positions = true, bool rotations = true, bool scales = true, bool childrenOnly = false)
         {
             if ( ValidOffScreenTransform )
             {
-                transform.localPosition = OffscreenPositions[0];
-                transform.localRotation = OffscreenRotations[0];
-                transform.localScale    = OffscreenScales[0];
+                // the root only where AnimateIn will bring it back
+                if ( positions && !childrenOnly )
+                    transform.localPosition = OffscreenPositions[0];
+
+                if ( rotations && !childrenOnly )
+                    transform.localRotation = OffscreenRotations[0];
+
+                if ( scales && !childrenOnly )
+                    transform.localScale    = OffscreenScales[0];
 
                 if ( EnoughOffScreenChildTransforms ) // will set rest of children
                 {
@@ -311,7 +317,7 @@ namespace Jalvanor.Parakeet.Utils
 
         public void AnimateIn (GameObject gameObject, bool childrenOnly = false, iTween.EaseType easeType = iTween.EaseType.easeOutBack, bool positions = true, bool rotations = true, bool scales = true)
         {
-            SetStartTransform(gameObject.transform, positions, rotations, scales);
+            SetStartTransform(gameObject.transform, positions, rotations, scales, childrenOnly);
 
             if ( !gameObject.activeSelf )
             {
@@ -320,7 +326,7 @@ namespace Jalvanor.Parakeet.Utils
                 return;
             }
 
-            if ( ValidOnScreenTransform ) 
+            if ( ValidOnScreenTransform && ValidOffScreenTransform ) 
             {
                 // the root
                 if ( !childrenOnly )
@@ -329,7 +335,7 @@ namespace Jalvanor.Parakeet.Utils
                 }
                 
                 // the children
-                if ( EnoughOnScreenChildTransforms )
+                if ( EnoughOnScreenChildTransforms && EnoughOffScreenChildTransforms )
                 {
                     for (int i = 0; i < gameObject.transform.childCount; i++)
                     {
@@ -356,7 +362,7 @@ namespace Jalvanor.Parakeet.Utils
                 return;
             }
             
-            if ( ValidOffScreenTransform )
+            if ( ValidOffScreenTransform && ValidOnScreenTransform )
             {   
                 // the root
                 if ( !childrenOnly )
@@ -365,7 +371,7 @@ namespace Jalvanor.Parakeet.Utils
                 }
                 
                 // the children
-                if ( EnoughOffScreenChildTransforms )
+                if ( EnoughOffScreenChildTransforms && EnoughOnScreenChildTransforms )
                 {
                     for (int i = 0; i < gameObject.transform.childCount; i++)
                     {

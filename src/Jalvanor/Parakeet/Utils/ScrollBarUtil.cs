@@ -89,11 +89,11 @@ namespace Jalvanor.Parakeet.Utils {
             // Check if whole content can fit in the ScollRect's viewport
             bool showBar = false;
             // The bar is needed only when the content's height (width for horizontal bars) exceeds
-            // the sizeDelta of the ScrollRect's RectTransform; equal sizes hide it.
+            // the rect of the ScrollRect's RectTransform; equal sizes hide it.
             if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.BottomToTop || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.TopToBottom)
-                showBar = targetRect.content.rect.height > targetRect.GetComponent<RectTransform>().sizeDelta.y;
+                showBar = targetRect.content.rect.height > targetRect.GetComponent<RectTransform>().rect.height;
             else if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.LeftToRight || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.RightToLeft)
-                showBar = targetRect.content.rect.width > targetRect.GetComponent<RectTransform>().sizeDelta.x;
+                showBar = targetRect.content.rect.width > targetRect.GetComponent<RectTransform>().rect.width;
 
             _scrollBar.interactable = showBar;
             // Disabling every Image under the scrollbar, handle included, hides it without
@@ -105,11 +105,12 @@ namespace Jalvanor.Parakeet.Utils {
             // Force 0,0 scroll position
             if (showBar) {
                 // When the value-changed event reaches OnScrollPosChanged, value 1 on
-                // bottom-to-top and value 0 on top-to-bottom both give vertical position 1; the
-                // two horizontal cases likewise both give position 1.
-                if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.BottomToTop || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.LeftToRight)
+                // bottom-to-top and value 0 on top-to-bottom both give vertical position 1 (the
+                // top); value 0 on left-to-right and value 1 on right-to-left both give horizontal
+                // position 0 (the left end).
+                if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.BottomToTop || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.RightToLeft)
                     _scrollBar.value = 1;
-                else if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.TopToBottom || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.RightToLeft)
+                else if (_scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.TopToBottom || _scrollBar.direction == UnityEngine.UI.Scrollbar.Direction.LeftToRight)
                     _scrollBar.value = 0;
             }
         }
