@@ -1,5 +1,7 @@
+using System.Linq;
 using Jalvanor.Parakeet;
 using Jalvanor.Parakeet.Core.Data;
+using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.UI;
 using UnityEngine;
 using Xunit;
@@ -59,6 +61,39 @@ namespace Parakeet.Tests
 			Assert.Equal(0, App.Singleton.chosenCategory);
 			Do("wait 1");
 			Assert.Same(App.Data.loadedCategories[0], App.Flow.Category.category);
+		}
+
+		// One question each: MultipleText without a ChallengePlayer collection, Charades (none for two players),
+		// RightOrWrong in a category without MultipleText (its first draws take a random collection); then ChallengePlayer
+		// without MultipleText, which leaves it no questions.
+		const string Bank = @"{""Categories"":[
+			{""Name"":""A"",""QuestionCollections"":[{""Name"":""a"",""Ratio"":""10%"",""Types"":""MultipleText"",""Questions"":[{""Question"":""Q"",""Answers"":[""x"",""y"",""z""]}]}]},
+			{""Name"":""B"",""QuestionCollections"":[{""Name"":""b"",""Ratio"":""10%"",""Types"":""Charades Gesture"",""Questions"":[{""Question"":""Q"",""Answers"":[""x""]}]}]},
+			{""Name"":""C"",""QuestionCollections"":[{""Name"":""c"",""Ratio"":""100%"",""Types"":""RightOrWrong"",""Questions"":[{""Question"":""Q"",""Answers"":[""x""]}]}]},
+			{""Name"":""D"",""QuestionCollections"":[{""Name"":""d"",""Ratio"":""100%"",""Types"":""ChallengePlayer""}]}]}";
+
+		[Theory]
+		[InlineData(0, 3, "Error: question of type MultipleText has no questions left")]
+		[InlineData(1, 2, null)]
+		[InlineData(2, 2, "Warning: Category::Next(): Reached the end of the question line.")]
+		[InlineData(3, 3, "Error: question of type ChallengePlayer has no questions left")]
+		public void ACategoryWithNothingLeftToAskEndsItsDraw(int category, int players, string end)
+		{
+			Start();
+			Do("wait 3");
+			App.Data.loadedCategories.Clear();
+			Domain.LoadData(new JSONObject(Bank), App.Data.loadedCategories);
+			StartQuiz(category, QuestionType.NONE, new[] { "Ann", "Bob", "Cleo" }.Take(players).ToArray());
+
+			for (QuestionFlow shown = null; App.Flow.Question != shown; Do("wait 2"))
+			{
+				shown = App.Flow.Question;
+				shown.screenRenderer.SkipQuestion();
+			}
+			if (end == null)
+				Assert.Null(App.Flow.Question);
+			else
+				Assert.Contains(end, Debug.Lines);
 		}
 	}
 }

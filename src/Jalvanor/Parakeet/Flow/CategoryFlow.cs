@@ -16,6 +16,7 @@ namespace Jalvanor.Parakeet.Flow
 		public QuestionFlow nextQuestionFlow;
 
 		private Queue<QuestionType> nextQuestions = new Queue<QuestionType>();
+		private List<QuestionType> spentTypes = new List<QuestionType>();
 		public List<QuestionType> NextQuestions
 		{
 			get
@@ -30,11 +31,16 @@ namespace Jalvanor.Parakeet.Flow
 			{
 				FillQueue();
 			}
+			if(nextQuestions.Count <= 0)
+			{
+				return;
+			}
 			QuestionType questionType = nextQuestions.Dequeue();
 
 			Question question = category.Next(questionType);
 			if (question == null || questionType == QuestionType.NONE)
 			{
+				spentTypes.Add(questionType);
 				NextQuestion();
 			}
 			else
@@ -76,6 +82,11 @@ namespace Jalvanor.Parakeet.Flow
 			{
 				QuestionType type = collection.Type;
 
+				if (spentTypes.Contains(type))
+				{
+					continue;
+				}
+
 				if ((type == QuestionType.ChallengePlayer || type == QuestionType.Charades) && App.PlayerMgr.players.Count <= 2)
 				{
 					continue;
@@ -107,14 +118,19 @@ namespace Jalvanor.Parakeet.Flow
 			
 			if (nextQuestionPool.Count <= 0)
 			{
+				bool reset = false;
 				foreach(QuestionCollection collection in category.questionCollections)
 				{
-					if (pastQuestionCount.ContainsKey(collection.Type))
+					if (pastQuestionCount.ContainsKey(collection.Type) && pastQuestionCount[collection.Type] > 0)
 					{
 						pastQuestionCount[collection.Type] = 0;
+						reset = true;
 					}
 				}
-				FillQueue ();
+				if (reset)
+				{
+					FillQueue ();
+				}
 				return;
 			}
 			

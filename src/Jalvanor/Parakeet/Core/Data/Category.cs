@@ -31,6 +31,11 @@ namespace Jalvanor.Parakeet.Core.Data
 
 			do
 			{
+				if( chosenCollection.questions == null || chosenCollection.questions.TrueForAll( _alreadyAskedQuestions.Contains ) )
+				{
+					question = null;
+					break;
+				}
 				question = chosenCollection.questions[ UnityEngine.Random.Range( 0 , chosenCollection.questions.Count ) ];
 				try
 				{
@@ -129,7 +134,7 @@ namespace Jalvanor.Parakeet.Core.Data
 					return new Question() { collection = chosenCollection };
 				}
 
-				if( chosenCollection.questions.Count > 0 )
+				if( chosenCollection.questions != null && chosenCollection.questions.Count > 0 )
 				{
 					question = chosenCollection.questions[ UnityEngine.Random.Range( 0 , chosenCollection.questions.Count ) ];
 				}
@@ -148,7 +153,7 @@ namespace Jalvanor.Parakeet.Core.Data
        return collection.types.Contains( QuestionType.MultipleText.ToString() );
           }
                 );
-				twinQuestion = questionCollections[ index ].questions.Find(
+				twinQuestion = index < 0 ? null : questionCollections[ index ].questions.Find(
    delegate( Question collQuestion ){
        return collQuestion.content.Equals( question.content );
    }
@@ -161,7 +166,7 @@ namespace Jalvanor.Parakeet.Core.Data
        return collection.types.Contains( QuestionType.ChallengePlayer.ToString() );
    }
                 );
-				twinQuestion = questionCollections[ index ].questions.Find(
+				twinQuestion = index < 0 ? null : questionCollections[ index ].questions.Find(
    delegate( Question collQuestion ){
        return collQuestion.content.Equals( question.content );
    }
