@@ -27,6 +27,24 @@ namespace Parakeet.Tests
 			}
 		}
 
+		// A category without collections and a question without answers are left out of the saved bank, a collection without
+		// questions keeps none; full versions stay.
+		[Fact]
+		public void SavingTheBankKeepsFullVersionsAndSkipsEmptyCategoriesAndQuestions()
+		{
+			Start();
+			App.Data.loadedCategories.Clear();
+			Domain.LoadData(new JSONObject(@"{""Categories"":[{""Name"":""A"",""QuestionCollections"":[]},{""Name"":""B"",""QuestionCollections"":[{""Name"":""m"",""Ratio"":""10%"",""Types"":""MultipleAudio"",
+				""Questions"":[{""Question"":""Q"",""Resource"":""r"",""ResourceFullVersion"":""f"",""Answers"":[""x""]},{""Question"":""E"",""Answers"":[]}]},{""Name"":""t"",""Ratio"":""10%"",""Types"":""MultipleText"",""Questions"":[]}]}]}"), App.Data.loadedCategories);
+			new GameObject("SaveTesting").AddComponent<SaveTesting>();
+			Do("wait 1");
+
+			JSONObject saved = Assert.Single(new JSONObject(PlayerPrefs.GetString("PlayerDataStore")).GetField("Categories").list);
+			Assert.Equal(2, saved.GetField("QuestionCollections").list.Count);
+			JSONObject question = Assert.Single(saved.GetField("QuestionCollections").list[0].GetField("Questions").list);
+			Assert.Equal("f", question.GetField("ResourceFullVersion").str);
+		}
+
 		[Fact]
 		public void AMissingBankShowsTheCategoriesNotFoundPopup()
 		{

@@ -44,6 +44,7 @@ namespace Jalvanor.Parakeet.Core.Data
 				if( category.questionCollections == null )
 				{
 					Debug.LogError( "Domain:LoadCategories : Couldn't find any questioncollections for " + category.name );
+					category.questionCollections = new List< QuestionCollection >();
 				}
 				
 				categories.Add( category );
@@ -73,7 +74,7 @@ namespace Jalvanor.Parakeet.Core.Data
 				
 				questionCollection.questions = Domain.LoadQuestionsFor( questionCollectionObject );
 
-				if ( questionCollection.types.Contains( QuestionType.MultipleText.ToString() ) )
+				if ( questionCollection.types.Contains( QuestionType.MultipleText.ToString() ) && questionCollection.questions != null )
 				{
 					twinQuestions = new List< Question >();
 					
@@ -320,8 +321,13 @@ namespace Jalvanor.Parakeet.Core.Data
 				questionJSON.AddField( Fields.Resource , question.resource );
 			}
 
+			if( question.resourceFullVersion != string.Empty )
+			{
+				questionJSON.AddField( Fields.ResourceFullVersion , question.resourceFullVersion );
+			}
+
 			JSONObject answersJSON = new JSONObject();
-			if(Domain.SaveAnswers(question.answers , answersJSON))
+			if(question.answers != null && Domain.SaveAnswers(question.answers , answersJSON))
 			{
 				questionJSON.AddField(Fields.Answers , answersJSON);
 				return true;
