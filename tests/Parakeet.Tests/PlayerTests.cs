@@ -84,6 +84,23 @@ namespace Parakeet.Tests
 			Assert.Contains("Label \"Bob\"", Add(2, "Bob"));
 		}
 
+		// One player a question in turn, also once a deleted player's share is gone; asked for more than there are, all play.
+		[Fact]
+		public void PlayersAreChosenInTurnAfterADeleteAndAllWhenMoreAreAsked()
+		{
+			Start();
+			foreach (string name in new[] { "Ann", "Bob", "Cleo", "Dirk" })
+				App.PlayerMgr.AddPlayer(name, App.PlayerMgr.players.Count);
+			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
+			App.PlayerMgr.RemovePlayer("Dirk");
+			App.PlayerMgr.InitializePlayerDoQuestionPercentages();
+
+			var picked = Enumerable.Range(0, 6).Select(i => { App.PlayerMgr.ChooseRandomPlayers(1, true); return App.PlayerMgr.CurrentPlayer; }).ToList();
+			Assert.All(App.PlayerMgr.players, p => Assert.Equal(2, picked.Count(c => c == p)));
+			App.PlayerMgr.ChooseRandomPlayers(4);
+			Assert.Equal(3, App.PlayerMgr.chosenPlayers.Count);
+		}
+
 		[Fact]
 		public void StartingTheQuizResetsScoresStartsThePartyAndOpensTheCategoryChoice()
 		{

@@ -133,6 +133,7 @@ namespace Jalvanor.Parakeet.Core.Data
 						chosenPlayers.Add(index, player);
 						index++;
 					}
+					break;
 				}
 			}
 
@@ -396,6 +397,7 @@ namespace Jalvanor.Parakeet.Core.Data
 			if (0 <= index && index < players.Count)
 			{
 				App.UI.PlayerIndicators.UnuseIndicator(players[index].indicator);
+				playersDoQuestionsPercentages.Remove(players[index]);
 				players.RemoveAt(index);
 			}
 		}
