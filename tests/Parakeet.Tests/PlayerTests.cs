@@ -56,6 +56,7 @@ namespace Parakeet.Tests
 			Assert.Contains("Name missing", Do("type Label"));
 			Do("tap PlayerSelection_Indicator.OnIconTapped Seat2");
 			Assert.Contains("Name missing", Do("click PopupButton(Clone)"));
+			Assert.True(UISystem.popupShowing);
 			Assert.DoesNotContain("There is already", Do("type Label Ann"));
 			string taken = Do("click PopupButton(Clone)");
 			Assert.DoesNotContain("Name missing", taken);
@@ -64,6 +65,8 @@ namespace Parakeet.Tests
 
 			Do("type Label Bob");
 			Assert.Equal(new[] { "Ann", "Bob" }, App.PlayerMgr.players.Select(p => p.id));
+			Assert.DoesNotContain("There is already", Do("click PopupButton(Clone)"));
+			Assert.False(UISystem.popupShowing);
 		}
 
 		[Fact]

@@ -213,7 +213,7 @@ namespace Jalvanor.Parakeet.UI
 			}
 			else
 			{
-				Transform buttonTransform = buttonParent.transform.FindChild(button.name);
+				Transform buttonTransform = button.transform;
 				buttonIndex = buttonTransform.GetSiblingIndex();
 			}
 
@@ -222,6 +222,9 @@ namespace Jalvanor.Parakeet.UI
 				Debug.LogError("PopupBehaviour:ButtonPressed : Button index of " + button.name + " could not be determined. Not doing anything");
 				return;
 			}
+
+			//this popup closes: a popup shown by the callbacks below sets the flag again
+			UISystem.popupShowing = false;
 
 			//if an action was defined for the button defined
 			if (onDismiss != null)
