@@ -1,8 +1,10 @@
 using System.Linq;
 using Jalvanor.Parakeet;
+using Jalvanor.Parakeet.Core.Data;
 using Jalvanor.Parakeet.UI;
 using Jalvanor.Parakeet.UI.HUD;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Parakeet.Tests
@@ -67,6 +69,21 @@ namespace Parakeet.Tests
 			Assert.Equal(new[] { "Ann", "Bob" }, App.PlayerMgr.players.Select(p => p.id));
 			Assert.DoesNotContain("There is already", Do("click PopupButton(Clone)"));
 			Assert.False(UISystem.popupShowing);
+		}
+
+		[Fact]
+		public void AChallengedPlayersIndicatorGrowsAsTheCurrentPlayers()
+		{
+			Start();
+			Do("wait 3");
+			Player[] players = StartQuiz(0, QuestionType.ChallengePlayer, "Ann", "Bob", "Cleo");
+			Do("wait 2");
+			Player challenged = players.First(p => p != App.PlayerMgr.CurrentPlayer);
+			Do("tap ChallengePlayer_Challenge.OnTapButton " + challenged.id);
+			Do("wait 2");
+
+			Assert.Same(challenged, App.PlayerMgr.CurrentPlayer);
+			Assert.Equal(256f, challenged.indicator.GetComponent<LayoutElement>().preferredWidth);
 		}
 
 		[Fact]

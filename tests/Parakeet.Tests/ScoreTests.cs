@@ -4,6 +4,7 @@ using Jalvanor.Parakeet;
 using Jalvanor.Parakeet.Core.Data;
 using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.UI;
+using Jalvanor.Parakeet.UI.HUD;
 using UnityEngine;
 using Xunit;
 
@@ -30,15 +31,16 @@ namespace Parakeet.Tests
 			return players;
 		}
 
-		// Every player answers the MultipleText question right (as their cards would) and the answer screen is stepped to its end.
-		string AnswerRight()
+		// Every player answers the MultipleText question right (as their cards would) and the answer screen is stepped to its end,
+		// then the given seconds pass.
+		string AnswerRight(string wait = "3")
 		{
 			Answer right = App.Flow.Question.question.answers.First(a => a.isCorrect);
 			while (App.PlayerMgr.CurrentPlayer != null)
 				App.PlayerMgr.PlayerAnswered(right);
 			Do("wait 14");
 			Do("tap MultipleText_Answer.OnTap_Next");
-			return Do("wait 3");
+			return Do("wait " + wait);
 		}
 
 		static int[] Meters()
@@ -99,6 +101,19 @@ namespace Parakeet.Tests
 			Do("tap EndGame.OnTap_Replay");
 			Do("wait 2");
 			Assert.NotNull(Active<PlayerSelection>());
+		}
+
+		[Fact]
+		public void ThePodiumTappedSoonAfterTheEndBoardBringsTheHudButtonsBackInPlace()
+		{
+			Quiz(0, 950, 900);
+			AnswerRight("1");
+			Do("tap ScoreOverview.OnTap_GoToEndGame");
+			Do("wait 3");
+
+			HUDMenu hud = Active<HUDMenu>();
+			for (int i = 0; i < hud.transform.childCount; i++)
+				Assert.Equal(hud.AnimationComp.OnscreenPositions[i + 1], hud.transform.GetChild(i).localPosition);
 		}
 
 		[Fact]

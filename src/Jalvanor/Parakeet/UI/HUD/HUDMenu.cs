@@ -15,6 +15,8 @@ namespace Jalvanor.Parakeet.UI.HUD
         public ScoreOverview scoreOverview;
         public InstructionsScreen instructionsView;
 
+        private Coroutine _stopTweensRoutine;
+
         /// <summary>
         /// Override of Show(bool).
         /// Shows UI-elements. Positions of children must already be set!
@@ -25,6 +27,9 @@ namespace Jalvanor.Parakeet.UI.HUD
                 return;
             }
             shown = true;
+            if (_stopTweensRoutine != null) {
+                StopCoroutine(_stopTweensRoutine);
+            }
             for (int i = 0; i < transform.childCount; i++) {
                 transform.GetChild(i).localPosition = AnimationComp.OffscreenPositions[i+1];
             }
@@ -51,7 +56,7 @@ namespace Jalvanor.Parakeet.UI.HUD
                 transform.GetChild(i).gameObject.MoveTo(AnimationComp.OffscreenPositions[i+1]).Delay(Random.Range(0, 0.6f)).Time(AnimationComp._animationDuration).EaseType(iTween.EaseType.easeInBack).IsLocal(true).Execute();
             }
 
-            StartCoroutine(StopTweens(AnimationComp._animationDuration + transform.childCount * 0.6f));
+            _stopTweensRoutine = StartCoroutine(StopTweens(AnimationComp._animationDuration + transform.childCount * 0.6f));
 
         }
 

@@ -31,7 +31,10 @@ namespace Jalvanor.Parakeet.UI.HUD
             foreach(PlayerIndicator ind in allIndicators)
             {
                 UnuseIndicator(ind);
+                if (!unusedIndicators.Contains(ind))
+                    unusedIndicators.Add(ind);
             }
+            unusedIndicators.Sort(indicatorComparer);
          }
 
         public override void Show(bool force = false)
@@ -128,7 +131,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 
         public void ShowCurrentPlayer(float delay = 0f, float activationDelay = 0f, bool activate = false)
         {
-            ShowPlayer(App.PlayerMgr.CurrentPlayer, delay);
+            ShowPlayer(App.PlayerMgr.CurrentPlayer, delay, activationDelay, activate);
         }
 
         public void ActivatingPlayer(PlayerIndicator indicator)

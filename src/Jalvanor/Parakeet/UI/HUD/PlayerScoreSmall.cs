@@ -22,6 +22,9 @@ namespace Jalvanor.Parakeet.UI.HUD
 		// a list of used playerscores so mean easing can be done in a loop.
 		private List<PlayerScoreUtil> _playerScores = new List<PlayerScoreUtil>();
 
+		// the reset still to come after the last hide.
+		private Coroutine _resetRoutine;
+
 		/// <summary>
 		/// Instantiate a score for each chosen player and parent it onto the horizontal list.
 		/// </summary>
@@ -32,6 +35,15 @@ namespace Jalvanor.Parakeet.UI.HUD
 			// exit if already active
 			if (shown && !force) return;
 			shown = true;
+
+			// a reset still to come would destroy the new scores: reset now instead.
+			if (_resetRoutine != null)
+			{
+				StopCoroutine(_resetRoutine);
+				_resetRoutine = null;
+				for (var index = transform.childCount - 1; index >= 0; index--)
+					Destroy(transform.GetChild(index).gameObject);
+			}
 
 			layoutGroup.enabled = false;
 			
@@ -54,7 +66,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 				_playerScores.Add(seperator);
 				
 				// set local scale to 1,1,1 to prevent prefab mess
-				score.transform.localScale = Vector2.one;
+				score.transform.localScale = Vector3.one;
 
 			}
 			
@@ -89,7 +101,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 			}
 
 			// destroy all objects after some hide-time
-			StartCoroutine(WaitForSomeTimeAndReset(AnimationComp._animationDuration + transform.childCount * AnimationComp._delay));
+			_resetRoutine = StartCoroutine(WaitForSomeTimeAndReset(AnimationComp._animationDuration + transform.childCount * AnimationComp._delay));
 
 		}
 
