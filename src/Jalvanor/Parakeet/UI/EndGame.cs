@@ -66,6 +66,7 @@ namespace Jalvanor.Parakeet.UI
 		{
 			if( !shown && !forceHide )
 				return;
+			shown = false;
 
 			
 			AnimationComp.AnimateOut(this.gameObject, false, iTween.EaseType.easeInBack );			

@@ -207,7 +207,7 @@ namespace Jalvanor.Parakeet.UI
 			
 			AnimationComp.AnimateOut(gameObject);
 
-			StartCoroutine(ContinueAndDestroy(AnimationComp.AppearAnimDuration));
+			StartCoroutine(ContinueAndDestroy(AnimationComp.DissappearAnimDuration));
 		}
 
 		#endregion

@@ -358,10 +358,11 @@ namespace Jalvanor.Parakeet.UI
 						audioTrack.Loop = true;
 
 						scoresAudioTrack = audioTrack;
+						alreadyPlayingSound = true;
 					}
 
 					/// The first coroutine which is a frame-by-frame score updater. It's very light on the main thread. The sounds aee also nicely handled internally.
-					StartCoroutine(FillMeter(player, scoreMeter, audioTrack, (player.Score / 1000.0f * 5)));
+					_fillingScoresCoroutines.Add(StartCoroutine(FillMeter(player, scoreMeter, audioTrack, (player.Score / 1000.0f * 5))));
 				}
 			}
 		}
