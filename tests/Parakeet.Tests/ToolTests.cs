@@ -121,6 +121,41 @@ namespace Parakeet.Tests
 			return call;
 		}
 
+		// A support mail goes over https (the host map takes it to the stand-in), with no game state when none is given.
+		[Fact]
+		public void ASupportMailGoesOverHttpsWithItsFields()
+		{
+			WWW.SetHostMap("203.0.113.10:8080=127.0.0.1:" + MediaServer.Start(dataPath));
+			Start("--scene", "testscene");
+
+			ParakeetBackendObject call = App.Backend.SendSupportMail("1", "Ann", "ann@example.com", "Hello");
+			Do("wait 1");
+			Assert.Equal(ResultType.Success, call.stateResult);
+			Assert.StartsWith("https://", call.endpoint);
+			MediaServer.Request post = Assert.Single(MediaServer.Requests);
+			Assert.Equal("POST /services/support/mail 200", post.ToString());
+			Assert.Equal("Ann|ann@example.com|Hello|", string.Join("|", post.Form["name"], post.Form["emailaddress"], post.Form["message"], post.Form["gamestate"]));
+		}
+
+		// A backend set live after it was made (as the inspector does) asks the live servers, without the dev folder.
+		[Fact]
+		public void ABackendSetLiveUsesTheLiveServers()
+		{
+			string folder = Path.Combine(dataPath, "server");
+			Directory.CreateDirectory(Path.Combine(folder, "services/data"));
+			File.WriteAllText(Path.Combine(folder, "services/data/Data.json"), "{}");
+			WWW.SetHostMap("live.example=127.0.0.1:" + MediaServer.Start(folder));
+			Start("--scene", "testscene");
+			App.Backend.live = true;
+			App.Backend.live_baseURL = "https://live.example/services/";
+			App.Backend.live_baseURLData = "https://live.example/media/";
+
+			ParakeetBackendObject call = App.Backend.GetQuestionData();
+			Do("wait 1");
+			Assert.Equal("{}", call.text);
+			Assert.Equal("https://live.example/media/audio/song.mp3", App.Backend.GetFullResourceURL(AssetType.Audio, "song"));
+		}
+
 		[Fact]
 		public void AnalyticsTracksTheStartScreensAndLoggedErrors()
 		{

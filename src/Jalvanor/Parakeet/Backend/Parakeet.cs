@@ -54,7 +54,7 @@ namespace Jalvanor.Parakeet.Backend
 		public bool live = false;
 		
 		public string baseURL = string.Empty;
-		public string staging_baseURL     = "http://203.0.113.10:8080/services/";
+		public string staging_baseURL     = "https://203.0.113.10:8080/services/";
         public string live_baseURL = string.Empty;
 
         public string baseURLData = string.Empty;
@@ -99,7 +99,7 @@ namespace Jalvanor.Parakeet.Backend
             else if (resourceType == AssetType.Audio)
                 endpointName = "audio";
 
-            return baseURLData + endpointName + "/" + resourceName + (Path.HasExtension(resourceName) ? string.Empty : assetExtension);
+            return (live ? live_baseURLData : staging_baseURLData) + endpointName + "/" + resourceName + (Path.HasExtension(resourceName) ? string.Empty : assetExtension);
         }
 		
 		public string debugTxt = string.Empty;
@@ -117,7 +117,7 @@ namespace Jalvanor.Parakeet.Backend
 		
 		public ParakeetBackendObject SendSupportMail( string userID, string name, string email, string message, string data = null )
 		{
-			ParakeetBackendObject obj = new ParakeetBackendObject(this.baseURL + this.emailEndpoint, this);
+			ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.emailEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.SendSupportMailRoutine(name, email, message, data));
 
@@ -126,7 +126,7 @@ namespace Jalvanor.Parakeet.Backend
 
         public ParakeetBackendObject GetLocalizationStrings(string locale)
         {
-            ParakeetBackendObject obj = new ParakeetBackendObject(this.baseURL + this.localisationEndpoint, this);
+            ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.localisationEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.GetLocalizationStringsRoutine(locale));
 
@@ -135,7 +135,7 @@ namespace Jalvanor.Parakeet.Backend
 
         public ParakeetBackendObject GetQuestionData(string category = "All")
         {
-            ParakeetBackendObject obj = new ParakeetBackendObject(this.baseURL + this.dataEndpoint, this);
+            ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.dataEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.GetQuestionDataRoutine(category));
 
@@ -232,7 +232,7 @@ namespace Jalvanor.Parakeet.Backend
             form.AddField("name", name);
             form.AddField("emailaddress", email);
             form.AddField("message", message);
-            form.AddField("gamestate", data);
+            form.AddField("gamestate", data ?? string.Empty);
 
 
             yield return Coroutines.Singleton.StartRoutine(CallBackendRoutine(form)).Coroutine;
