@@ -36,5 +36,23 @@ namespace Parakeet.Tests
 			Assert.True(menu.PausedMenu.activeSelf);
 			Assert.False(menu.DefaultMenu.activeSelf);
 		}
+
+		// Back from Game, testscene, Game, testscene: the last Game of the history comes first, then testscene.
+		[Fact]
+		public void BackGoesThroughTheScenesInReverseOrder()
+		{
+			Start();
+			foreach (string scene in new[] { Scenes.TESTSCENE, Scenes.GAME, Scenes.TESTSCENE })
+			{
+				App.Singleton.LoadLevel(scene);
+				Do("wait 6");
+			}
+			App.Singleton.LoadPreviousLevel();
+			Do("wait 6");
+			Assert.Equal(Scenes.GAME, Application.loadedLevelName);
+			App.Singleton.LoadPreviousLevel();
+			Do("wait 6");
+			Assert.Equal(Scenes.TESTSCENE, Application.loadedLevelName);
+		}
 	}
 }

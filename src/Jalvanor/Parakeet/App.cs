@@ -286,9 +286,9 @@ namespace Jalvanor.Parakeet
 		
         protected void Stop(bool saveState = true)
         {
+            AnalyticsUtil.TrackEvent(ParakeetAnalytics.Category.App, "Game paused", ElapsedSeconds.ToString());
 			ChangeState(State.Quitting);
 
-            AnalyticsUtil.TrackEvent(ParakeetAnalytics.Category.App, "Game paused", ElapsedSeconds.ToString());
             AnalyticsUtil.StopSession();
         }
 
@@ -308,14 +308,14 @@ namespace Jalvanor.Parakeet
 		
 		protected void OnApplicationPause( bool paused ) 
 		{
-            AnalyticsUtil.TrackEvent(ParakeetAnalytics.Category.App, ParakeetAnalytics.Action.Paused, Application.platform.ToString());
 			if (paused) 
 			{
+                AnalyticsUtil.TrackEvent(ParakeetAnalytics.Category.App, ParakeetAnalytics.Action.Paused, Application.platform.ToString());
                 if (this.currentState != State.NONE && this.currentState != State.Loading)
                 {
                     Debug.Log("OnApplicationPause : current state was : " + currentState + ". Changing to Quitting");
-                    Stop();
                     SaveState();
+                    Stop();
                 }
 			} 
 			else 
@@ -357,7 +357,9 @@ namespace Jalvanor.Parakeet
 			
 			this.theRealPreviousScene 	= this.currentScene;
 			this.currentScene 			= this.previousScene;
-			this._previousScenes.Remove(this.previousScene);
+			int last = this._previousScenes.LastIndexOf(this.previousScene);
+			if (last >= 0)
+				this._previousScenes.RemoveAt(last);
 			
 			if(this._previousScenes.Count > 0)
 			{
