@@ -98,6 +98,33 @@ namespace Parakeet.Tests
 			Assert.Contains("MultipleText_Question", Do("tap MultipleVideo_VideoPlayer.OnTap_ToQuestion"));
 		}
 
+		// A new download while the fragment plays leaves no fragment that the screen's stop cannot reach.
+		[Fact]
+		public void ADownloadStartedWhileTheFragmentPlaysLeavesItStoppable()
+		{
+			Question question = Ask(QuestionType.MultipleAudio, true);
+			string url = App.Backend.GetFullResourceURL(AssetType.Audio, question.resource);
+			string cached = Path.GetFileNameWithoutExtension(SharedCachingManager.GetHashedCachePath(url, 1));
+			Do("tap MultipleAudio_AudioPlayer.ListenTo");
+			Assert.True(Playing(cached));
+
+			AudioManager.Singleton.DownloadFromURL(url, 1);
+			Do("tap MultipleAudio_AudioPlayer.GoToQuestion");
+			Assert.False(Playing(cached));
+		}
+
+		// Back while a clip downloads: the download stops, and no movie plays when it would have ended.
+		[Fact]
+		public void BackDuringAVideoDownloadPlaysNoMovie()
+		{
+			Question question = Ask(QuestionType.MultipleVideo, true);
+			VideoManager.Singleton.Play(App.Backend.GetFullResourceURL(AssetType.Video, question.resource), 1);
+			VideoManager.Singleton.gameObject.SendMessage("OnBackButtonTapped");
+
+			Assert.DoesNotContain("PlayFullScreenMovie", Do("wait 1"));
+			Assert.False(VideoManager.Singleton.bDownloading);
+		}
+
 		[Fact]
 		public void OfflineAnAudioQuestionPlaysALocalFragmentAndItsFailedDownloadOffersSkip()
 		{

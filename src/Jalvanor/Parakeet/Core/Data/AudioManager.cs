@@ -108,6 +108,8 @@ namespace Jalvanor.Parakeet.Core.Data
 
 		protected void CancelCurrentDownload ()
 		{
+			if( currentTrack != null )
+				currentTrack.Stop();
 			currentTrack = null;
 			bDownloading = false;
 

@@ -109,6 +109,7 @@ public class VideoManager : MonoBehaviour
 	
 	protected void OnBackButtonTapped()
 	{
+		CancelCurrentDownload();
 		Hide();
 	}
 	
