@@ -161,7 +161,7 @@ namespace Jalvanor.Parakeet.UI
 			}
 			break;
 		case 3:
-			if (_answeredCorrectly) { OnNext (); } // Hack to skip last step
+			if (_answeredCorrectly) { OnNext (); return; } // Hack to skip last step
 				//Hier wordt de NextButton interactable
 				if (nextButton != null)
 				nextButton.interactable = true;
@@ -188,7 +188,8 @@ namespace Jalvanor.Parakeet.UI
 				Audio.Singleton.SFX.Play ("Audio/Wrong");
 			}
 
-			App.PlayerMgr.PlayingPlayersAreRight ();// De playing players zijn schuldig, of onschuldig
+			if (_answeredCorrectly)
+				App.PlayerMgr.PlayingPlayersAreRight ();// De playing players zijn schuldig, of onschuldig
 			OnNext ();
 		}
 
