@@ -59,13 +59,13 @@ namespace Jalvanor.Parakeet.UI
 		}
 		public override void Show(bool force = false) 
 		{			
-			timerAudioTrack = Audio.Singleton.SFX.Play("Audio/Countdown", false) as AudioTrack;
-			timerAudioTrack.Loop = true;
-
 			if( shown && !force)
 				return;
 			
 			shown = true;
+
+			timerAudioTrack = Audio.Singleton.SFX.Play("Audio/Countdown", false) as AudioTrack;
+			timerAudioTrack.Loop = true;
 			
 			// Show other screens
 			App.UI.HUDMenu							.RequestShow();

@@ -101,9 +101,6 @@ namespace Jalvanor.Parakeet.UI
         /// <param name="force"></param>
         public override void Show(bool force = false)
         {
-            timerAudioTrack = (AudioTrack)Audio.Singleton.SFX.Play("Audio/Countdown");
-            timerAudioTrack.Loop = true;
-
             // setting the wanted image
             WantedImage.sprite = StaticWantedImage.sprite;
 
@@ -113,6 +110,9 @@ namespace Jalvanor.Parakeet.UI
             }
             gameObject.SetActive(true);
             shown = true;
+
+            timerAudioTrack = (AudioTrack)Audio.Singleton.SFX.Play("Audio/Countdown");
+            timerAudioTrack.Loop = true;
 
             App.UI.HUDMenu.RequestShow();
 

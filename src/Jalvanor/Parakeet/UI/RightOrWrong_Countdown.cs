@@ -114,15 +114,15 @@ namespace Jalvanor.Parakeet.UI
         {
 			
 		
-			timerAudioTrack = (AudioTrack) Audio.Singleton.SFX.Play("Audio/Countdown");
-
-			timerAudioTrack.Loop = true;
-
 			maxTime = _qflow.question.collection.types.Contains (QuestionModifier.Anagram.ToString ()) ? longDuration : shortDuration; 
 
 			if (shown && !force)
                 return;
             shown = true;
+
+			timerAudioTrack = (AudioTrack) Audio.Singleton.SFX.Play("Audio/Countdown");
+
+			timerAudioTrack.Loop = true;
 
 
             App.UI.HUDMenu.RequestShow();
