@@ -40,7 +40,7 @@ public void SetProgress(float progress)
     int gamestate = Mathf.FloorToInt(_timeSteps.Count * progress);
     for(int i=0; i < _timeSteps.Count; i++)
     {
-        _timeSteps[i].GetComponent<Image>().enabled = (i <= gamestate);
+        _timeSteps[i].GetComponent<Image>().enabled = (i < gamestate);
     }
 }
 
