@@ -335,7 +335,7 @@ namespace Jalvanor.Parakeet.UI
 
             if (App.Flow.Question.question.IsLocal)
             {
-                clipDuration = AudioManager.Singleton.PlayFromResources("LocalAudio/" + App.Flow.Question.question.resourceFullVersion.Replace(".mp3", string.Empty)).length;
+                clipDuration = AudioManager.Singleton.PlayFromResources("LocalAudio/" + System.IO.Path.GetFileNameWithoutExtension(resource)).length;
             }
             else
             {
