@@ -58,8 +58,10 @@ namespace Jalvanor.Parakeet.Debugging {
 		}
 		
 		protected void CancelCurrentDownload() {
-			// Dropping the reference does not stop the sound; only Hide calls Stop before it
-			// cancels.
+			// The track of an earlier Play is stopped before its reference is dropped.
+			if (currentTrack != null) {
+				currentTrack.Stop();
+			}
 			currentTrack = null;
 
 			if (currentDownload != null) {
@@ -116,7 +118,7 @@ namespace Jalvanor.Parakeet.Debugging {
 				Show();
 			}
 
-			messageBase = "audio.playing";
+			messageBase = LanguageManager.Singleton.GetValue("audio.playing");
 			messageSuffix = string.Empty;
 			
 			// Keeps the returned track so OnGUI can show its time and Hide can stop it.

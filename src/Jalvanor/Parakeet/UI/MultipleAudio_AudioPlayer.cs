@@ -222,6 +222,8 @@ namespace Jalvanor.Parakeet.UI
 
 		public override void Hide(bool force = false)
 		{
+			ConnectivityManager.OnInternetCheckComplete -= HandleOnInternetCheckComplete;
+
 			if(App.Flow.Question.question.questionType == QuestionType.MultipleAudio && AudioManager.Singleton != null) 
 			{
 				AudioManager.Singleton.Stop();
@@ -288,6 +290,7 @@ namespace Jalvanor.Parakeet.UI
 		#region internet
 		private void PlayIfInternetAvailable() 
 		{	
+			ConnectivityManager.OnInternetCheckComplete -= HandleOnInternetCheckComplete;
 			ConnectivityManager.OnInternetCheckComplete += HandleOnInternetCheckComplete;
 			ConnectivityManager.Singleton.CheckForInternetConnectionAsync();
 		}

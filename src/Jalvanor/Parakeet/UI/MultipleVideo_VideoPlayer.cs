@@ -182,6 +182,7 @@ namespace Jalvanor.Parakeet.UI
 			if (!shown && !force)
 				return;
 			shown = false;
+			ConnectivityManager.OnInternetCheckComplete -= HandleOnInternetCheckComplete;
 			
 			AnimationComp.AnimateOut(gameObject);
 			
@@ -229,6 +230,7 @@ namespace Jalvanor.Parakeet.UI
 		/// </summary>
 		private void PlayIfInternetAvailable()
 		{
+			ConnectivityManager.OnInternetCheckComplete -= HandleOnInternetCheckComplete;
 			ConnectivityManager.OnInternetCheckComplete += HandleOnInternetCheckComplete;
 			ConnectivityManager.Singleton.CheckForInternetConnectionAsync();
 		}
