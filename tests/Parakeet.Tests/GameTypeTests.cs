@@ -7,6 +7,7 @@ using Jalvanor.Parakeet.Flow;
 using Jalvanor.Parakeet.iCards.Xray;
 using Jalvanor.Parakeet.UI;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Parakeet.Tests
@@ -27,7 +28,7 @@ namespace Parakeet.Tests
 		[Theory]
 		[InlineData(0, ", which song is this a bad translation of?", 10)]
 		[InlineData(1, ", find the song title!", 15)]
-		public void RightOrWrongCountsDownByItsModifierRevealsTheCorrectAnswerAndAWrongVerdictScoresNothing(int category, string instruction, int seconds)
+		public void RightOrWrongCountsDownByItsModifierRevealsTheCorrectAnswerAndAWrongVerdictLeavesThePlayerWrongWithoutScore(int category, string instruction, int seconds)
 		{
 			StartQuestion(QuestionType.RightOrWrong, 2, category);
 			Question question = App.Flow.Question.question;
@@ -43,6 +44,23 @@ namespace Parakeet.Tests
 			Assert.Contains("\"" + correct + "\"", Do("tap RightOrWrong_Answer.OnTap_Next"));
 			Assert.Contains("Wrong! No 75 points", Do("tap RightOrWrong_Answer.OnTapButton Button_No"));
 			Assert.Equal("P=0 O=0", Scores());
+			Assert.False(App.PlayerMgr.CurrentPlayer.IsRight);
+		}
+
+		// A countdown shown again while it is up keeps one looping sound, which stops when the countdown ends.
+		[Theory]
+		[InlineData(QuestionType.RightOrWrong, 10, "tap RightOrWrong_Instructions.OnTapStartButton", "show")]
+		[InlineData(QuestionType.Charades, 20, "tap Charades_Instructions.OnTapStartButton", "tap Charades_Question.OnTapStartButton")]
+		public void ACountdownShownAgainStopsItsSoundWhenItEnds(QuestionType type, int seconds, string start, string then)
+		{
+			StartQuestion(type, 3);
+			Do(start);
+			Do(then);
+			((ScreenRenderer)Active<RightOrWrong_Countdown>() ?? Active<Charades_Countdown>()).Show();
+			Assert.True(Playing("Countdown"));
+
+			Do("wait " + (seconds + 1));
+			Assert.False(Playing("Countdown"));
 		}
 
 		[Fact]
@@ -98,6 +116,15 @@ namespace Parakeet.Tests
 
 			Assert.Contains(result, Do("wait 10"));
 			Assert.Equal(scores, Scores());
+		}
+
+		[Fact]
+		public void LookingGlassTimerShowsOneStepPerSecondGone()
+		{
+			StartQuestion(QuestionType.LookingGlass, 2);
+			Do("tap LookingGlass_Instructions.StartButtonPressed");
+			Do("wait 0.5");
+			Assert.Equal(1, Active<LookingGlass_Search>().Timer._timeSteps.Count(s => s.GetComponent<Image>().enabled));
 		}
 
 		[Fact]

@@ -117,6 +117,22 @@ namespace Parakeet.Tests
 		}
 
 		[Fact]
+		public void OfflineTheAnswerScreensReplayPlaysTheLocalFragment()
+		{
+			Question question = Ask(QuestionType.MultipleAudio, false);
+			string fragment = question.resource.Replace(".mp3", "");
+			Do("tap MultipleAudio_AudioPlayer.ListenTo");
+			Do("tap MultipleAudio_AudioPlayer.GoToQuestion");
+			Do("touch 780,250 480,325 680,400 480,475 780,550"); Do("release");
+			Do("touch 776,250 576,310 496,400 576,490 776,550"); Do("release");
+			Assert.Contains("Button_Replay", Do("wait 9"));
+			Assert.False(Playing(fragment));
+
+			Do("tap MultipleText_Answer.OnReplayButton");
+			Assert.True(Playing(fragment));
+		}
+
+		[Fact]
 		public void OfflineAVideoQuestionPlaysALocalMovie()
 		{
 			Question question = Ask(QuestionType.MultipleVideo, false);
