@@ -178,7 +178,7 @@ namespace Jalvanor.Parakeet.Core.Data
 				this.Show();
 
 			/* play */
-			messageBase = "audio.playing";
+			messageBase = LanguageManager.Singleton.GetValue( "audio.playing" );
 			messageSuffix = string.Empty;
 			currentTrack = Jalvanor.Thylacine.Commons.Managers.Audio.Singleton.Custom1.Play( www.audioClip , true );
 
