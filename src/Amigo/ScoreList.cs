@@ -1,7 +1,7 @@
 /*
  * Holds match results, where a Score links an amount to a gesture and the example that matched
  * best. ScoreList keeps its scores sorted by amount, from high to low by default, and re-sorts
- * after every Add.
+ * after every Add, dropping the last score beyond its maximum count.
  */
 using UnityEngine;
 using System.Collections;
@@ -40,6 +40,7 @@ public class ScoreList {
 	/// Decides the sort direction for both Add and Sort.
 	/// </summary>
 	protected ScoreComparer comparer;
+	protected int maxScoreCount;
 
 	public ScoreList() : this(10, false)
 	{
@@ -55,6 +56,7 @@ public class ScoreList {
 		{
 			maxScoreCount = 1;
 		}
+		this.maxScoreCount = maxScoreCount;
 		comparer = new ScoreComparer();
 		// With lowTohigh false, the highest amount comes first, which suits Recognizer's 1-is-best
 		// scores.
@@ -75,6 +77,10 @@ public class ScoreList {
 		// Sorting on every Add keeps the list ordered between calls, at the cost of one sort per
 		// insert.
 		scores.Sort(comparer);
+		if(scores.Count > maxScoreCount)
+		{
+			scores.RemoveAt(maxScoreCount);
+		}
 	}
 	
 	public void Sort()

@@ -1,6 +1,7 @@
 // The developer tools (touch-code training suite, question-bank dump), the backend calls and analytics.
 using System;
 using System.IO;
+using System.Linq;
 using Jalvanor.Parakeet;
 using Jalvanor.Parakeet.Backend;
 using Jalvanor.Thylacine.Commons.Managers;
@@ -63,6 +64,18 @@ namespace Parakeet.Tests
 			Do("release");
 			Do("touch " + Card1);
 			Assert.StartsWith("card1_Bottom @ 0.9", suite.lastRecognized);
+		}
+
+		// Touches of fewer than five points keep the last five markers; seven points, one of them near two
+		// others, are cut to five.
+		[Fact]
+		public void TrainingKeepsFiveMarkersAndFivePoints()
+		{
+			Start("--scene", "testscene");
+			Do("touch 100,100 200,200 300,300");
+			Assert.Equal(5, Host.Active<TouchDebugVisualizer>().Count(v => v.keep));
+			Do("touch 400,300 420,300 440,300 600,300 400,500 600,500 800,400");
+			Assert.Equal(5, Active<TouchCodeTrainingSuite>().currentPoints.Count);
 		}
 
 		[Fact]

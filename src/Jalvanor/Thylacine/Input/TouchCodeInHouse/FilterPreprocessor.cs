@@ -63,7 +63,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 					Vector3 primaryPoint = new Vector3(workPoints[cnt].x / Screen.width, workPoints[cnt].y / Screen.height, workPoints[cnt].z);
 					for(int second = 0; second < count; second++)
 					{
-						if(!(ignoredBegin[cnt] || ignoredEnd[cnt]) && cnt != second)
+						if(!(ignoredBegin[second] || ignoredEnd[second]) && cnt != second)
 						{
 							Vector3 secondPoint = new Vector3(workPoints[second].x / Screen.width, workPoints[second].y / Screen.height, workPoints[second].z);
 							float dist = Vector3.Distance(primaryPoint, secondPoint);

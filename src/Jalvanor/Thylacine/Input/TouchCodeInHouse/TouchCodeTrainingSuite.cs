@@ -54,6 +54,11 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 			}
 		}
 
+		private void OnDestroy()
+		{
+			TouchCode.Singleton.OnDetectedFull -= OnCodeDetected;
+		}
+
 		public void OnCodeDetected(Amigo.ScoreList scores)
 		{
 			waitForReset = true;
@@ -328,7 +333,6 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 			GameObject obj = new GameObject("Viz");
 			TouchDebugVisualizer touchViz = obj.AddComponent<TouchDebugVisualizer>();
 			touchViz.keep = true;
-			keeps.Enqueue(touchViz);
 
 			Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 10));
 			touchViz.transform.position = pos;
