@@ -70,7 +70,7 @@ namespace Jalvanor.Thylacine.Commons.Util
 			// our val position in our range
 			float itemInRange = (val - rangeStart);
 			// the position the value is in
-			float desiredPercentage = itemInRange / rangeLength;
+			float desiredPercentage = rangeLength == 0f ? 0f : itemInRange / rangeLength;
 			
 			// Example: from 10 to 20 with val 15 gives (15-10)/10 = 0.5; from 20 to 10 with val 12
 			// gives 0.2, flipped to 0.8.

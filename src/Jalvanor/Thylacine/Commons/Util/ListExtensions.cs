@@ -16,17 +16,18 @@ public static class ListExtensions {
 	    int n = list.Count;
 	    while (n > 1) 
 	    {
-	        byte[] box = new byte[1];
-	        // Bytes at or above n*(255/n) are redrawn so that every remainder modulo n is equally
-	        // likely. For example, with n=10 the limit is 250, so bytes 250 to 255 are redrawn.
+	        byte[] box = new byte[4];
+	        // Draws at or above n*(UInt32.MaxValue/n) are redrawn so that every remainder modulo n is
+	        // equally likely. For example, with n=10 the limit is 4294967290, so 6 values are redrawn.
 	        do provider.GetBytes(box);
-	        while (!(box[0] < n * (Byte.MaxValue / n)));
-	        int k = (box[0] % n);
+	        while (!(BitConverter.ToUInt32(box, 0) < n * (UInt32.MaxValue / n)));
+	        int k = (int)(BitConverter.ToUInt32(box, 0) % n);
 	        n--;
 	        T value = list[k];
 	        list[k] = list[n];
 	        list[n] = value;
 	    }
+	    provider.Dispose();
 	}
 	
 	public static void Shuffle<T>(this IList<T> list, System.Random rnd) 

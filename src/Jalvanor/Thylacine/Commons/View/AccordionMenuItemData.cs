@@ -34,7 +34,7 @@ namespace Jalvanor.Thylacine.Commons.View {
 		}
 
 		public void SetProperty(string name, object value) {
-			properties.Add(name, value);
+			properties[name] = value;
 		}
       
 		public object GetProperty(string name) {

@@ -102,7 +102,7 @@ namespace Jalvanor.Thylacine.Commons.View
 
         public void SetKey(String pKey, params String[] pArgs)
         {
-            Key = pKey;
+            key = pKey;
             Args = pArgs;
         }
 

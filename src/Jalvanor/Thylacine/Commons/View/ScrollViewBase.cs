@@ -469,7 +469,7 @@ namespace Jalvanor.Thylacine.Commons.View {
 		}
 				
 		private void HandleOn_Swipe(Gesture gesture) {
-			if(_startedTouchingInside) {
+			if(_startedTouchingInside && _itemViewList.Count > 0) {
 				if(_verticalScrollView) {
 					_speed = 10f;
 					_scrollingUp = gesture.deltaPosition.y > 0f;
@@ -509,8 +509,11 @@ namespace Jalvanor.Thylacine.Commons.View {
 			if(index >= 0 && index <= _itemDataList.Count) {
 				_itemDataList.Insert(index, data);
 				if(_startPassed) {
+					//the shown items keep their data, which now lies one index further
+					if(index < _firstDataIndex) _firstDataIndex++;
+					if(index <= _lastDataIndex) _lastDataIndex++;
 					if((index >= _firstDataIndex && index <= _lastDataIndex + 1) || 
-					   (_firstDataIndex > _lastDataIndex && index >= _firstDataIndex && index <= _lastDataIndex + 1 + _itemDataList.Count)) {
+					   (_firstDataIndex > _lastDataIndex && (index >= _firstDataIndex || index <= _lastDataIndex + 1))) {
 						ReloadCurrentData();
 					}
 				}
@@ -527,8 +530,11 @@ namespace Jalvanor.Thylacine.Commons.View {
 			if(index >= 0 && index < _itemDataList.Count) {
 				_itemDataList.RemoveAt(index);
 				if(_startPassed) {
+					//the shown items keep their data, which now lies one index nearer
+					if(index < _firstDataIndex) _firstDataIndex--;
+					if(index <= _lastDataIndex) _lastDataIndex--;
 					if((index >= _firstDataIndex && index <= _lastDataIndex + 1) || 
-					   (_firstDataIndex > _lastDataIndex && index >= _firstDataIndex && index <= _lastDataIndex + 1 + _itemDataList.Count)) {
+					   (_firstDataIndex > _lastDataIndex && (index >= _firstDataIndex || index <= _lastDataIndex + 1))) {
 						ReloadCurrentData();
 					}
 				}

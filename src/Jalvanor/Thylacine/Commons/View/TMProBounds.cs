@@ -61,10 +61,10 @@ namespace Jalvanor.Thylacine.Commons.View {
             // change.
             if( Controlled ) return;
 
-            // Results that are infinite (text bounds of zero on the chosen axis) or outside 0.1 to
-            // 999 keep the current size. For example, text 4 units wide in a 2-unit-wide box at
-            // font size 10 gives 5, and 5 is applied.
-            if( textScale == float.PositiveInfinity || textScale == float.NegativeInfinity || textScale < 0.1f || textScale > 999f ) {
+            // Results that are not a number (empty text in a zero-size box), infinite (text bounds
+            // of zero on the chosen axis) or outside 0.1 to 999 keep the current size. For example,
+            // text 4 units wide in a 2-unit-wide box at font size 10 gives 5, and 5 is applied.
+            if( float.IsNaN(textScale) || textScale == float.PositiveInfinity || textScale == float.NegativeInfinity || textScale < 0.1f || textScale > 999f ) {
                 Debug.Log ("!rescaling to " + textScale, this);
                 textScale = textMesh.fontSize;
             } else {
@@ -94,11 +94,11 @@ namespace Jalvanor.Thylacine.Commons.View {
 
         /// <summary>
         /// Moves the box center away from the text anchor. For example, TopLeft with a 4x2 box
-        /// gives a center of (2,-2,0). Anchors not listed use the centered case.
+        /// gives a center of (2,-1,0). Anchors not listed use the centered case.
         /// </summary>
         void UpdateBoundsCenter() {
             float width = desiredBounds.extents.x;
-            float height = desiredBounds.size.y;
+            float height = desiredBounds.extents.y;
             switch (textMesh.anchor) {
             default:
             case AnchorPositions.Center:
@@ -129,7 +129,7 @@ namespace Jalvanor.Thylacine.Commons.View {
                 desiredBounds.center = new Vector3(-width, -height, 0);
                 break;
             case AnchorPositions.BaseLine:
-                desiredBounds.center = new Vector3(width, height / 2, 0);
+                desiredBounds.center = new Vector3(width, height, 0);
                 break;
             }
         }
