@@ -3,8 +3,8 @@
  * providers and written back to all of them. Load merges each provider's dictionary in list order,
  * so a later provider wins for a shared key. The typed getters parse the stored strings, fall back
  * to PlayerPrefs for keys that are not in memory, and otherwise return the caller's default.
- * Setters store values through ToString and raise a change flag; Store writes only while that flag
- * is set and then clears it. Loading does not raise the flag.
+ * Setters and Remove change values and raise a change flag; Store writes only while that flag is
+ * set and then clears it. Loading does not raise the flag.
  */
 using System;
 using System.Collections.Generic;
@@ -154,6 +154,7 @@ namespace Jalvanor.Thylacine.Commons.Managers
 			if(_data.ContainsKey(key))
 			{
 				_data.Remove(key);
+				_changed = true;
 			}
 		}
 			

@@ -100,7 +100,9 @@ namespace Jalvanor.Thylacine.Commons.Managers
             {
                 using (var www = new WWW(ConnectivityUrl))
                 {
-                    if (string.IsNullOrEmpty(www.error))
+                    // A request is not done in the frame that made it, and until then its error is
+                    // empty; only a finished request without an error shows a connection.
+                    if (www.isDone && string.IsNullOrEmpty(www.error))
                     {
                         _internetConnection = true;
                     }

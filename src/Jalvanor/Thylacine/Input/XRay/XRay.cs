@@ -133,7 +133,7 @@ namespace Jalvanor.Thylacine.Input.XRay
 
 				foreach (Touch touch in UnityEngine.Input.touches)
 				{
-					if (touch.phase != TouchPhase.Ended)
+					if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 					{
 						if(touch1 == touch.fingerId)
 						{

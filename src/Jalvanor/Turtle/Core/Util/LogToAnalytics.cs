@@ -1,8 +1,8 @@
 /*
  * Sends Unity log messages at warning, error and exception level to analytics as events in the
- * Error category while the component is enabled. OnEnable registers Log as both the main-thread
- * and the threaded log callback. OnDisable clears both by registering null, which drops whatever
- * handler is registered at that moment.
+ * Error category while the component is enabled. OnEnable registers Log as the main-thread log
+ * callback only, so each message is sent once and analytics is called on the main thread. OnDisable
+ * clears it by registering null, which drops whatever handler is registered at that moment.
  */
 using UnityEngine;
 namespace Jalvanor.Turtle.Core.Util
@@ -16,7 +16,6 @@ namespace Jalvanor.Turtle.Core.Util
 			Debug.Log("LogToAnalytics:OnEnable: Registering Analytics log callback");
 
 			Application.RegisterLogCallback(Log);
-            Application.RegisterLogCallbackThreaded(Log);
 		}
 
 		protected void Log(string logString, string stackTrace, LogType type)
@@ -61,7 +60,6 @@ namespace Jalvanor.Turtle.Core.Util
 			Debug.Log("LogToAnalytics:OnDisable: Unregistering Analytics log callback");
 
 			Application.RegisterLogCallback(null);
-			Application.RegisterLogCallbackThreaded(null);
 		}
 	}
 }
