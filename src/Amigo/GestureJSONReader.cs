@@ -38,16 +38,16 @@ namespace Amigo
 			Gesture gesture = null;
 			GestureExample example = null;
 			
-			JSONObject dataFormatVersion = new JSONObject(jsonSource);
+			JSONObject document = new JSONObject(jsonSource);
 			// The version string must be exactly "1.0.0"; any other value, including a different
 			// spelling of the same version, stops the whole load.
-			if(dataFormatVersion.GetField(Fields.DataFormatVersion).str != "1.0.0")
+			if(document.GetField(Fields.DataFormatVersion).str != "1.0.0")
 			{
 				Debug.LogError("AmigoGestureJSONReader:ReadGestures : wrong DataFormatVersion. Only 1.0.0 supported at this time!");
 				return null;
 			}
 			
-			foreach(JSONObject g in dataFormatVersion.GetField(Fields.Gestures).list)
+			foreach(JSONObject g in document.GetField(Fields.Gestures).list)
 			{
 				gesture = new Gesture();
 				
@@ -79,8 +79,7 @@ namespace Amigo
 						float.TryParse(p.GetField(Fields.y).str, out tempY);
 						float.TryParse(p.GetField(Fields.z).str, out tempZ);
 						
-						Vector3 v = new Vector3(tempX, tempY, tempZ);
-						points.Add(v);
+						points.Add(new Vector3(tempX, tempY, tempZ));
 					}
 					         
 					example.points = points.ToArray();

@@ -25,11 +25,11 @@ namespace Amigo
 				JSONObject gestureObject = new JSONObject();
 				gestureObject.AddField(Fields.MainName, gesture.mainName);
 				gestureObject.AddField(Fields.SubName, gesture.subName);
-				JSONObject egg = new JSONObject();
+				JSONObject examplesObject = new JSONObject();
 				foreach (GestureExample example in gesture.examples)
 				{
 					// Holds one example's points in their stored order, whatever their count.
-					JSONObject eggs = new JSONObject();
+					JSONObject pointsObject = new JSONObject();
 						foreach(Vector3 p in example.points)
 						{
 							JSONObject point = new JSONObject();
@@ -38,14 +38,14 @@ namespace Amigo
 							point.AddField(Fields.x, ""+p.x);
 							point.AddField(Fields.y, ""+p.y);
 							point.AddField(Fields.z, ""+p.z);
-							eggs.Add(point);
+							pointsObject.Add(point);
 						}
 					
 					// Every example of a gesture is added under the same Example key of one
 					// object.
-					egg.AddField(Fields.Example, eggs);
+					examplesObject.AddField(Fields.Example, pointsObject);
 				}
-				gestureObject.AddField(Fields.Examples, egg);
+				gestureObject.AddField(Fields.Examples, examplesObject);
 				
 				gesturesObject.Add(gestureObject);
 			}

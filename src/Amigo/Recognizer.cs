@@ -82,8 +82,7 @@ public class Recognizer {
 			}
 			else
 			{
-				Gesture temp = FindTrainedGesture(g.mainName, g.subName);
-				if(temp != null)
+				if(FindTrainedGesture(g.mainName, g.subName) != null)
 				{
 					expendables.Add(g);
 					Debug.LogWarning("Gesture " + g.mainName + "_" + g.subName + " was already in the trained gestures. Not adding again!");
@@ -129,7 +128,7 @@ public class Recognizer {
 		
 		// Only the first example of the input is compared.
 		GestureExample points = input.examples[0];
-		GestureExample maxExample = null;
+		GestureExample bestExample = null;
 		float dist  = float.MaxValue;
 		float d = 0; 
 		float score = 0;
@@ -151,14 +150,13 @@ public class Recognizer {
 				if(d < dist)
 				{
 					dist = d;
-					maxExample = e;
+					bestExample = e;
 				}
 			}
-			score = dist;
 			// Example: a best distance of 17.68 gives 1 - 17.68/176.78 = 0.9.
-			score = 1 - (score) / HALFDIAGONAL;
+			score = 1 - dist / HALFDIAGONAL;
 		
-			result.Add(new Score(score, g, maxExample));
+			result.Add(new Score(score, g, bestExample));
 		}
 
 		result.input = input;

@@ -34,8 +34,8 @@ namespace Amigo
             int i = 0;
 
             Vector3 c = Centroid(points);
-            float cos = Mathf.Cos(0.0174532925F * angle);
-            float sin = Mathf.Sin(0.0174532925F * angle);
+            float cos = Mathf.Cos(Mathf.Deg2Rad * angle);
+            float sin = Mathf.Sin(Mathf.Deg2Rad * angle);
 
             // Rotate all the points
 
