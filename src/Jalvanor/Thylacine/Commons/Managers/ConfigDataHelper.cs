@@ -39,15 +39,12 @@ namespace Jalvanor.Thylacine.Commons.Managers {
 
 		public Dictionary<string,string> ParseFrom( string rawdata ) {
 			JSONObject jo = new JSONObject(rawdata, -2, false, false);
-			Dictionary<string, string>  retdict = jo.ToDictionary();
-			return retdict;
+			return jo.ToDictionary();
 		}
 
 		public string ParseTo( Dictionary<string,string> data ) {
-			string retStr = string.Empty;
 			JSONObject jo = new JSONObject(data);
-			retStr = jo.Print(true);
-			return retStr;
+			return jo.Print(true);
 		}
 	}
 

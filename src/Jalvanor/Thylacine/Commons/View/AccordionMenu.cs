@@ -109,19 +109,18 @@ namespace Jalvanor.Thylacine.Commons.View {
 			if(itemRenderer == null || dataProvider == null) {
 				return;
 			}
-			StartCoroutine(UpdateDataProvider_Part2());
+			StartCoroutine(LayOutItemsNextFrame());
 		}
 
 		/// <summary>
 		/// Lays out the items one frame later, once their bounds are known.
 		/// </summary>
 		/// <returns>Nothing</returns>
-		private IEnumerator UpdateDataProvider_Part2() {
+		private IEnumerator LayOutItemsNextFrame() {
 			yield return new WaitForSeconds(0f);
 			var y = 0f;
 			foreach(Transform child in gameObject.transform) {
-				var newHeight = UpdateItemRenderer(child.gameObject.GetComponent<AccordionMenuItemRenderer>(), y);
-				y = newHeight;
+				y = UpdateItemRenderer(child.gameObject.GetComponent<AccordionMenuItemRenderer>(), y);
 			}
 		}
 

@@ -27,28 +27,28 @@ namespace Jalvanor.Thylacine.Commons.View {
 
             // With no links, nothing changes, not even this text's own size.
             if (LinkedTextMeshes.Count > 0) {
-                float lowestsy = GetLinkedTextScale();
-                textMesh.fontSize = lowestsy;
+                float lowestScale = GetLinkedTextScale();
+                textMesh.fontSize = lowestScale;
                 foreach (TMProBounds tmb in LinkedTextMeshes) {
-                    tmb.textMesh.fontSize = lowestsy;
+                    tmb.textMesh.fontSize = lowestScale;
                 }
             }
         }
 
         public float GetLinkedTextScale () {
-            float lowestsx = GetTextScale();
+            float lowestScale = GetTextScale();
 
             foreach (TMProBounds tmb in LinkedTextMeshes) {
-                float retsx = tmb.GetTextScale ();
+                float linkedScale = tmb.GetTextScale ();
                 // For example, scales of 12, 9 and 15 give all texts size 9.
-                if (lowestsx > retsx) {
-                    lowestsx = retsx;
+                if (lowestScale > linkedScale) {
+                    lowestScale = linkedScale;
                 }
                 // Force rescale to be synced between the same text!
                 tmb.Controlled = true;
             }
 
-            return lowestsx;
+            return lowestScale;
         }
 
     }
