@@ -117,7 +117,7 @@ namespace Jalvanor.Thylacine.Input.Commons
                     position = this.position + Util.RotatePoint(new Vector2(this.cardWidth, this.cardHeight) * this.scale, this.angle);
                     break;
             }
-            this.worldPosition = (Vector2)cam.ScreenToWorldPoint(position);
+            this.worldPosition = cam.ScreenToWorldPoint(position);
         }
 
         public virtual void DebugDraw(float t)

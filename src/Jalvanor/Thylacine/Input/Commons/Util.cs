@@ -11,8 +11,7 @@ namespace Jalvanor.Thylacine.Input.Commons
         {
             float s = Mathf.Sin(angle);
             float c = Mathf.Cos(angle);
-            Vector2 p = new Vector2(point.x * c - point.y * s, point.x * s + point.y * c);
-            return p;
+            return new Vector2(point.x * c - point.y * s, point.x * s + point.y * c);
         }
 
         public static Vector2 RotatePoint(Vector2 point, float angle, Vector2 anchor)

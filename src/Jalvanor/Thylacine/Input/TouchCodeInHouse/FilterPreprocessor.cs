@@ -28,14 +28,14 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 			// remove unnecessary points
 			int count = workPoints.Count;
 
-			// clear beginning & end
-			bool [] ignoredBegin = new bool[count];
-			bool [] ignoredEnd = new bool[count];
+			// nothing kept or removed yet
+			bool [] kept = new bool[count];
+			bool [] removed = new bool[count];
 			int removedCount = 0;
 			for(int cnt =0; cnt < count; cnt++)
 			{
-				ignoredBegin[cnt] = false;
-				ignoredEnd[cnt] = false;
+				kept[cnt] = false;
+				removed[cnt] = false;
 			}
 
 			// remove invalid positions across screen
@@ -45,7 +45,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 				{
 					if(!((Rect)area).Contains(workPoints[cnt]))
 					{
-						ignoredEnd[cnt] = true;
+						removed[cnt] = true;
 						Debug.Log("TouchCodeFilterPreprocessor:processExample : Removed screenpos not in provided area");
 					}
 				}
@@ -54,7 +54,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 			// get rid of points that are too close to others
 			for(int cnt = 0; cnt < count; cnt++)
 			{
-				if(ignoredBegin[cnt] || ignoredEnd[cnt])
+				if(kept[cnt] || removed[cnt])
 				{
 					// carry on
 				}
@@ -63,7 +63,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 					Vector3 primaryPoint = new Vector3(workPoints[cnt].x / Screen.width, workPoints[cnt].y / Screen.height, workPoints[cnt].z);
 					for(int second = 0; second < count; second++)
 					{
-						if(!(ignoredBegin[second] || ignoredEnd[second]) && cnt != second)
+						if(!(kept[second] || removed[second]) && cnt != second)
 						{
 							Vector3 secondPoint = new Vector3(workPoints[second].x / Screen.width, workPoints[second].y / Screen.height, workPoints[second].z);
 							float dist = Vector3.Distance(primaryPoint, secondPoint);
@@ -72,12 +72,12 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 							if( dist < 0.03f)
 							{
 								Debug.LogWarning("TouchCodeFilterPreprocessor:processExample : Too close neighbour");
-								ignoredEnd[second] = true;
+								removed[second] = true;
 								removedCount++;
 							}
 						}
 					}
-					ignoredBegin[cnt] = true;
+					kept[cnt] = true;
 				}
 			}
 
@@ -93,7 +93,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 					else
 					{
 						// already removed
-						if(ignoredEnd[cnt])
+						if(removed[cnt])
 						{
 
 						}
@@ -101,7 +101,7 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 						else if(OnEdge(workPoints[cnt]))
 						{
 							Debug.LogWarning("TouchCodeFilterPreprocessor:processExample : Removed screenpos on edge " + workPoints[cnt]);
-							ignoredEnd[cnt] = true;
+							removed[cnt] = true;
 							removedCount++;
 						}
 					}
@@ -114,14 +114,14 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 					bool force = false;
 					for(int cnt = 0; cnt < workPoints.Count; cnt++)
 					{
-						if(!ignoredEnd[cnt])
+						if(!removed[cnt])
 						{
 							remainingCount++;
 						}
 
 						if(force)
 						{
-							ignoredEnd[cnt] = true;
+							removed[cnt] = true;
 							Debug.LogWarning("TouchCodeFilterPreprocessor:processExample : Removed screenpos because too many " + workPoints[cnt]);
 						}
 
@@ -133,10 +133,10 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 				}
 			}
 
-			// do real removal by starting from back and removing ignored points from workspace
+			// do real removal by starting from back and removing the points marked removed from workspace
 			for(int cnt = count-1; cnt >= 0; cnt--)
 			{
-				if(ignoredEnd[cnt])
+				if(removed[cnt])
 				{
 					workPoints.RemoveAt(cnt);
 				}

@@ -41,9 +41,9 @@ namespace Jalvanor.Thylacine.Input.TouchCodeInHouse
 				GUI.color = (Color)color;
 			}
 			
-			float siz = 30;
+			float size = 30;
 			float half = 15;
-			GUI.TextField(new Rect(scrPos.x - half, Screen.height - scrPos.y - half, siz, siz), string.Empty + scrPos.x + "\n" + scrPos.y);
+			GUI.TextField(new Rect(scrPos.x - half, Screen.height - scrPos.y - half, size, size), string.Empty + scrPos.x + "\n" + scrPos.y);
 			
 			GUI.color = orgColor;
 			
