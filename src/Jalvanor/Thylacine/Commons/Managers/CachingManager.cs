@@ -265,11 +265,10 @@ namespace Jalvanor.Thylacine.Commons.Managers
             return Application.temporaryCachePath + "/" + GetHashString(url + version) + Path.GetExtension(url);
         }
 
-        public bool DoesFileExistInCache(string hash)
+        public bool DoesFileExistInCache(string cachePath)
         {
-            // Despite its name, the argument must be a full file path such as the one
-            // GetHashedCachePath returns.
-            return File.Exists(hash);
+            // A full file path, such as the one GetHashedCachePath returns.
+            return File.Exists(cachePath);
         }
 
         public bool DoesFileExistInCache(string url, int version)

@@ -96,9 +96,9 @@ namespace Jalvanor.Thylacine.Commons.View {
 		}
 
 		private void RenderAccordionMenuItem(AccordionMenuItemData data, GameObject parent) {
-			var itemRenderer = CreateItem(data, parent);
+			var item = CreateItem(data, parent);
 			foreach(var childData in data.Children) {
-				RenderAccordionMenuItem(childData, itemRenderer.gameObject);
+				RenderAccordionMenuItem(childData, item.gameObject);
 			}
 		}
 
