@@ -96,9 +96,9 @@ namespace Jalvanor.Thylacine.Commons.View {
 		}
 
 		private void RenderAccordionMenuItem(AccordionMenuItemData data, GameObject parent) {
-			var itemRenderer = CreateItem(data, parent);
+			var item = CreateItem(data, parent);
 			foreach(var childData in data.Children) {
-				RenderAccordionMenuItem(childData, itemRenderer.gameObject);
+				RenderAccordionMenuItem(childData, item.gameObject);
 			}
 		}
 
@@ -109,19 +109,18 @@ namespace Jalvanor.Thylacine.Commons.View {
 			if(itemRenderer == null || dataProvider == null) {
 				return;
 			}
-			StartCoroutine(UpdateDataProvider_Part2());
+			StartCoroutine(LayOutItemsNextFrame());
 		}
 
 		/// <summary>
 		/// Lays out the items one frame later, once their bounds are known.
 		/// </summary>
 		/// <returns>Nothing</returns>
-		private IEnumerator UpdateDataProvider_Part2() {
+		private IEnumerator LayOutItemsNextFrame() {
 			yield return new WaitForSeconds(0f);
 			var y = 0f;
 			foreach(Transform child in gameObject.transform) {
-				var newHeight = UpdateItemRenderer(child.gameObject.GetComponent<AccordionMenuItemRenderer>(), y);
-				y = newHeight;
+				y = UpdateItemRenderer(child.gameObject.GetComponent<AccordionMenuItemRenderer>(), y);
 			}
 		}
 
