@@ -136,8 +136,8 @@ namespace Jalvanor.Parakeet.Flow
 			
 			nextQuestionPool.Shuffle();
 			
-			int ft = 0;
-			if(!pastQuestionCount.TryGetValue(QuestionType.MultipleText, out ft))
+			int multipleTextCount = 0;
+			if(!pastQuestionCount.TryGetValue(QuestionType.MultipleText, out multipleTextCount))
 			{
 				nextQuestionPool.InsertRange(0, new QuestionType[]{ QuestionType.MultipleText, QuestionType.MultipleText});
 			}
@@ -172,7 +172,7 @@ namespace Jalvanor.Parakeet.Flow
 				scoreBoard.Show(false);
 				iTween.Stop(nextQuestionFlow.screenRenderer.gameObject);
 				
-				App.CHANGECATSCORE += App.DEFAULTCHANGECATSCORE + 0;
+				App.CHANGECATSCORE += App.DEFAULTCHANGECATSCORE;
 				
 				return;
 			}

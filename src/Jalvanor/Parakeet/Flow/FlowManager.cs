@@ -34,14 +34,14 @@ namespace Jalvanor.Parakeet.Flow
 
 		public void StartCategory(Category category)
 		{
-			CategoryFlow cFlow = new CategoryFlow();
-			cFlow.category = category;
-			StartCategory(cFlow);
+			CategoryFlow categoryFlow = new CategoryFlow();
+			categoryFlow.category = category;
+			StartCategory(categoryFlow);
 		}
 		
-		public void StartCategory(CategoryFlow category)
+		public void StartCategory(CategoryFlow categoryFlow)
 		{
-			Category = category;
+			Category = categoryFlow;
 			Category.NextQuestion();
 		}
 
