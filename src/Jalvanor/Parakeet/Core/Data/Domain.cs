@@ -64,8 +64,8 @@ namespace Jalvanor.Parakeet.Core.Data
                 questionCollection.name = questionCollectionObject.GetField(Fields.Name).ToString().Replace("\"", string.Empty);
                 float.TryParse(questionCollectionObject.GetField(Fields.Ratio).ToString().Replace("%", string.Empty).Replace("\"", string.Empty), out questionCollection.ratio);
 
-                string typesNormal = questionCollectionObject.GetField(Fields.Types).ToString().Replace("\"", string.Empty);
-				string[] types = typesNormal.Split( new char[]{' '} );
+                string typesText = questionCollectionObject.GetField(Fields.Types).ToString().Replace("\"", string.Empty);
+				string[] types = typesText.Split( new char[]{' '} );
 				
 				foreach( string type in types )
 				{
@@ -264,14 +264,14 @@ namespace Jalvanor.Parakeet.Core.Data
 		
 		private static bool SaveQuestionCollection(QuestionCollection questionCollection , JSONObject questionCollectionJSON)
 		{
-			string typesNormal = string.Empty;
+			string typesText = string.Empty;
 			foreach( string type in questionCollection.types )
 			{
-				if( typesNormal != string.Empty ) typesNormal += " ";
-				typesNormal += type;
+				if( typesText != string.Empty ) typesText += " ";
+				typesText += type;
 			}
 			
-			questionCollectionJSON.AddField( Fields.Types , typesNormal );
+			questionCollectionJSON.AddField( Fields.Types , typesText );
 			
 			questionCollectionJSON.AddField(Fields.Name , questionCollection.name);
 			

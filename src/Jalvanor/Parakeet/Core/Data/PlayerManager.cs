@@ -109,15 +109,15 @@ namespace Jalvanor.Parakeet.Core.Data
 					zeroPercentageCounter++;
 
 					// Recalculate the doQuestionPercentage of all players
-					foreach (Player ok in players)
+					foreach (Player eachPlayer in players)
 					{
-						if (playersDoQuestionsPercentages[ok] != 0)
+						if (playersDoQuestionsPercentages[eachPlayer] != 0)
 						{
 							if ((players.Count - zeroPercentageCounter) == 0)
 							{
 								zeroPercentageCounter--;
 							}
-							playersDoQuestionsPercentages[ok] = (100 / (players.Count - zeroPercentageCounter));
+							playersDoQuestionsPercentages[eachPlayer] = (100 / (players.Count - zeroPercentageCounter));
 						}
 					}
 
@@ -408,7 +408,7 @@ namespace Jalvanor.Parakeet.Core.Data
 			RemovePlayer(index);
 		}
 
-		public void RemovePlayerByIndicatorName(int indicatorID)
+		public void RemovePlayerByIndicatorID(int indicatorID)
 		{
 			int index = players.FindIndex(player => player.indicator.id == indicatorID);
 			RemovePlayer(index);

@@ -58,11 +58,11 @@ namespace Jalvanor.Parakeet.Core.Data
 				else
 				{
 					Array questionTypes = Enum.GetValues(typeof(QuestionType));
-					foreach (QuestionType ok in questionTypes)
+					foreach (QuestionType type in questionTypes)
 					{
-						if (types.Contains("" + ok))
+						if (types.Contains("" + type))
 						{
-							return ok;
+							return type;
 						}
 					}
 					return QuestionType.NONE;
