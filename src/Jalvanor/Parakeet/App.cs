@@ -496,9 +496,9 @@ namespace Jalvanor.Parakeet
 			
 			PlayerMgr.ClearPlayers();
 			
-			foreach (var playerJason in json["players"].list)
+			foreach (var playerJson in json["players"].list)
 			{
-				PlayerMgr.AddPlayer(playerJason["id"].str, Mathf.RoundToInt(playerJason["index"].f)).Score = playerJason["score"].f;
+				PlayerMgr.AddPlayer(playerJson["id"].str, Mathf.RoundToInt(playerJson["index"].f)).Score = playerJson["score"].f;
 			}
 			PlayerMgr.InitializePlayerDoQuestionPercentages();
 

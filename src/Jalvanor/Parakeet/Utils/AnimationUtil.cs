@@ -138,8 +138,7 @@ namespace Jalvanor.Parakeet.Utils
                 rt.anchoredPosition3D = OffscreenPositionsRelativeToAnchorsCenter[i+1];
 
                 GetAnchors(rt);
-                Vector3 fixAnchorPosition = Vector3.zero;
-                fixAnchorPosition = anchorsCenterPosition + OffscreenPositionsRelativeToAnchorsCenter[i+1];
+                Vector3 fixAnchorPosition = anchorsCenterPosition + OffscreenPositionsRelativeToAnchorsCenter[i+1];
                 GetAnchors(transform.GetComponent<RectTransform>());
                 fixAnchorPosition = fixAnchorPosition - anchorsCenterPosition; // remove parent anchors as this will be calculated by positioning the parent transform when the object is toggled
 
@@ -155,8 +154,7 @@ namespace Jalvanor.Parakeet.Utils
                 rt.anchoredPosition3D = OnscreenPositionsRelativeToAnchorsCenter[i+1];
 
                 GetAnchors(rt);
-                Vector3 fixAnchorPosition = Vector3.zero;
-                fixAnchorPosition = anchorsCenterPosition + OnscreenPositionsRelativeToAnchorsCenter[i+1];
+                Vector3 fixAnchorPosition = anchorsCenterPosition + OnscreenPositionsRelativeToAnchorsCenter[i+1];
                 GetAnchors(transform.GetComponent<RectTransform>());
                 fixAnchorPosition = fixAnchorPosition - anchorsCenterPosition; // remove parent anchors as this will be calculated by positioning the parent transform when the object is toggled
 
