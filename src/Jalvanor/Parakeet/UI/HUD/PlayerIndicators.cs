@@ -31,8 +31,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		private void Start()
 		{
 			_screenCenterX = Screen.width / 2.0f;
-			foreach (PlayerIndicator allIndicator in allIndicators)
-				unusedIndicators.Add(allIndicator);
+			foreach (PlayerIndicator indicator in allIndicators)
+				unusedIndicators.Add(indicator);
 		}
 
 		public override void Show(bool force = false)
@@ -190,8 +190,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		{
 			try
 			{
-				var currentPlayerIndex = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
-				HidePlayer(currentPlayerIndex, delay);
+				var currentPlayer = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
+				HidePlayer(currentPlayer, delay);
 			}
 			catch (System.Exception)
 			{
@@ -202,8 +202,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		{
 			try
 			{
-				var currentPlayerIndex = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
-				ShowPlayer(currentPlayerIndex, delay, activationDelay, activate);
+				var currentPlayer = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
+				ShowPlayer(currentPlayer, delay, activationDelay, activate);
 			}
 			catch (System.Exception)
 			{
@@ -218,9 +218,9 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 			if(App.Flow.Question.question.types.Contains(QuestionType.ChallengePlayer.ToString()) && App.PlayerMgr.challengedPlayer != null)
 			{
-				var index1 = App.PlayerMgr.players.FindIndex(player => player.id == App.PlayerMgr.challengedPlayer.id);
+				var challengedIndex = App.PlayerMgr.players.FindIndex(player => player.id == App.PlayerMgr.challengedPlayer.id);
 
-				var challengedindicator = transform.GetChild(index1);
+				var challengedindicator = transform.GetChild(challengedIndex);
 
 				foreach(Transform indi in transform)
 				{
@@ -229,7 +229,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 				}
 
 				var position = challengedindicator.localPosition;
-				var onscreenPositionY = AnimationComp.OnscreenPositions[index1 + 1];
+				var onscreenPositionY = AnimationComp.OnscreenPositions[challengedIndex + 1];
 				var onscreenPositionYAndDiff = position.y(onscreenPositionY.y) - diffposition;
 
 				challengedindicator.gameObject.MoveTo(onscreenPositionYAndDiff)
