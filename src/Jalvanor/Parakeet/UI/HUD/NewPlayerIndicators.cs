@@ -329,16 +329,16 @@ namespace Jalvanor.Parakeet.UI.HUD
 
         }
 
-        public void UpdateHeight(float newFloat)
+        public void UpdateHeight(float height)
         {
-            _myLayout.preferredHeight = newFloat;
-            _myTransform.sizeDelta = new Vector2(_myTransform.sizeDelta.x, newFloat);
+            _myLayout.preferredHeight = height;
+            _myTransform.sizeDelta = new Vector2(_myTransform.sizeDelta.x, height);
         }
 
-        public void UpdateWidth(float newFloat)
+        public void UpdateWidth(float width)
         {
-            _myLayout.preferredWidth = newFloat;
-            _myTransform.sizeDelta = new Vector2(newFloat, _myTransform.sizeDelta.y);
+            _myLayout.preferredWidth = width;
+            _myTransform.sizeDelta = new Vector2(width, _myTransform.sizeDelta.y);
         }
 
         public IEnumerator DisableAfter(float seconds)

@@ -56,14 +56,14 @@ namespace Jalvanor.Parakeet.UI.HUD
 				var score = Instantiate(prefabPlayerScore);
 				score.transform.SetParent(transform);
 				
-				var seperator = score.GetComponent<PlayerScoreUtil>();
-				if (seperator != null)
+				var playerScore = score.GetComponent<PlayerScoreUtil>();
+				if (playerScore != null)
 				{
-					seperator.player = player;
-					seperator.Show();
+					playerScore.player = player;
+					playerScore.Show();
 				}
 				
-				_playerScores.Add(seperator);
+				_playerScores.Add(playerScore);
 				
 				// set local scale to 1,1,1 to prevent prefab mess
 				score.transform.localScale = Vector3.one;
