@@ -149,17 +149,17 @@ namespace Jalvanor.Parakeet.UI
 					else if (buttonPrefab != null)
 					{
 						//create and setup the buttons
-						GameObject obj = Instantiate(buttonPrefab) as GameObject;
-						obj.transform.SetParent(buttonParent.transform);
-						obj.transform.localScale = Vector3.one;
+						GameObject button = Instantiate(buttonPrefab) as GameObject;
+						button.transform.SetParent(buttonParent.transform);
+						button.transform.localScale = Vector3.one;
 						//attach the cb when pressed
-						Button butt = obj.GetComponent<Button>();
+						Button butt = button.GetComponent<Button>();
 						butt.onClick.AddListener(delegate()
 						{
 							ButtonPressed(butt.gameObject);
 						});
 						//set the button's text
-						LocalizedText lab = obj.GetComponentInChildren<LocalizedText>();
+						LocalizedText lab = button.GetComponentInChildren<LocalizedText>();
 						lab.LocalizedCustomText = text;
 					}
 					else
