@@ -47,7 +47,7 @@ namespace Jalvanor.Parakeet.UI
       }
 
       Audio.Singleton.Music.StopAll();
-      var introAudio = AudioClipsUtil.Instance.PlayClip(AudioClipsUtil.SoundType.Intro, true) as AudioClip;
+      var introAudio = AudioClipsUtil.Instance.PlayClip(AudioClipsUtil.SoundType.Intro, true);
       Audio.Singleton.Music.PlayDelayed("Audio/Main_Background", introAudio.length);
 
       Invoke("ShowInfoButton", 0.1f);

@@ -120,7 +120,7 @@ namespace Jalvanor.Parakeet.UI
                     Debug.LogError("UserErrorDisplay:CheckInstance : UserErrorDisplay exists multiple times! "+comp.Length);
                 }
                 
-                _instance = (UserErrorDisplay)comp[0];
+                _instance = comp[0];
                 return true;
                 
             }
