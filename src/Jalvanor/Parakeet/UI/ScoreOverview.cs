@@ -362,7 +362,7 @@ namespace Jalvanor.Parakeet.UI
 					}
 
 					/// The first coroutine which is a frame-by-frame score updater. It's very light on the main thread. The sounds aee also nicely handled internally.
-					_fillingScoresCoroutines.Add(StartCoroutine(FillMeter(player, scoreMeter, audioTrack, (player.Score / 1000.0f * 5))));
+					_fillingScoresCoroutines.Add(StartCoroutine(FillMeter(player, scoreMeter, audioTrack, (player.Score / App.TARGETSCORE * 5))));
 				}
 			}
 		}
@@ -388,7 +388,7 @@ namespace Jalvanor.Parakeet.UI
 			track = null;
 
 			///	A sound of the fully filled up scoremeter
-			if (player.Score >= 1000)
+			if (player.Score >= App.TARGETSCORE)
 			{
 				Audio.Singleton.SFX.Play("Audio/Scores_Stop");
 			}
