@@ -1,6 +1,5 @@
 /*
- * The interface ScreenFactory declares that it implements; no file of the project defined it, so it
- * stands here in its smallest form.
+ * The interface that ScreenFactory implements; it declares no members.
  */
 namespace Jalvanor.Parakeet.UI
 {
