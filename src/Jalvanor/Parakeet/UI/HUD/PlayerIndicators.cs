@@ -238,7 +238,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 				return;
 			}
 
-			var indifoundintchosenplayers = false;
+			var shiftByDiff = false;
 
 			var playerindex = 0;
 			var diffindex = 0;
@@ -259,7 +259,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 			foreach (var chosenPlayer in App.PlayerMgr.chosenPlayers)
 			{
-				indifoundintchosenplayers = false;
+				shiftByDiff = false;
 
 				var key = chosenPlayer.Key;
 				var player = chosenPlayer.Value;
@@ -274,11 +274,11 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 				if(diffindex == 0 && playerindex != diffindex)
 				{
-					indifoundintchosenplayers = true;
+					shiftByDiff = true;
 				}
 
 				var onscreenPositionY = AnimationComp.OnscreenPositions[key + 1];
-				var onscreenPositionYAndDiff = (child.localPosition.y(onscreenPositionY.y)) - ((indifoundintchosenplayers == true) ? diffposition : Vector3.zero);
+				var onscreenPositionYAndDiff = (child.localPosition.y(onscreenPositionY.y)) - ((shiftByDiff == true) ? diffposition : Vector3.zero);
 				child.gameObject.MoveTo(onscreenPositionYAndDiff)
 					.EaseType(iTween.EaseType.easeOutBack).Delay(AnimationComp._animationDuration / 2.0f).Time(AnimationComp._animationDuration).IsLocal().Execute();
 
