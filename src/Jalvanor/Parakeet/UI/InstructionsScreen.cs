@@ -76,12 +76,12 @@ namespace Jalvanor.Parakeet.UI
     public override void Show(bool forceShow = false) {
       currentPage = 0;
       foreach (var type in instructionTypes) {
-        bool find = false;
+        bool found = false;
         try {
-          find = pages.Contains(pages.Find((value) => value.GetComponent<InstructionPage>().Type == type));
+          found = pages.Contains(pages.Find((value) => value.GetComponent<InstructionPage>().Type == type));
         } catch (System.Exception) { }
 
-        if (!find) {
+        if (!found) {
           InstructionPage prefab = null;
           try {
             prefab = instructionPagePrefabs.Find((value) => value.GetComponent<InstructionPage>().Type == type);
