@@ -31,8 +31,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		private void Start()
 		{
 			_screenCenterX = Screen.width / 2.0f;
-			foreach (PlayerIndicator allIndicator in allIndicators)
-				unusedIndicators.Add(allIndicator);
+			foreach (PlayerIndicator indicator in allIndicators)
+				unusedIndicators.Add(indicator);
 		}
 
 		public override void Show(bool force = false)
@@ -190,8 +190,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		{
 			try
 			{
-				var currentPlayerIndex = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
-				HidePlayer(currentPlayerIndex, delay);
+				var currentPlayer = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
+				HidePlayer(currentPlayer, delay);
 			}
 			catch (System.Exception)
 			{
@@ -202,8 +202,8 @@ namespace Jalvanor.Parakeet.UI.HUD
 		{
 			try
 			{
-				var currentPlayerIndex = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
-				ShowPlayer(currentPlayerIndex, delay, activationDelay, activate);
+				var currentPlayer = App.PlayerMgr.players.Find(player => player == App.PlayerMgr.CurrentPlayer);
+				ShowPlayer(currentPlayer, delay, activationDelay, activate);
 			}
 			catch (System.Exception)
 			{
@@ -218,9 +218,9 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 			if(App.Flow.Question.question.types.Contains(QuestionType.ChallengePlayer.ToString()) && App.PlayerMgr.challengedPlayer != null)
 			{
-				var index1 = App.PlayerMgr.players.FindIndex(player => player.id == App.PlayerMgr.challengedPlayer.id);
+				var challengedIndex = App.PlayerMgr.players.FindIndex(player => player.id == App.PlayerMgr.challengedPlayer.id);
 
-				var challengedindicator = transform.GetChild(index1);
+				var challengedindicator = transform.GetChild(challengedIndex);
 
 				foreach(Transform indi in transform)
 				{
@@ -229,7 +229,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 				}
 
 				var position = challengedindicator.localPosition;
-				var onscreenPositionY = AnimationComp.OnscreenPositions[index1 + 1];
+				var onscreenPositionY = AnimationComp.OnscreenPositions[challengedIndex + 1];
 				var onscreenPositionYAndDiff = position.y(onscreenPositionY.y) - diffposition;
 
 				challengedindicator.gameObject.MoveTo(onscreenPositionYAndDiff)
@@ -238,7 +238,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 				return;
 			}
 
-			var indifoundintchosenplayers = false;
+			var shiftByDiff = false;
 
 			var playerindex = 0;
 			var diffindex = 0;
@@ -259,7 +259,7 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 			foreach (var chosenPlayer in App.PlayerMgr.chosenPlayers)
 			{
-				indifoundintchosenplayers = false;
+				shiftByDiff = false;
 
 				var key = chosenPlayer.Key;
 				var player = chosenPlayer.Value;
@@ -274,11 +274,11 @@ namespace Jalvanor.Parakeet.UI.HUD
 
 				if(diffindex == 0 && playerindex != diffindex)
 				{
-					indifoundintchosenplayers = true;
+					shiftByDiff = true;
 				}
 
 				var onscreenPositionY = AnimationComp.OnscreenPositions[key + 1];
-				var onscreenPositionYAndDiff = (child.localPosition.y(onscreenPositionY.y)) - ((indifoundintchosenplayers == true) ? diffposition : Vector3.zero);
+				var onscreenPositionYAndDiff = (child.localPosition.y(onscreenPositionY.y)) - ((shiftByDiff == true) ? diffposition : Vector3.zero);
 				child.gameObject.MoveTo(onscreenPositionYAndDiff)
 					.EaseType(iTween.EaseType.easeOutBack).Delay(AnimationComp._animationDuration / 2.0f).Time(AnimationComp._animationDuration).IsLocal().Execute();
 
