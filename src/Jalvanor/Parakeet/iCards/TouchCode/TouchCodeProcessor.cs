@@ -86,8 +86,7 @@ namespace Jalvanor.Parakeet.iCards.TouchCode {
 
             // Patterns are loaded for the Right orientation; a failed load flags the game's
             // touch-code error and leaves _initialized false, so StartCodeTracking will not start.
-            bool res = TouchCode.Singleton.LoadPatterns(patternFile.text, Orientations.Right);
-            if (!res) {
+            if (!TouchCode.Singleton.LoadPatterns(patternFile.text, Orientations.Right)) {
                 Debug.LogWarning("TouchCodeProcessor:Start : Could not load Touch Code patterns. No Touch Coding available.");
                 ShowTouchcodeError();
                 return;
@@ -103,8 +102,7 @@ namespace Jalvanor.Parakeet.iCards.TouchCode {
         }
 
         private void ShowTouchcodeError() {
-            var g = FindObjectOfType<Game>();
-            g.TouchcodeError = true;
+            FindObjectOfType<Game>().TouchcodeError = true;
         }
 
         public void Reset() {
@@ -156,9 +154,9 @@ namespace Jalvanor.Parakeet.iCards.TouchCode {
             // picks index 0, while A, A, B, B, C is a tie and waits for the next detection to
             // break it.
             if (previousDetections.Count > 4) {
-                var resA = previousDetections.FindAll(obj => obj.Name == answerA).Count;
-                var resB = previousDetections.FindAll(obj => obj.Name == answerB).Count;
-                var resC = previousDetections.FindAll(obj => obj.Name == answerC).Count;
+                var resA = previousDetections.FindAll(detection => detection.Name == answerA).Count;
+                var resB = previousDetections.FindAll(detection => detection.Name == answerB).Count;
+                var resC = previousDetections.FindAll(detection => detection.Name == answerC).Count;
 
                 finalResultString = string.Format("A: {0}, B: {1}, C: {2}", resA, resB, resC);
 
