@@ -175,9 +175,9 @@ namespace Jalvanor.Parakeet.iCards.IR {
 
                 // Odd image sizes are rounded up by one, so a 641-pixel width gives 642 and the
                 // quad spans 641/642 of the rect; even sizes give a full span.
-                int texturePow2Width = ((imageWidth & 1) == 0) ? imageWidth : (imageWidth + 1);
-                int texturePow2Height = ((imageHeight & 1) == 0) ? imageHeight : (imageHeight + 1);
-                Vector4 v = new Vector4(0.0f, 0.0f, imageWidth / (float)texturePow2Width, imageHeight / (float)texturePow2Height);
+                int evenImageWidth = ((imageWidth & 1) == 0) ? imageWidth : (imageWidth + 1);
+                int evenImageHeight = ((imageHeight & 1) == 0) ? imageHeight : (imageHeight + 1);
+                Vector4 v = new Vector4(0.0f, 0.0f, imageWidth / (float)evenImageWidth, imageHeight / (float)evenImageHeight);
 
                 Rect r = GetPixelAdjustedRect();
 
