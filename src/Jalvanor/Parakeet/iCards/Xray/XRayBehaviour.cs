@@ -87,18 +87,12 @@ namespace Jalvanor.Parakeet.iCards.Xray
             {
                 grid = imageUiObject.AddComponent<GridLayoutGroup>();
             }
-            // lets scale our images baby
-            float width = dimensions.x * smallVersionSize.x;
-            float height = dimensions.y * smallVersionSize.y;
-
 
             GridLayoutGroup zoomedGrid = zoomedImageUiObject.GetComponent<GridLayoutGroup>();
             if (zoomedGrid == null)
             {
                 zoomedGrid = zoomedImageUiObject.AddComponent<GridLayoutGroup>();
             }
-            width = dimensions.x * bigVersionSize.x;
-            height = dimensions.y * bigVersionSize.y;
 
             if (_gridBuilder == null)
             {
@@ -136,7 +130,6 @@ namespace Jalvanor.Parakeet.iCards.Xray
 
             // BuildGrid deals this many entries.
             int maxImages = 768;
-            int imageNumber = 32;
             _gridBuilder.BuildGrid(newList, _wantedImage, maxImages);
 
             // put the wanted image into the grid at a random valid spot
@@ -231,12 +224,12 @@ namespace Jalvanor.Parakeet.iCards.Xray
             Vector3[] _points = new Vector3[4];
 
             //The debug’s value
-            Color foo = Color.red;
+            Color color = Color.red;
             // Red is the fallback when no colours are set; otherwise the colour advances one step
             // per call and wraps to the first.
             if (touchColors.Count > 0)
             {
-                foo = touchColors[_currentCol];
+                color = touchColors[_currentCol];
             }
 
             //Draw a square for each touch
@@ -246,7 +239,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
                 _points[1] = touch.position + lt;
                 _points[2] = touch.position + rt;
                 _points[3] = touch.position + rb;
-                DrawDebugArea(_points, foo, duration);
+                DrawDebugArea(_points, color, duration);
             }
 
             //Iterate the color

@@ -40,19 +40,19 @@ namespace Jalvanor.Parakeet.iCards.Xray
             bool wantedDone = false;
 
             // get random images
-            int usedImgsNumb = Mathf.Min(10, newList.imageDatas.Count);
-            int randomImagesInitial = UnityEngine.Random.Range(0, (newList.imageDatas.Count - usedImgsNumb));
-            List<int> imgIndexs = new List<int>();
-            while (imgIndexs.Count < usedImgsNumb)
+            int poolSize = Mathf.Min(10, newList.imageDatas.Count);
+            int randomImagesInitial = UnityEngine.Random.Range(0, (newList.imageDatas.Count - poolSize));
+            List<int> poolIndices = new List<int>();
+            while (poolIndices.Count < poolSize)
             {
                 int newRandomImageIndex = UnityEngine.Random.Range(0, newList.imageDatas.Count);
-                if (!imgIndexs.Contains(newRandomImageIndex))
+                if (!poolIndices.Contains(newRandomImageIndex))
                 {
-                    imgIndexs.Add(newRandomImageIndex);
+                    poolIndices.Add(newRandomImageIndex);
                 }
             }
             List<ImageData> selectedImages = new List<ImageData>();
-            foreach (int i in imgIndexs)
+            foreach (int i in poolIndices)
             {
                 selectedImages.Add(newList.imageDatas[i]);
             }

@@ -137,12 +137,12 @@ namespace Jalvanor.Parakeet.iCards.Xray
             Vector3[] _points = new Vector3[4];
 
             //The debug’s value
-            Color foo = Color.red;
+            Color color = Color.red;
             // Red is the fallback when no colours are set; otherwise the colour advances one step
             // per call and wraps to the first.
             if (touchColors.Count > 0)
             {
-                foo = touchColors[_currentCol];
+                color = touchColors[_currentCol];
             }
 
             //Draw a square for each touch
@@ -152,7 +152,7 @@ namespace Jalvanor.Parakeet.iCards.Xray
                 _points[1] = touch.position + lt;
                 _points[2] = touch.position + rt;
                 _points[3] = touch.position + rb;
-                DrawDebugArea(_points, foo, duration);
+                DrawDebugArea(_points, color, duration);
             }
 
             //Iterate the color

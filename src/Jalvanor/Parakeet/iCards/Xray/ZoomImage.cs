@@ -113,15 +113,10 @@ namespace Jalvanor.Parakeet.iCards.Xray
             Rect rect = parent.rect;
             Vector2 normalised = new Vector2(pos.x / Screen.width, pos.y / Screen.height);
 
-            Vector2 perspective = pos;
-            perspective *= 2;
-            perspective -= new Vector2(Screen.width, Screen.height);
-
             // Lerp clamps its fraction to 0–1, so a point off screen pins the view to the parent's
             // edge; the centre of a 1080 by 1920 screen maps to (rect.width/2, rect.height/2).
             Vector2 localPosition = new Vector2(Mathf.Lerp(0f, rect.width, normalised.x), Mathf.Lerp(0f, rect.height, normalised.y));
 
-            RectTransform itemRect = this.transform as RectTransform;
             float scale = width / Screen.width;
             transform.localPosition = localPosition;
             // Scale follows the card's on-screen width: 300 pixels on a 1080-wide screen gives
