@@ -110,7 +110,7 @@ public class AudioClipsUtil : MonoBehaviour
         AudioClip toPlay = null;
 
         Debug.Log (App.CHANGECATSCORE);
-        if ( App.CHANGECATSCORE == 300 ) 
+        if ( App.CHANGECATSCORE == App.DEFAULTCHANGECATSCORE ) 
         {
             toPlay = Thema0;
 

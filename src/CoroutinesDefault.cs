@@ -15,10 +15,10 @@ public class CoroutinesDefault
 	{
 		if(host == null)
 		{
-			GameObject obj = new GameObject("__Coroutines__");
-			obj.hideFlags = HideFlags.HideInHierarchy;
-			GameObject.DontDestroyOnLoad(obj);
-			host = obj.AddComponent<CoroutineInstance>();
+			GameObject hostObject = new GameObject("__Coroutines__");
+			hostObject.hideFlags = HideFlags.HideInHierarchy;
+			GameObject.DontDestroyOnLoad(hostObject);
+			host = hostObject.AddComponent<CoroutineInstance>();
 		}
 
 		CoroutineHandleDefault handle = (owner != null ? owner : host.gameObject).AddComponent<CoroutineHandleDefault>();

@@ -6,10 +6,10 @@ public class EnumUtil {
 
     public static T Parse<T>(string value) {
         try {
-            T value2 = (T)System.Enum.Parse(typeof(T), value);
-            if (System.Enum.IsDefined(typeof(T), value2))
+            T parsed = (T)System.Enum.Parse(typeof(T), value);
+            if (System.Enum.IsDefined(typeof(T), parsed))
             {
-                return value2;
+                return parsed;
             }
             else
             {

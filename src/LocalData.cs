@@ -10,7 +10,7 @@ public class LocalData : ScriptableObject
 		{
 			if (instance == null)
 			{
-				instance = (LocalData) Resources.Load<LocalData>("Data/LocalData");
+				instance = Resources.Load<LocalData>("Data/LocalData");
 			}
 			return instance;
 		}

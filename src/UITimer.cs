@@ -37,10 +37,10 @@ public void SetProgress(float progress)
     // Inverse progress. 0 - 1 means, 0: nothing, 1: everything
     progress = Mathf.Clamp01(1 - progress);
 
-    int gamestate = Mathf.FloorToInt(_timeSteps.Count * progress);
+    int shownSteps = Mathf.FloorToInt(_timeSteps.Count * progress);
     for(int i=0; i < _timeSteps.Count; i++)
     {
-        _timeSteps[i].GetComponent<Image>().enabled = (i < gamestate);
+        _timeSteps[i].GetComponent<Image>().enabled = (i < shownSteps);
     }
 }
 
