@@ -80,6 +80,10 @@ namespace Jalvanor.Parakeet.Backend
             }
 		}
 
+        // The servers of each call follow 'live' as it is when the call is made.
+        private string ServicesURL { get { return live ? live_baseURL : staging_baseURL; } }
+        private string MediaURL { get { return live ? live_baseURLData : staging_baseURLData; } }
+
         public string GetFullResourceURL(AssetType resourceType, string resourceName)
         {
             if (resourceName.StartsWith("http"))
@@ -99,7 +103,7 @@ namespace Jalvanor.Parakeet.Backend
             else if (resourceType == AssetType.Audio)
                 endpointName = "audio";
 
-            return (live ? live_baseURLData : staging_baseURLData) + endpointName + "/" + resourceName + (Path.HasExtension(resourceName) ? string.Empty : assetExtension);
+            return MediaURL + endpointName + "/" + resourceName + (Path.HasExtension(resourceName) ? string.Empty : assetExtension);
         }
 		
 		public string debugTxt = string.Empty;
@@ -117,7 +121,7 @@ namespace Jalvanor.Parakeet.Backend
 		
 		public ParakeetBackendObject SendSupportMail( string userID, string name, string email, string message, string data = null )
 		{
-			ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.emailEndpoint, this);
+			ParakeetBackendObject obj = new ParakeetBackendObject(ServicesURL + this.emailEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.SendSupportMailRoutine(name, email, message, data));
 
@@ -126,7 +130,7 @@ namespace Jalvanor.Parakeet.Backend
 
         public ParakeetBackendObject GetLocalizationStrings(string locale)
         {
-            ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.localisationEndpoint, this);
+            ParakeetBackendObject obj = new ParakeetBackendObject(ServicesURL + this.localisationEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.GetLocalizationStringsRoutine(locale));
 
@@ -135,7 +139,7 @@ namespace Jalvanor.Parakeet.Backend
 
         public ParakeetBackendObject GetQuestionData(string category = "All")
         {
-            ParakeetBackendObject obj = new ParakeetBackendObject((live ? live_baseURL : staging_baseURL) + this.dataEndpoint, this);
+            ParakeetBackendObject obj = new ParakeetBackendObject(ServicesURL + this.dataEndpoint, this);
 
             obj.routineHandle = Coroutines.Singleton.StartRoutine(obj.GetQuestionDataRoutine(category));
 
